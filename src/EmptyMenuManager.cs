@@ -3,7 +3,6 @@ using UnityEngine.UI;
 
 using InfosEnum = ConfigDefinition.InfosEnum;
 
-using Communication;
 
 /// <summary>
 /// Menu manager with no behaviour beyond logging navigation requests.
