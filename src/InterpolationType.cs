@@ -1,0 +1,7 @@
+/// <summary>
+/// Courbe d'avancement d'une animation d'interface.
+/// </summary>
+public enum InterpolationType
+{
+    Lerp
+}
