@@ -13,7 +13,8 @@ namespace UnityEngine.UI
         public virtual Material material { get; set; }
         public RectTransform rectTransform => transform as RectTransform;
         public virtual Texture mainTexture => null;
-        public Rect GetPixelAdjustedRect() => rectTransform.rect;
+        public Rect GetPixelAdjustedRect() => Area;
+        internal Rect Area => rectTransform != null ? rectTransform.rect : default;
         public virtual void SetAllDirty() { }
 
         // Cross-fade alpha: kept apart from color, as Unity does; it moves to the target over the duration.
@@ -56,7 +57,7 @@ namespace UnityEngine.UI
         public Font font { get; set; }
         public int fontSize { get; set; } = 14;
         public TextAnchor alignment { get; set; }
-        internal Vector2 Preferred => TextSize(text, fontSize, rectTransform.rect.width);
+        internal Vector2 Preferred => TextSize(text, fontSize, Area.width);
     }
 
     public struct ColorBlock
@@ -155,11 +156,11 @@ namespace TMPro
         {
             get
             {
-                if (Time.time > setAt) truncated = TextSize(value, FontSize, rectTransform.rect.width).y > rectTransform.rect.height + 0.5f;
+                if (Time.time > setAt) truncated = TextSize(value, FontSize, Area.width).y > Area.height + 0.5f;
                 return truncated;
             }
         }
-        internal Vector2 Preferred => TextSize(value, FontSize, rectTransform.rect.width);
+        internal Vector2 Preferred => TextSize(value, FontSize, Area.width);
     }
     public class TextMeshProUGUI : TMP_Text { }
 }
