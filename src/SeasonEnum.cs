@@ -1,0 +1,5 @@
+public enum SeasonEnum
+{
+    SUMMER,
+    WINTER
+}
