@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using MapboxAugmentedManager;
 using UnityEngine;
 
 /// <summary>
@@ -14,6 +15,8 @@ public abstract class BaseApplication : MonoBehaviour
     public MenuManager MenuMgr { get; protected set; }
     public CameraManager CameraMgr { get; private set; }
     public Display3DManager Disp3D { get; private set; }
+    public ICoordinatesSystem CoordSystem { get; private set; }
+    public WorldManager WorldMng { get; private set; }
 
     public static BaseApplication GetInstance()
     {
@@ -39,6 +42,9 @@ public abstract class BaseApplication : MonoBehaviour
 
     private void Start()
     {
+        // Le monde : centré sur la borne, une unité par mètre
+        CoordSystem = new LambertCoordinatesSystem(ConfigurationManager.TabCoord, 1f);
+        WorldMng = new WorldManager(CoordSystem);
         CameraMgr = new GameObject("CameraManager").AddComponent<CameraManager>();
         CameraMgr.transform.SetParent(transform, false);
         Disp3D = new Display3DManager();
