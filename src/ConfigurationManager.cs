@@ -32,7 +32,7 @@ public static class ConfigurationManager
         JSONNode lRoot = JSON.Parse(File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "config.json")));
         mTemplate = lRoot["template"].Value;
         Language = lRoot["language"] == null ? "fr" : lRoot["language"].Value;
-        TabCoord = new GPSCoords(lRoot["tabCoord"][0].AsDouble, lRoot["tabCoord"][1].AsDouble);
+        TabCoord = new GPSCoords(lRoot["tabCoord"][0].AsFloat, lRoot["tabCoord"][1].AsFloat);
         Modules = new List<(string Class, string Style)>();
         for (int i = 0; i < lRoot["modules"].Count; i++)
         {

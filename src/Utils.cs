@@ -25,7 +25,7 @@ public static class Utils
         bool lHasUnit = Regex.IsMatch(pDuration ?? "", "h|min|mn", RegexOptions.IgnoreCase);
         if (!lMatch.Success || !lHasUnit || (!lMatch.Groups[1].Success && !lMatch.Groups[2].Success))
         {
-            throw new FormatException("not a duration: " + pDuration);
+            throw new System.FormatException("not a duration: " + pDuration);
         }
         int lHours = lMatch.Groups[1].Success ? int.Parse(lMatch.Groups[1].Value) : 0;
         int lMinutes = lMatch.Groups[2].Success ? int.Parse(lMatch.Groups[2].Value) : 0;
