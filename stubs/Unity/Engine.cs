@@ -149,8 +149,9 @@ namespace UnityEngine.StandIn
             if (o is GameObject g)
             {
                 if (g.asset) { Debug.LogError("Destroying assets is not permitted: " + g.name); return; }
+                bool active = g.activeInHierarchy;
                 g.transform.parentT?.kids.Remove(g.transform);
-                DestroyTree(g, g.activeInHierarchy);
+                DestroyTree(g, active);
             }
             else if (o is Component c && c is not Transform) { DestroyComponent(c, c.go.activeInHierarchy); c.go.comps.Remove(c); }
             else if (o is not Component) o.destroyed = true;

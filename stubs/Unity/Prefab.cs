@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Text;
 using UnityEngine.Events;
 
@@ -19,7 +20,9 @@ namespace UnityEngine.StandIn
         public object Argument;
         public void Invoke()
         {
-            if (Object.Alive(Target)) Method.Invoke(Target, Method.GetParameters().Length == 0 ? null : new[] { Argument });
+            if (!Object.Alive(Target)) return;
+            try { Method.Invoke(Target, Method.GetParameters().Length == 0 ? null : new[] { Argument }); }
+            catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
         }
     }
     /// <summary>Implemented by UnityEvent: keeps persistent calls apart from runtime listeners (which Instantiate does not copy).</summary>
@@ -210,7 +213,7 @@ namespace UnityEngine.StandIn
     /// Instantiate: copies the hierarchy and every component. Copied fields: for project classes the public (non-readonly,
     /// not [NonSerialized]) and [SerializeField] ones; for stand-in classes every field not [NonSerialized]. Values: references to
     /// objects of the copied hierarchy are remapped to the copy, other objects kept; arrays and List&lt;T&gt; are copied element by
-    /// element; stand-in classes (e.g. a UnityEvent and its PersistentCalls) are copied field by field; anything else is shared.
+    /// element; UnityEvents and other stand-in classes (e.g. PersistentCall) are copied field by field; anything else is shared.
     /// </summary>
     internal static class Cloner
     {
@@ -279,7 +282,7 @@ namespace UnityEngine.StandIn
             for (var t = type; t != null && !core.Contains(t) && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute))) continue;
                     if (t.Assembly != me && !(f.IsPublic && !f.IsInitOnly) && !f.IsDefined(typeof(SerializeField))) continue;
                     f.SetValue(to, Copy(f.GetValue(from), map));
                 }
@@ -301,7 +304,7 @@ namespace UnityEngine.StandIn
                     return nl;
             }
             var t = v.GetType();
-            if (t.Assembly != me || !t.IsClass || typeof(Delegate).IsAssignableFrom(t)) return v;
+            if (!(t.Assembly == me || v is UnityEvent) || !t.IsClass || typeof(Delegate).IsAssignableFrom(t)) return v;
             var n = Activator.CreateInstance(t, true);
             CopyFields(v, n, t, map);
             return n;
