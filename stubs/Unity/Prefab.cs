@@ -25,8 +25,6 @@ namespace UnityEngine.StandIn
             catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
         }
     }
-    /// <summary>Implemented by UnityEvent: keeps persistent calls apart from runtime listeners (which Instantiate does not copy).</summary>
-    public interface IPersistentEvent { void AddPersistentCall(PersistentCall call); }
 
     /// <summary>
     /// Prefab text format (Assets/Resources/NAME.prefab), one line per GameObject:
@@ -37,7 +35,8 @@ namespace UnityEngine.StandIn
     /// Values: 12  -1.5  true  "text" (\" \n)  (x,y) (x,y,z) (x,y,z,w)  #RRGGBB #RRGGBBAA  EnumMember
     ///   @path     an object of this prefab, path from the root as Transform.Find takes it ('@.' = root, @"a b/c" when it has spaces);
     ///             gives the GameObject or the component of the member's type on it;
-    ///   @path:Type.Method or @path:Type.Method(literal)   on a UnityEvent member: adds a persistent listener (repeat for several).
+    ///   @path:Type.Method or @path:Type.Method(literal)   on a UnityEvent member: adds a persistent listener (repeat for several),
+    ///             through the event's AddPersistentListener(UnityAction) if it has one, else AddListener.
     /// Example:
     ///   Popup | RectTransform anchorMin=(0,0) anchorMax=(1,1) sizeDelta=(0,0) | QRPopup title=@Title
     ///     !Title | Text text="Hello" fontSize=30
@@ -201,9 +200,9 @@ namespace UnityEngine.StandIn
             var pc = new PersistentCall { Target = tgt, Method = m, Argument = arg == null ? null : Literal(arg, m.GetParameters()[0].ParameterType) };
             var ev = Member(comp, spec, null, true);
             if (ev == null) Set(comp, spec, t => ev = Activator.CreateInstance(t, true));
-            if (ev is IPersistentEvent pe) pe.AddPersistentCall(pc);
-            else if (ev is UnityEvent ue) ue.AddListener(pc.Invoke);
-            else throw new FormatException(spec + " is not a UnityEvent");
+            if (ev is not UnityEvent ue) throw new FormatException(spec + " is not a UnityEvent");
+            var add = ev.GetType().GetMethod("AddPersistentListener", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (add != null) add.Invoke(ev, new object[] { (UnityAction)pc.Invoke }); else ue.AddListener(pc.Invoke);
         }
     }
 
@@ -213,11 +212,13 @@ namespace UnityEngine.StandIn
     /// Instantiate: copies the hierarchy and every component. Copied fields: for project classes the public (non-readonly,
     /// not [NonSerialized]) and [SerializeField] ones; for stand-in classes every field not [NonSerialized]. Values: references to
     /// objects of the copied hierarchy are remapped to the copy, other objects kept; arrays and List&lt;T&gt; are copied element by
-    /// element; UnityEvents and other stand-in classes (e.g. PersistentCall) are copied field by field; anything else is shared.
+    /// element; UnityEvents and other stand-in classes (e.g. PersistentCall) are copied field by field; delegates are dropped
+    /// (runtime listeners are not copied), except those bound to a PersistentCall, bound to its copy; anything else is shared.
     /// </summary>
     internal static class Cloner
     {
         static readonly Assembly me = typeof(Object).Assembly;
+        static readonly object Drop = new();
         static readonly HashSet<Type> core = new() { typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour), typeof(Transform), typeof(RectTransform) };
 
         internal static Object Clone(Object original, Transform parent)
@@ -284,7 +285,8 @@ namespace UnityEngine.StandIn
                 {
                     if (f.IsDefined(typeof(NonSerializedAttribute))) continue;
                     if (t.Assembly != me && !(f.IsPublic && !f.IsInitOnly) && !f.IsDefined(typeof(SerializeField))) continue;
-                    f.SetValue(to, Copy(f.GetValue(from), map));
+                    var v = Copy(f.GetValue(from), map);
+                    f.SetValue(to, v == Drop ? null : v);
                 }
         }
 
@@ -294,17 +296,18 @@ namespace UnityEngine.StandIn
             {
                 case null: return null;
                 case Object o: return map.TryGetValue(o, out var m) ? m : o;
+                case Delegate d: return d.Target is PersistentCall pc ? Delegate.CreateDelegate(d.GetType(), Copy(pc, map), d.Method) : Drop;
                 case Array a when a.Rank == 1:
                     var na = (Array)a.Clone();
-                    for (int i = 0; i < a.Length; i++) na.SetValue(Copy(a.GetValue(i), map), i);
+                    for (int i = 0; i < a.Length; i++) { var x = Copy(a.GetValue(i), map); na.SetValue(x == Drop ? null : x, i); }
                     return na;
                 case IList l when v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>):
                     var nl = (IList)Activator.CreateInstance(v.GetType());
-                    foreach (var x in l) nl.Add(Copy(x, map));
+                    foreach (var x in l) if (Copy(x, map) is var y && y != Drop) nl.Add(y);
                     return nl;
             }
             var t = v.GetType();
-            if (!(t.Assembly == me || v is UnityEvent) || !t.IsClass || typeof(Delegate).IsAssignableFrom(t)) return v;
+            if (!(t.Assembly == me || v is UnityEvent) || !t.IsClass) return v;
             var n = Activator.CreateInstance(t, true);
             CopyFields(v, n, t, map);
             return n;
