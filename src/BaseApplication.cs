@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using MapboxAugmentedManager;
 using UnityEngine;
 
@@ -10,6 +11,8 @@ using UnityEngine;
 public abstract class BaseApplication : MonoBehaviour
 {
     private static BaseApplication mInstance;
+    // Les modules démarrés, trouvés même quand leur objet est désactivé
+    private readonly List<MonoBehaviour> mModules = new List<MonoBehaviour>();
 
     public Canvas MainCanvas { get; protected set; }
     public MenuManager MenuMgr { get; protected set; }
@@ -28,7 +31,7 @@ public abstract class BaseApplication : MonoBehaviour
     /// </summary>
     public static bool GetModule<T>(out T module) where T : class
     {
-        module = mInstance == null ? null : mInstance.GetComponentInChildren<T>();
+        module = mInstance == null ? null : mInstance.mModules.OfType<T>().FirstOrDefault();
         return module != null;
     }
 
@@ -42,6 +45,12 @@ public abstract class BaseApplication : MonoBehaviour
 
     private void Start()
     {
+        // Configuration, styles, traductions puis l'arbre des données
+        ConfigurationManager.Load();
+        Style.Load();
+        LanguageManager.Load();
+        DataManager.GetInstance().Load();
+
         // Le monde : centré sur la borne, une unité par mètre
         CoordSystem = new LambertCoordinatesSystem(ConfigurationManager.TabCoord, 1f);
         WorldMng = new WorldManager(CoordSystem);
@@ -50,7 +59,26 @@ public abstract class BaseApplication : MonoBehaviour
         Disp3D = new Display3DManager();
 
         InitApp();
+        StartModules();
         MenuMgr.Setup();
         StartCoroutine(StartApp());
+    }
+
+    /// <summary>
+    /// Crée chaque module de la configuration sur son propre objet et lance sa mise en place avec son style.
+    /// </summary>
+    private void StartModules()
+    {
+        foreach ((string lClass, string lStyle) in ConfigurationManager.Modules)
+        {
+            GameObject lObject = new GameObject(lClass);
+            lObject.transform.SetParent(transform, false);
+            MonoBehaviour lModule = (MonoBehaviour)lObject.AddComponent(typeof(BaseApplication).Assembly.GetType(lClass));
+            mModules.Add(lModule);
+            if (lModule is IModule lIModule)
+            {
+                StartCoroutine(lIModule.Setup(Style.GetStyle(lStyle)));
+            }
+        }
     }
 }

@@ -26,19 +26,11 @@ if (lAppType == null || !typeof(BaseApplication).IsAssignableFrom(lAppType))
     return 2;
 }
 
-// Le moteur pose le composant de l'application sur un objet de la scène, puis fait tourner les frames
-try
-{
-    GameObject lAppObject = new GameObject(lAppName);
-    typeof(GameObject).GetMethod("AddComponent", Type.EmptyTypes).MakeGenericMethod(lAppType).Invoke(lAppObject, null);
-    Engine.Frame();
-}
-catch (Exception e)
-{
-    Exception lCause = e is System.Reflection.TargetInvocationException && e.InnerException != null ? e.InnerException : e;
-    Console.Error.WriteLine("the app stopped at start: " + lCause.GetType().Name + ": " + lCause.Message);
-    return 1;
-}
+// Le moteur pose le composant de l'application sur un objet de la scène, puis fait tourner les frames ;
+// une erreur au démarrage est écrite dans le journal, comme le fait le moteur
+GameObject lAppObject = new GameObject(lAppName);
+lAppObject.AddComponent(lAppType);
+Engine.Frame();
 
 Console.WriteLine("ready: click|press|release <path>, wait <seconds>, screen, quit");
 string lLine;

@@ -108,6 +108,7 @@ namespace UnityEngine
         }
 
         internal Component Comp(Type t) => comps.FirstOrDefault(t.IsInstanceOfType);
+        public Component GetComponent(Type t) => Comp(t);
         public T GetComponent<T>() { foreach (var c in comps) if (c is T t) return t; return default; }
         public T GetComponentInChildren<T>() => InChildren<T>().FirstOrDefault();
         public T[] GetComponentsInChildren<T>() => InChildren<T>().ToArray();
@@ -127,7 +128,7 @@ namespace UnityEngine
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-        internal Component AddComponent(Type t)
+        public Component AddComponent(Type t)
         {
             if (t == typeof(RectTransform)) return transform as RectTransform ?? ReplaceTransform();
             if (t == typeof(Transform)) return transform;

@@ -7,6 +7,7 @@ namespace UnityEngine.UI
     using UnityEngine.EventSystems;
     using UnityEngine.Events;
 
+    [RequireComponent(typeof(RectTransform))]
     public abstract class Graphic : UIBehaviour
     {
         public virtual Color color { get; set; } = new Color(1, 1, 1, 1);
@@ -67,6 +68,7 @@ namespace UnityEngine.UI
         public Color pressedColor { get; set; }
         public Color selectedColor { get; set; }
     }
+    [RequireComponent(typeof(RectTransform)), DisallowMultipleComponent]
     public class Selectable : UIBehaviour
     {
         Graphic target;
@@ -106,6 +108,7 @@ namespace UnityEngine.UI
         public virtual float value { get => v; set => v = Math.Clamp(value, 0f, 1f); }
     }
     /// Normalized position (0..1, y = 1 at the top) moves the content inside its parent (the viewport).
+    [RequireComponent(typeof(RectTransform))]
     public class ScrollRect : UIBehaviour
     {
         Vector2 pos = new Vector2(0, 1);

@@ -64,6 +64,7 @@ namespace UnityEngine.UI
         }
     }
 
+    [RequireComponent(typeof(RectTransform))]
     public abstract class LayoutGroup : UIBehaviour
     {
         RectTransform Rt => transform as RectTransform;
@@ -151,6 +152,7 @@ namespace UnityEngine.UI
     }
 
     /// Sizes its object to its preferred size (layout group content or text) on the fitted axes.
+    [RequireComponent(typeof(RectTransform))]
     public class ContentSizeFitter : UIBehaviour
     {
         public enum FitMode { Unconstrained, MinSize, PreferredSize }
@@ -166,5 +168,6 @@ namespace UnityEngine.UI
         }
         protected void LateUpdate() => LayoutRebuilder.EndOfFrame(this);
     }
+    [RequireComponent(typeof(RectTransform))]
     public class LayoutElement : UIBehaviour { public virtual bool ignoreLayout { get; set; } }
 }
