@@ -97,6 +97,7 @@ public class EVLAVAN_Arianne : MonoBehaviour, IMenu<EVLAVAN_ArianneStyle, EVLAVA
 
     public void Init(DataNode pDesc, Transform pParent, Style pStyle)
     {
+        Init(pDesc, pParent as RectTransform, pStyle);
     }
 
     /// <summary>
@@ -132,6 +133,9 @@ public class EVLAVAN_Arianne : MonoBehaviour, IMenu<EVLAVAN_ArianneStyle, EVLAVA
             nodeToShow = nodeToShow.Substring(0, nodeToShow.LastIndexOf('/'));
         }
 
+        // La liste dépliée vient du prefab relié dans wrappedMenu
+        wrappedGO = Instantiate(wrappedMenu);
+        wrappedReference = wrappedGO.GetComponent<IMenu<InfosEnum, InfosEnum>>();
         // Set before Init so IsWrap already reads true while the list is opening.
         _isWrap = true;
         (wrappedReference as EVLAVAN_WrappedArianne).wrappable = this;

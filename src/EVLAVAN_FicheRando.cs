@@ -33,7 +33,7 @@ public class EVLAVAN_FicheRando : MonoBehaviour, IMenu<EVLAVAN_FicheRandoStyle, 
     public bool IsSelected { get; set; }
 
 
-    public void Init(DataNode pData, Transform pParent, Style pStyle) {
+    public virtual void Init(DataNode pData, Transform pParent, Style pStyle) {
         ((EVLAVANMenuManager)BaseApplication.GetInstance().MenuMgr).SetOpaque();
         // Calling again with the node already shown does nothing, so listeners and grid items are
         // not added twice. SetOpaque still runs first on every call.

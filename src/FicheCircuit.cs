@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 using InfosEnum = ConfigDefinition.InfosEnum;
 
-public class FicheCircuit : FicheRando, IMenu<FicheCircuitStyle, FicheCircuitData>
+public class FicheCircuit : EVLAVAN_FicheRando, IMenu<FicheCircuitStyle, FicheCircuitData>
 {
   /// <summary>
   /// Scrollable area that receives one item per point of interest.

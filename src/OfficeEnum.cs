@@ -1,4 +1,3 @@
-using Gpm.Ui;
 using System;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using MapboxAugmentedManager;
-using Panels;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,0 +1,11 @@
+namespace ORS
+{
+    /// <summary>
+    /// Mesure d'une zone isochrone : temps ou distance.
+    /// </summary>
+    public enum IsochroneRangeType
+    {
+        Time,
+        Distance
+    }
+}
