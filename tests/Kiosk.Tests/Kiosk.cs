@@ -1,0 +1,47 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+/// <summary>
+/// Starts an app as the host does, on a data folder of the tests, and acts as a finger would.
+/// </summary>
+public static class Kiosk
+{
+    public static string Data(string pName)
+    {
+        return Path.Combine(System.AppContext.BaseDirectory, "Data", pName);
+    }
+
+    public static T Start<T>(string pData) where T : BaseApplication
+    {
+        Engine.Reset();
+        Engine.StreamingAssetsPath = Data(pData);
+        Engine.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
+        T lApp = new GameObject(typeof(T).Name).AddComponent<T>();
+        Engine.Run(1f);
+        return lApp;
+    }
+
+    /// <summary>
+    /// A tap on the button at that path, then frames for the given time.
+    /// </summary>
+    public static void Click(string pPath, float pSeconds = 1f)
+    {
+        GameObject lTarget = Engine.Find(pPath);
+        Assert.True(lTarget != null, "no object at " + pPath);
+        Assert.True(Finger.Click(lTarget), "nothing reacts at " + pPath);
+        Engine.Run(pSeconds);
+    }
+
+    public static string Screen()
+    {
+        return ScreenText.Print(BaseApplication.GetInstance().MainCanvas.gameObject);
+    }
+
+    public static void AssertNoErrors()
+    {
+        Assert.Empty(Engine.Logs.Where(l => l.StartsWith("Error")));
+    }
+}
