@@ -14,7 +14,6 @@ public class DataNode
     public string Id { get; private set; }
     public string Name { get; private set; }
     public string Url { get; private set; }
-    public DataNode Parent { get; private set; }
     public List<DataNode> Children { get; private set; } = new List<DataNode>();
     /// <summary>
     /// Le JSON propre du noeud.
@@ -54,9 +53,7 @@ public class DataNode
         for (int i = 0; i < pJson["menu"].Count; i++)
         {
             JSONNode lChildJson = pJson["menu"][i];
-            DataNode lChild = new DataNode(lChildJson["id"], lPrefix + "/" + lChildJson["id"].Value, lChildJson, lChildJson["nom"]);
-            lChild.Parent = this;
-            Children.Add(lChild);
+            Children.Add(new DataNode(lChildJson["id"], lPrefix + "/" + lChildJson["id"].Value, lChildJson, lChildJson["nom"]));
         }
     }
 }
