@@ -33,8 +33,8 @@ public class DataManager
         mByUrl.Clear();
         mById.Clear();
         JSONNode lJson = JSON.Parse(File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "data.json")));
-        Queue<DataNode> lQueue = new Queue<DataNode>();
-        lQueue.Enqueue(new DataNode(lJson["id"], "/", lJson, lJson["nom"]));
+        // La racine n'est pas une page : "/" est l'accueil, seuls ses descendants sont indexés
+        Queue<DataNode> lQueue = new Queue<DataNode>(new DataNode(lJson["id"], "/", lJson, lJson["nom"]).Children);
         while (lQueue.Count > 0)
         {
             DataNode lNode = lQueue.Dequeue();
@@ -48,7 +48,7 @@ public class DataManager
     }
 
     /// <summary>
-    /// Noeud d'une Url ("/a/b", "/" pour la racine) ou d'un id ("offices") ; null s'il n'existe pas ou pour "".
+    /// Noeud d'une Url ("/a/b") ou d'un id ("offices") ; null s'il n'existe pas, pour "" et pour "/" (l'accueil).
     /// </summary>
     public DataNode GetNode(string pUrlOrId)
     {

@@ -101,7 +101,7 @@ public class EVLAVAN_Arianne : MonoBehaviour, IMenu<EVLAVAN_ArianneStyle, EVLAVA
     }
 
     /// <summary>
-    /// Closing the bar also closes the drop-down list when one is open.
+    /// Closing the bar also closes the drop-down list when one is open, then removes the bar.
     /// </summary>
     public IEnumerator OnClose()
     {
@@ -109,6 +109,7 @@ public class EVLAVAN_Arianne : MonoBehaviour, IMenu<EVLAVAN_ArianneStyle, EVLAVA
         {
             yield return Unwrap();
         }
+        Destroy(gameObject);
     }
 
     public IEnumerator OnOpen()

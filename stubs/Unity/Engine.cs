@@ -43,13 +43,22 @@ namespace UnityEngine.StandIn
 
         /// <summary>The scene's root GameObjects, in creation order.</summary>
         public static List<GameObject> Roots => objects.Where(o => !o.destroyed && o.transform.parentT is null).ToList();
-        /// <summary>"Root/child/grandchild": first segment a root's name, the rest as Transform.Find (inactive included).</summary>
+        /// <summary>"Root/child/grandchild": first segment a root's name, inactive objects included;
+        /// "name#2" is the second object of that name among its siblings.</summary>
         public static GameObject Find(string path)
         {
-            int i = path.IndexOf('/');
-            foreach (var r in Roots.Where(r => r.name == (i < 0 ? path : path[..i])))
-                if ((i < 0 ? r.transform : r.transform.Find(path[(i + 1)..])) is Transform t) return t.go;
-            return null;
+            IEnumerable<Transform> level = Roots.Select(r => r.transform);
+            Transform t = null;
+            foreach (var seg in path.Split('/'))
+            {
+                int h = seg.LastIndexOf('#'), n = 1;
+                string name = h > 0 && int.TryParse(seg[(h + 1)..], out n) ? seg[..h] : seg;
+                if (h <= 0 || name == seg) n = 1;
+                t = level.Where(k => k.go.name == name).Skip(n - 1).FirstOrDefault();
+                if (t is null) return null;
+                level = t.kids;
+            }
+            return t?.go;
         }
 
         /// <summary>Forgets every object, coroutine, log line and loaded resource; time restarts at 0. Paths are kept.</summary>
