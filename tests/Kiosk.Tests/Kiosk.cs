@@ -1,5 +1,7 @@
+using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -17,6 +19,12 @@ public static class Kiosk
     public static T Start<T>(string pData) where T : BaseApplication
     {
         Engine.Reset();
+        // Les réserves statiques d'éléments de menu survivent à un redémarrage dans le même processus : on les vide
+        foreach (FieldInfo lStock in typeof(BaseApplication).Assembly.GetTypes()
+            .Select(t => t.GetField("MenuItemStock", BindingFlags.Static | BindingFlags.NonPublic)).Where(f => f != null))
+        {
+            ((IDictionary)lStock.GetValue(null)).Clear();
+        }
         Engine.StreamingAssetsPath = Data(pData);
         Engine.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
         T lApp = new GameObject(typeof(T).Name).AddComponent<T>();
