@@ -22,6 +22,8 @@ namespace UnityEngine.StandIn
 
         public static int FrameCount { get; private set; }
         internal static double Now => FrameCount * (double)DeltaTime;
+        /// <summary>The frame an action belongs to: between frames, the one just ended (a coroutine it starts resumes in the next).</summary>
+        internal static int CurrentFrame => inFrame ? FrameCount : FrameCount - 1;
         public static List<string> Logs { get; } = new();
         /// <summary>Raised by Reset, for stand-in statics (e.g. EventSystem.current).</summary>
         internal static event Action Resetting;

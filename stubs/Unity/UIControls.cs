@@ -147,19 +147,19 @@ namespace TMPro
     {
         const float FontSize = 36;
         string value = "";
-        float setAt = float.NegativeInfinity;
+        int setIn = int.MinValue;
         bool truncated;
         public virtual string text
         {
             get => value;
-            set { truncated = isTextTruncated; this.value = value ?? ""; setAt = Time.time; }
+            set { truncated = isTextTruncated; this.value = value ?? ""; setIn = UnityEngine.StandIn.Engine.CurrentFrame; }
         }
         /// Like TMP, only known once a frame has passed since the text was set: until then the previous result.
         public bool isTextTruncated
         {
             get
             {
-                if (Time.time > setAt) truncated = TextSize(value, FontSize, Area.width).y > Area.height + 0.5f;
+                if (UnityEngine.StandIn.Engine.CurrentFrame > setIn) truncated = TextSize(value, FontSize, Area.width).y > Area.height + 0.5f;
                 return truncated;
             }
         }

@@ -102,4 +102,57 @@ public class MenusTests
         Assert.Contains("Page(Clone) image=none #FF0000FF button disabled\n" + new string(' ', 20) + "Text text \"3\"", Kiosk.Screen());
         Kiosk.AssertNoErrors();
     }
+
+    // Les tuiles du menu metro, dans l'ordre des noeuds
+    static EVLAVAN_MetroMenuItem[] MetroTiles()
+    {
+        return Engine.Find(cMenu + "EVLAVAN_MetroMenu(Clone)").GetComponentsInChildren<EVLAVAN_MetroMenuItem>();
+    }
+
+    [Fact]
+    public void MetroTileOpensAndClosesItsSubmenuWhoseTileOpensItsPage()
+    {
+        Open("Ici", "Metro");
+        Assert.Equal(new[] { "A", "B", "C", "D", "E" }, MetroTiles().Select(t => t.CurrentData.Name));
+        string lA = cMenu + "EVLAVAN_MetroMenu(Clone)/EVLAVAN_MetroMenuItem(Clone)";
+
+        Kiosk.Click(lA);
+        string lScreen = Kiosk.Screen();
+        Assert.Contains("EVLAVAN_MetroMenuItem(Clone) image=none #A4CE44FF button", lScreen);
+        Assert.Contains("EVLAVAN_MetroSubMenuItem(Clone) image=none #FFFFFFFF button\n" + new string(' ', 20) + "Icon image=tile #FFFFFFFF\n"
+            + new string(' ', 20) + "Text text \"A1\"", lScreen);
+        // Le nom trop long pour la tuile prend la place de l'icône
+        Assert.Contains("EVLAVAN_MetroSubMenuItem(Clone) image=none #FFFFFFFF button\n" + new string(' ', 20) + "Text text \"Un nom bien trop long\"", lScreen);
+
+        Kiosk.Click(lA);
+        Assert.Contains("EVLAVAN_MetroSubMenuItem(Clone) image=none #FFFFFF00 button disabled", Kiosk.Screen());
+
+        Kiosk.Click(lA);
+        Kiosk.Click(lA + "/EVLAVAN_MetroSubMenuItem(Clone)");
+        Assert.Equal("/departement/ete/metro/a/a1", CurrentUrl());
+        Kiosk.AssertNoErrors();
+    }
+
+    [Fact]
+    public void MetroTilesOfMixedSizesFillTheGridRowByRowAndMakeRoomForASubmenu()
+    {
+        Open("Ici", "Metro");
+        EVLAVAN_MetroMenuItem[] lTiles = MetroTiles();
+        // Au moins autant de petits-enfants que la moyenne : 4 x 2 cases, sinon 2 x 2, sur 12 colonnes
+        Assert.Equal(new[] { ButtonSize.longMedium, ButtonSize.medium, ButtonSize.longMedium, ButtonSize.medium, ButtonSize.longMedium },
+            lTiles.Select(t => t.GetPreferedSize()));
+        Assert.Equal(new[] { (0, 0), (4, 0), (6, 0), (10, 0), (0, 2) }, lTiles.Select(t => t.GetInitialPos()));
+        float lBlock = 1000f / 12 - 10;
+        // E, en bas à gauche : une marge, puis deux rangées de blocs espacés
+        Assert.Equal(10, lTiles[4].RectTr.localPosition.x, 3);
+        Assert.Equal(-(10 + 2 * (lBlock + 10)), lTiles[4].RectTr.localPosition.y, 3);
+        Assert.Equal(4 * lBlock + 30, lTiles[4].RectTr.sizeDelta.x, 3);
+        Assert.Equal(2 * lBlock + 10, lTiles[4].RectTr.sizeDelta.y, 3);
+
+        // Le sous-menu de A (deux tuiles de 2 x 2 sous elle) repousse E de deux rangées
+        Kiosk.Click(cMenu + "EVLAVAN_MetroMenu(Clone)/EVLAVAN_MetroMenuItem(Clone)");
+        Assert.Equal(2, lTiles[0].GetSizeOfSubMenu());
+        Assert.Equal(-(10 + 4 * (lBlock + 10)), lTiles[4].RectTr.localPosition.y, 3);
+        Assert.Equal(-10, lTiles[2].RectTr.localPosition.y, 3);
+    }
 }
