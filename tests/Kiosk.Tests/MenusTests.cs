@@ -155,4 +155,29 @@ public class MenusTests
         Assert.Equal(-(10 + 4 * (lBlock + 10)), lTiles[4].RectTr.localPosition.y, 3);
         Assert.Equal(-10, lTiles[2].RectTr.localPosition.y, 3);
     }
+
+    [Fact]
+    public void TGVMenuShowsItsTilesThatOpenTheirPage()
+    {
+        Open("Ici", "TGV");
+        string lScreen = Kiosk.Screen();
+        Assert.Contains("EVLAVAN_TGVMenu(Clone)\n" + new string(' ', 16) + "T1 image=none #FFFFFFFF button\n" + new string(' ', 18) + "Icon image=tile #FFFFFFFF\n"
+            + new string(' ', 18) + "Text text \"T1\" #FFFFFFFF\n" + new string(' ', 16) + "T2 image=none #FFFFFFFF button", lScreen);
+
+        Kiosk.Click(cMenu + "EVLAVAN_TGVMenu(Clone)/T1");
+        Assert.Equal("/departement/ete/tgv/t1", CurrentUrl());
+        Kiosk.AssertNoErrors();
+    }
+
+    [Fact]
+    public void TGVTilesShrinkTogetherUntilTheyFitTheGrid()
+    {
+        Open("Ici", "TGV");
+        // 6 x 6 et 4 x 4 ne tiennent pas sur 8 x 8 ; 5 x 5 et 3 x 3 si, côte à côte (cases de 110 x 100, espacées de 5)
+        RectTransform[] lTiles = Engine.Find(cMenu + "EVLAVAN_TGVMenu(Clone)").GetComponentsInChildren<EVLAVAN_TGVMenuItem>().Select(t => t.RectTr).ToArray();
+        Assert.Equal(new Vector2(20, -20), lTiles[0].anchoredPosition);
+        Assert.Equal(new Vector2(5 * 110 + 4 * 5, 5 * 100 + 4 * 5), lTiles[0].rect.size);
+        Assert.Equal(new Vector2(20 + 5 * 115, -20), lTiles[1].anchoredPosition);
+        Assert.Equal(new Vector2(3 * 110 + 2 * 5, 3 * 100 + 2 * 5), lTiles[1].rect.size);
+    }
 }
