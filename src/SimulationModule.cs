@@ -260,6 +260,7 @@ public class SimulationModule : MonoBehaviour, IModule
             lPrefab.GetComponent<RectTransform>().localScale = Vector3.one * lTailleReel;
             mProfil = lPrefab.GetComponent<ProfilElevationScript>();
             cam = BaseApplication.GetInstance().CameraMgr;
+            txt_speed = mProfil.SpeedButton.GetComponentInChildren<UI.Text>();
             mProfil.Setup();
             sliderScript = mProfil.sliderScript;
             coordSystem = BaseApplication.GetInstance().CoordSystem;
@@ -268,7 +269,6 @@ public class SimulationModule : MonoBehaviour, IModule
             // scale.
             baseSpeed = 80f * coordSystem.Scale;
             animationFrac = 0 * coordSystem.Scale;
-            txt_speed = mProfil.SpeedButton.GetComponentInChildren<UI.Text>();
             mProfil.SpeedButton.onClick.AddListener(delegate { SpeedButtonClick(); });
             yield return null;
         }
@@ -282,13 +282,13 @@ public class SimulationModule : MonoBehaviour, IModule
             lPrefab.GetComponent<RectTransform>().localScale = Vector3.one * lTailleReel;
             mProfil = lPrefab.GetComponent<ProfilElevationScript>();
             cam = BaseApplication.GetInstance().CameraMgr;
+            txt_speed = mProfil.SpeedButton.GetComponentInChildren<UI.Text>();
             mProfil.Setup();
             sliderScript = mProfil.sliderScript;
             coordSystem = BaseApplication.GetInstance().CoordSystem;
             walker_camera = new GameObject("walker").transform;
             baseSpeed = 80f * coordSystem.Scale;
             animationFrac = 0 * coordSystem.Scale;
-            txt_speed = mProfil.SpeedButton.GetComponentInChildren<UI.Text>();
             mProfil.SpeedButton.onClick.AddListener(delegate { SpeedButtonClick(); });
             yield return null;
         }
