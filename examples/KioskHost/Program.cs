@@ -32,7 +32,7 @@ GameObject lAppObject = new GameObject(lAppName);
 lAppObject.AddComponent(lAppType);
 Engine.Frame();
 
-Console.WriteLine("ready: click|press|release <path>, wait <seconds>, screen, quit");
+Console.WriteLine("ready: click|press|release <path>, drag <path> <value>, wait <seconds>, screen, quit");
 string lLine;
 while ((lLine = Console.ReadLine()) != null)
 {
@@ -65,6 +65,22 @@ while ((lLine = Console.ReadLine()) != null)
                 bool lDone = lWords[0] == "click" ? Finger.Click(lTarget) : lWords[0] == "press" ? Finger.Press(lTarget) : Finger.Release(lTarget);
                 if (!lDone)
                     Console.WriteLine("nothing reacts at " + lArg);
+                Engine.Frame();
+                break;
+            case "drag":
+                // Comme un doigt : appui, déplacement jusqu'à la valeur, relâchement, une frame entre chaque
+                int lSpace = lArg.LastIndexOf(' ');
+                GameObject lSlider = lSpace < 0 ? null : Engine.Find(lArg[..lSpace]);
+                if (lSlider == null || !Finger.Press(lSlider))
+                {
+                    Console.WriteLine("no slider at " + lArg);
+                    break;
+                }
+                Engine.Frame();
+                if (!Finger.Drag(lSlider, float.Parse(lArg[(lSpace + 1)..], System.Globalization.CultureInfo.InvariantCulture)))
+                    Console.WriteLine("nothing reacts at " + lArg);
+                Engine.Frame();
+                Finger.Release(lSlider);
                 Engine.Frame();
                 break;
             default:
