@@ -842,7 +842,7 @@ public class EVLAVANMenuManager : MenuManager
                 }
             }
             //select the node to show
-            mCurrentMenu.Select(NodeToShow);
+            if (mCurrentMenu != null) mCurrentMenu.Select(NodeToShow);
             GoBack();
             NodeToShow = lParent;
         }

@@ -118,7 +118,7 @@ public class EVLAVAN_FicheCircuit : MonoBehaviour, IMenu<EVLAVAN_FicheCircuitSty
 
     private void SetOnglets()
     {
-        EVLAVAN_FicheOnglets OngletZone = transform.Find("Content").GetComponentInChildren<EVLAVAN_FicheOnglets>();
+        EVLAVAN_FicheOnglets OngletZone = GetComponentInChildren<EVLAVAN_FicheOnglets>();
 
         GameObject lContent = transform.Find("Content").gameObject;
         OngletZone.AddOnglet(LanguageManager.GetValue("DPT_FicheCircuit_Main"), lContent, currentStyle);

@@ -294,8 +294,8 @@ public class EVLAVAN_FicheService : MonoBehaviour, IMenu<EVLAVAN_FicheServiceSty
     /// </summary>
     private bool SetInfo(GameObject bloc, string value)
     {
-        bloc.SetActive(!string.IsNullOrEmpty(value));
         bloc.GetComponentInChildren<Text>().text = value;
+        bloc.SetActive(!string.IsNullOrEmpty(value));
 
         return bloc.activeSelf;
     }
