@@ -842,7 +842,7 @@ public class EVLAVANMenuManager : MenuManager
                 }
             }
             //select the node to show
-            if (mCurrentMenu != null) mCurrentMenu.Select(NodeToShow);
+            mCurrentMenu.Select(NodeToShow);
             GoBack();
             NodeToShow = lParent;
         }
