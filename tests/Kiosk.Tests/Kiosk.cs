@@ -1,5 +1,7 @@
+using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -19,6 +21,8 @@ public static class Kiosk
         Engine.Reset();
         Engine.StreamingAssetsPath = Data(pData);
         Engine.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
+        // the grid lists' pool of items is static, as in the program: a new app in this process starts with none
+        ((IDictionary)typeof(EVLAVAN_GridSelectorMenuList).GetField("MenuItemStock", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         T lApp = new GameObject(typeof(T).Name).AddComponent<T>();
         Engine.Run(1f);
         return lApp;

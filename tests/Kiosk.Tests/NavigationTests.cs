@@ -1,0 +1,86 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+public class NavigationTests
+{
+    public const string Menu = "EVLAVANCanvas(Clone)/EVLAVANMenuManager/Menu/";
+    public const string Office = "EVLAVANCanvas(Clone)/EVLAVANMenuManager/Home/FirstMenu/Viewport/Content/Ici";
+    public const string Grid = Menu + "Tabs/Panel/DynamicZone/ScrollView_DynamicPart/EVLAVAN_GridSelectorMenuList(Clone)";
+    public const string Tile = Grid + "/EVLAVAN_GridSelectorMenuItem(Clone)#";
+    const string Crumbs = Menu + "Tabs/Panel/BreadcrumbZone/";
+
+    static string[] Tiles()
+    {
+        return Engine.Find(Grid).GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
+    }
+
+    static void Open(string pUrl)
+    {
+        BaseApplication.GetInstance().MenuMgr.NavigateTo(pUrl);
+        Engine.Run(1f);
+    }
+
+    [Fact]
+    public void OpensAPageWithItsCrumbThenGoesBackAndHome()
+    {
+        Kiosk.Start<EVLAVAN_App>("Valley");
+        Kiosk.Click(Office);
+        Assert.Equal(new[] { "D", "F", "S" }, Tiles());
+        Assert.Null(Engine.Find(Crumbs + "EVLAVAN_IconBreadcrumb(Clone)"));
+
+        Kiosk.Click(Tile + "1");
+        Assert.Equal("/departement/ete/d", BaseApplication.GetInstance().MenuMgr.CurrentUrl);
+        Assert.Matches("BreadcrumbZone\\s+Separator[^\\n]*\\s+EVLAVAN_IconBreadcrumb\\(Clone\\) button[\\s\\S]*Text text \"D\"[\\s\\S]*DynamicZone", Kiosk.Screen());
+        Assert.Equal(new[] { "D2", "D1" }, Tiles());
+
+        Kiosk.Click(Menu + "Header/NavigationButtons/BackButton");
+        Assert.Equal(new[] { "D", "F", "S" }, Tiles());
+        Assert.Null(Engine.Find(Crumbs + "EVLAVAN_IconBreadcrumb(Clone)"));
+
+        Kiosk.Click(Menu + "Header/NavigationButtons/HomeButton");
+        Assert.StartsWith("EVLAVANCanvas(Clone)\n  EVLAVANMenuManager\n    Home", Kiosk.Screen());
+        Assert.DoesNotContain("Header", Kiosk.Screen());
+        Kiosk.AssertNoErrors();
+    }
+
+    [Fact]
+    public void KeyOrderSortsByDurationElseByNumberElseKeepsTheDataOrder()
+    {
+        Kiosk.Start<EVLAVAN_App>("Valley");
+        Open("/departement/ete/d");
+        Assert.Equal(new[] { "D2", "D1" }, Tiles());  // 45min, 1h
+        Open("/departement/ete/f");
+        Assert.Equal(new[] { "F2", "F1" }, Tiles());  // 9, 10
+        Open("/departement/ete/s");
+        Assert.Equal(new[] { "S1", "S2" }, Tiles());  // "b", "a": no number, both read 0
+        Kiosk.AssertNoErrors();
+    }
+
+    [Fact]
+    public void ANodeWithoutItsOwnMenuOpensItsParentsWithItselfSelected()
+    {
+        Kiosk.Start<EVLAVAN_App>("Valley");
+        Kiosk.Click(Office);
+        Open("/departement/ete/d/d1");
+
+        Assert.Equal(new[] { "D2", "D1" }, Tiles());
+        Assert.Equal(Color.black, Engine.Find(Tile + "1").GetComponent<Image>().color);
+        Assert.Equal(new Color(1, 0, 0), Engine.Find(Tile + "2").GetComponent<Image>().color);
+        Kiosk.AssertNoErrors();
+    }
+
+    [Fact]
+    public void BackFromAFirstLevelPageLandsHome()
+    {
+        Kiosk.Start<EVLAVAN_App>("Valley");
+        Open("/a");
+        Kiosk.Click(Menu + "Header/NavigationButtons/BackButton");
+
+        Assert.Equal("/", BaseApplication.GetInstance().MenuMgr.CurrentUrl);
+        Assert.Contains("Ici button", Kiosk.Screen());
+        Kiosk.AssertNoErrors();
+    }
+}
