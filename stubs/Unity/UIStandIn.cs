@@ -62,20 +62,32 @@ namespace UnityEngine.StandIn
     }
 
     /// The screen as text: one line per active GameObject under a root, indented by depth, with its visible UI.
-    /// E.g. `  Play image=PlayIcon #FFFFFFFF button` or `  Title text "Hello" #323232FF`.
+    /// E.g. `  Play image=PlayIcon #FFFFFFFF button` or `  Title text "Hello" #323232FF`; "(off-screen)" after the name of an object wholly outside the canvas.
     public static class ScreenText
     {
         public static string Print(GameObject root)
         {
             var sb = new StringBuilder();
-            if (root != null && root.activeInHierarchy) Line(sb, root.transform, 0);
+            if (root != null && root.activeInHierarchy) Line(sb, root.transform, 0, Box(root.transform));
             return sb.ToString();
         }
 
-        static void Line(StringBuilder sb, Transform t, int depth)
+        // World box (min x, min y, max x, max y) of a RectTransform; null for a plain Transform.
+        static float[] Box(Transform t)
+        {
+            if (t is not RectTransform rt) return null;
+            var c = new Vector3[4];
+            rt.GetWorldCorners(c);
+            return new[] { c[0].x, c[0].y, c[2].x, c[2].y };
+        }
+
+        static void Line(StringBuilder sb, Transform t, int depth, float[] screen)
         {
             var go = t.gameObject;
             sb.Append(' ', depth * 2).Append(go.name);
+            var box = Box(t);
+            if (box != null && screen != null && (box[2] <= screen[0] || box[0] >= screen[2] || box[3] <= screen[1] || box[1] >= screen[3]))
+                sb.Append(" (off-screen)");
             var img = go.GetComponent<Image>();
             if (img != null) Graphic(sb.Append(" image=").Append(img.sprite != null ? img.sprite.name : "none"), img);
             var raw = go.GetComponent<RawImage>();
@@ -90,7 +102,7 @@ namespace UnityEngine.StandIn
             if (slider != null) Off(sb.Append(" slider=").Append(slider.value.ToString("0.00", CultureInfo.InvariantCulture)).Append(slider.interactable ? "" : " disabled"), slider);
             sb.Append('\n');
             for (int i = 0; i < t.childCount; i++)
-                if (t.GetChild(i).gameObject.activeSelf) Line(sb, t.GetChild(i), depth + 1);
+                if (t.GetChild(i).gameObject.activeSelf) Line(sb, t.GetChild(i), depth + 1, screen);
         }
 
         static void Graphic(StringBuilder sb, Graphic g)
