@@ -19,12 +19,6 @@ public static class Kiosk
     public static T Start<T>(string pData) where T : BaseApplication
     {
         Engine.Reset();
-        // Les réserves statiques d'éléments de menu survivent à un redémarrage dans le même processus : on les vide
-        foreach (FieldInfo lStock in typeof(BaseApplication).Assembly.GetTypes()
-            .Select(t => t.GetField("MenuItemStock", BindingFlags.Static | BindingFlags.NonPublic)).Where(f => f != null))
-        {
-            ((IDictionary)lStock.GetValue(null)).Clear();
-        }
         Engine.StreamingAssetsPath = Data(pData);
         Engine.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
         // the grid lists' pool of items is static, as in the program: a new app in this process starts with none

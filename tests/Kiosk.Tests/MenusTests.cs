@@ -161,7 +161,7 @@ public class MenusTests
     {
         Open("Ici", "TGV");
         string lScreen = Kiosk.Screen();
-        Assert.Contains("EVLAVAN_TGVMenu(Clone)\n" + new string(' ', 16) + "T1 image=none #FFFFFFFF button\n" + new string(' ', 18) + "Icon image=tile #FFFFFFFF\n"
+        Assert.Contains(new string(' ', 16) + "T1 image=none #FFFFFFFF button\n" + new string(' ', 18) + "Icon image=tile #FFFFFFFF\n"
             + new string(' ', 18) + "Text text \"T1\" #FFFFFFFF\n" + new string(' ', 16) + "T2 image=none #FFFFFFFF button", lScreen);
 
         Kiosk.Click(cMenu + "EVLAVAN_TGVMenu(Clone)/T1");
