@@ -84,9 +84,12 @@ namespace SimpleJSON
 
         public string Value { get { return mValue; } }
 
+        /// <summary>
+        /// 0 for an absent or empty value; a text that is no number throws (the callers fall back to a text order).
+        /// </summary>
         public double AsDouble
         {
-            get { return double.TryParse(mValue, NumberStyles.Float, CultureInfo.InvariantCulture, out double lValue) ? lValue : 0; }
+            get { return mValue == "" ? 0 : double.Parse(mValue, NumberStyles.Float, CultureInfo.InvariantCulture); }
         }
 
         public float AsFloat { get { return (float)AsDouble; } }

@@ -47,7 +47,7 @@ public class NavigationTests
     }
 
     [Fact]
-    public void KeyOrderSortsByDurationElseByNumberElseKeepsTheDataOrder()
+    public void KeyOrderSortsByDurationElseByNumberElseByText()
     {
         Kiosk.Start<EVLAVAN_App>("Valley");
         Open("/departement/ete/d");
@@ -55,7 +55,7 @@ public class NavigationTests
         Open("/departement/ete/f");
         Assert.Equal(new[] { "F2", "F1" }, Tiles());  // 9, 10
         Open("/departement/ete/s");
-        Assert.Equal(new[] { "S1", "S2" }, Tiles());  // "b", "a": no number, both read 0
+        Assert.Equal(new[] { "S2", "S1" }, Tiles());  // "a", "b"
         Kiosk.AssertNoErrors();
     }
 
