@@ -276,10 +276,8 @@ public class EVLAVAN_PagedMenu : MonoBehaviour, IMenu<EVLAVAN_PagedMenuStyle, EV
 		switchImage.sprite = style.GetSprite(isInListView ? EVLAVAN_PagedMenuStyle.MosaicImage : EVLAVAN_PagedMenuStyle.ListImage);
 		switchImage.color = style.GetColor(isInListView ? EVLAVAN_PagedMenuStyle.MosaicImageColor : EVLAVAN_PagedMenuStyle.ListImageColor);
 
-		// Switching always returns to the first page, so the branches below only reach the first
-		// one.
-		pageNumber = 0;
-		index = 0;
+		// The new view opens on the page that holds the first item shown.
+		ComputeIndex();
 
 		DestroyItems(0);
 		StartCoroutine(InstantiateItems(isInListView ? listItemCount : mosaicItemCount));
