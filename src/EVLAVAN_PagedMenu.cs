@@ -340,6 +340,8 @@ public class EVLAVAN_PagedMenu : MonoBehaviour, IMenu<EVLAVAN_PagedMenuStyle, EV
 			Destroy(buttons[x]);
 		}
 		buttons.Clear();
+		// The kept first button is cloned again: it must not hand on its selected (disabled) state.
+		buttonPrefab.GetComponent<Button>().interactable = true;
 	}
 
 	/// <summary>

@@ -1,0 +1,161 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The paged, metro and TGV pages of the summer grid, opened as a visitor does: an office, then a tile.
+/// </summary>
+public class PagedMetroTGVMenusTests
+{
+    const string Zone = "EVLAVANCanvas(Clone)/EVLAVANMenuManager/Menu/Tabs/Panel/DynamicZone/ScrollView_DynamicPart/";
+    const string Paged = Zone + "EVLAVAN_PagedMenu(Clone)/";
+    const string Metro = Zone + "EVLAVAN_MetroMenu(Clone)/";
+
+    /// <summary>
+    /// Starts on the test data, chooses an office (which leads to the summer grid) and opens its n-th tile.
+    /// </summary>
+    static void Open(int pTile, string pOffice = "Near")
+    {
+        GridTilePool.Clear();
+        Kiosk.Start<EVLAVAN_App>("Menus6");
+        Kiosk.Click("EVLAVANCanvas(Clone)/EVLAVANMenuManager/Home/FirstMenu/Viewport/Content/" + pOffice);
+        Kiosk.Click(Zone + "EVLAVAN_GridSelectorMenuList(Clone)/EVLAVAN_GridSelectorMenuItem(Clone)#" + pTile);
+    }
+
+    /// <summary>
+    /// The grid's pool of tiles is static: tiles of a previous test's app must not be reused.
+    /// </summary>
+    class GridTilePool : EVLAVAN_GridSelectorMenuList
+    {
+        public static void Clear()
+        {
+            MenuItemStock.Clear();
+        }
+    }
+
+    static string[] PagedItems()
+    {
+        return Engine.Find(Paged + "Grid").GetComponentsInChildren<EVLAVAN_PagedMenuItem>().Select(i => i.CurrentData.Id).ToArray();
+    }
+
+    static string Url()
+    {
+        return BaseApplication.GetInstance().MenuMgr.CurrentUrl;
+    }
+
+    [Fact]
+    public void PagedMenuShowsAPageOfItemsChangesPageAndViewAndOpensAnItem()
+    {
+        Open(1);
+        Assert.Equal(4, PagedItems().Length);
+        // Title and image from the content (the image from the local media cache).
+        Assert.Contains("text \"P0\"", Kiosk.Screen());
+        Assert.Contains("raw=p0.png", Kiosk.Screen());
+        Assert.Equal(3, Engine.Find(Paged + "Pages").transform.childCount);
+
+        Kiosk.Click(Paged + "Pages/Page(Clone)#2");
+        Assert.Equal(new[] { "p8", "p9", "p10" }, PagedItems());
+
+        Kiosk.Click(Paged + "Switch");
+        Assert.Contains("text \"Mosaïque\"", Kiosk.Screen());
+        Assert.True(Engine.Find(Paged + "Grid/EVLAVAN_PagedMenuItem(Clone)/List").activeSelf);
+
+        Kiosk.Click(Paged + "Grid/EVLAVAN_PagedMenuItem(Clone)");
+        Assert.Equal("/departement/ete/paged/p0", Url());
+        Kiosk.AssertNoErrors();
+    }
+
+    [Theory]
+    [InlineData("Near", new[] { "p0", "p1", "p2", "p3" })]
+    [InlineData("Far", new[] { "p10", "p9", "p8", "p7" })]
+    public void PagedMenuListsNearestFirstFromTheChosenOffice(string pOffice, string[] pFirst)
+    {
+        Open(1, pOffice);
+        Assert.Equal(pFirst, PagedItems());
+    }
+
+    [Fact]
+    public void ViewSwitchKeepsThePageOfTheFirstItemShown()
+    {
+        Open(1);
+        Kiosk.Click(Paged + "Switch");
+        Assert.Equal(10, PagedItems().Length);
+        Kiosk.Click(Paged + "Pages/Page(Clone)");
+        Assert.Equal(new[] { "p10" }, PagedItems());
+
+        // p10 is the 11th item: the third mosaic page of 4 (p8 to p10), whose button is selected.
+        Kiosk.Click(Paged + "Switch");
+        Assert.Equal(new[] { "p8", "p9", "p10" }, PagedItems());
+        Assert.False(Engine.Find(Paged + "Pages/Page(Clone)#2").GetComponent<Button>().interactable);
+        Kiosk.Click(Paged + "Pages/Page");
+        Assert.Equal(4, PagedItems().Length);
+    }
+
+    [Fact]
+    public void MetroTilesOpenAndCloseTheirSubmenuAndNavigate()
+    {
+        Open(2);
+        Assert.Contains("text \"A\"", Kiosk.Screen());
+        RectTransform lE = Engine.Find(Metro + "EVLAVAN_MetroMenuItem(Clone)#5").GetComponent<RectTransform>();
+        float lClosedY = lE.localPosition.y;
+
+        // A opens its submenu under itself and the tile below makes room; a second tap closes it.
+        Kiosk.Click(Metro + "EVLAVAN_MetroMenuItem(Clone)");
+        GameObject lSub = Engine.Find(Metro + "EVLAVAN_MetroMenuItem(Clone)/EVLAVAN_MetroSubMenuItem(Clone)");
+        Assert.Contains("text \"A1\"", Kiosk.Screen());
+        Assert.Equal(1f, lSub.GetComponent<Image>().color.a);
+        Assert.True(lE.localPosition.y < lClosedY);
+        Kiosk.Click(Metro + "EVLAVAN_MetroMenuItem(Clone)");
+        Assert.Equal(0f, lSub.GetComponent<Image>().color.a);
+        Assert.False(lSub.GetComponent<Button>().interactable);
+        Assert.Equal(lClosedY, lE.localPosition.y);
+
+        Kiosk.Click(Metro + "EVLAVAN_MetroMenuItem(Clone)");
+        Kiosk.Click(Metro + "EVLAVAN_MetroMenuItem(Clone)/EVLAVAN_MetroSubMenuItem(Clone)");
+        Assert.Equal("/departement/ete/metro/a/a1", Url());
+
+        // A tile without a submenu opens its page.
+        Open(2);
+        Kiosk.Click(Metro + "EVLAVAN_MetroMenuItem(Clone)#2");
+        Assert.Equal("/departement/ete/metro/b", Url());
+        Kiosk.AssertNoErrors();
+    }
+
+    [Fact]
+    public void MetroGridPlacesLongTilesForTheRicherItemsAndFillsRowsFirst()
+    {
+        Open(2);
+        RectTransform[] lTiles = Engine.Find(Zone + "EVLAVAN_MetroMenu(Clone)").GetComponentsInChildren<EVLAVAN_MetroMenuItem>().Select(t => t.RectTr).ToArray();
+        float lStep = (lTiles[0].sizeDelta.x + 10) / 4;
+
+        // a, c, e have children (more than the average): 4 x 2 cells; b and d: 2 x 2. 12 columns.
+        (int, int, int, int)[] lCells = lTiles.Select(t => (Mathf.RoundToInt((t.localPosition.x - 10) / lStep), Mathf.RoundToInt(-(t.localPosition.y + 10) / lStep),
+            Mathf.RoundToInt((t.sizeDelta.x + 10) / lStep), Mathf.RoundToInt((t.sizeDelta.y + 10) / lStep))).ToArray();
+        Assert.Equal(new[] { (0, 0, 4, 2), (4, 0, 2, 2), (6, 0, 4, 2), (10, 0, 2, 2), (0, 2, 4, 2) }, lCells);
+    }
+
+    [Fact]
+    public void TGVMenuShowsItsItemsAndOpensOne()
+    {
+        Open(3);
+        Assert.Contains("text \"T1\"", Kiosk.Screen());
+        Kiosk.Click(Zone + "EVLAVAN_TGVMenu(Clone)/T2");
+        Assert.Equal("/departement/ete/tgv/t2", Url());
+        Kiosk.AssertNoErrors();
+    }
+
+    [Fact]
+    public void TGVSizesShrinkUntilEveryItemFits()
+    {
+        // Two items of 3 x 3 cells do not fit the 5 x 4 grid: both shrink to 2 x 2 (cells of 180, spacing 5, padding 20).
+        Open(3);
+        RectTransform lT1 = Engine.Find(Zone + "EVLAVAN_TGVMenu(Clone)/T1").GetComponent<RectTransform>();
+        RectTransform lT2 = Engine.Find(Zone + "EVLAVAN_TGVMenu(Clone)/T2").GetComponent<RectTransform>();
+        Assert.Equal(new Vector2(365, 365), lT1.sizeDelta);
+        Assert.Equal(new Vector2(365, 365), lT2.sizeDelta);
+        Assert.Equal(new Vector2(20, -20), (Vector2)lT1.anchoredPosition3D);
+        Assert.Equal(new Vector2(390, -20), (Vector2)lT2.anchoredPosition3D);
+    }
+}
