@@ -18,21 +18,9 @@ public class PagedMetroTGVMenusTests
     /// </summary>
     static void Open(int pTile, string pOffice = "Near")
     {
-        GridTilePool.Clear();
         Kiosk.Start<EVLAVAN_App>("Menus6");
         Kiosk.Click("EVLAVANCanvas(Clone)/EVLAVANMenuManager/Home/FirstMenu/Viewport/Content/" + pOffice);
         Kiosk.Click(Zone + "EVLAVAN_GridSelectorMenuList(Clone)/EVLAVAN_GridSelectorMenuItem(Clone)#" + pTile);
-    }
-
-    /// <summary>
-    /// The grid's pool of tiles is static: tiles of a previous test's app must not be reused.
-    /// </summary>
-    class GridTilePool : EVLAVAN_GridSelectorMenuList
-    {
-        public static void Clear()
-        {
-            MenuItemStock.Clear();
-        }
     }
 
     static string[] PagedItems()
