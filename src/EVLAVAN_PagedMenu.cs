@@ -276,7 +276,7 @@ public class EVLAVAN_PagedMenu : MonoBehaviour, IMenu<EVLAVAN_PagedMenuStyle, EV
 		switchImage.sprite = style.GetSprite(isInListView ? EVLAVAN_PagedMenuStyle.MosaicImage : EVLAVAN_PagedMenuStyle.ListImage);
 		switchImage.color = style.GetColor(isInListView ? EVLAVAN_PagedMenuStyle.MosaicImageColor : EVLAVAN_PagedMenuStyle.ListImageColor);
 
-		// La page de l'autre vue est celle qui contient le premier élément de la page en cours.
+		// The new view opens on the page that holds the first item shown.
 		ComputeIndex();
 
 		DestroyItems(0);
@@ -340,6 +340,8 @@ public class EVLAVAN_PagedMenu : MonoBehaviour, IMenu<EVLAVAN_PagedMenuStyle, EV
 			Destroy(buttons[x]);
 		}
 		buttons.Clear();
+		// The kept first button is cloned again: it must not hand on its selected (disabled) state.
+		buttonPrefab.GetComponent<Button>().interactable = true;
 	}
 
 	/// <summary>
