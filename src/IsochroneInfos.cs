@@ -1111,6 +1111,8 @@ public sealed class IsochroneInfos
     /// steps belong to it.
     /// </summary>
     public static void UpdateRoute(SimpleJSON.JSONNode RouteList, IsochroneInfos.TypeTransport type) {
+        // New route ends: earlier nearest lookups must be made again.
+        noCalculs.Clear();
         GPSCoords gPSCoords = GetWGSYAH();
         var feature = RouteList[cfeatures][0];
         SimpleJSON.JSONNode coordinates = feature["geometry"]["coordinates"];
@@ -1262,8 +1264,8 @@ public sealed class IsochroneInfos
     #endregion Routes
     #region Utils
     /// <summary>
-    /// Memoizes the nearest stored key for each queried coordinate, so a query is answered once and
-    /// later calls return the cached key even if isochrones or routes change afterwards. The cache
+    /// Memoizes the nearest stored key for each queried coordinate, until routes are added by
+    /// UpdateRoute(RouteList, type). The cache
     /// is shared by both modes: a coordinate first resolved against route starts is returned as-is
     /// when later asked against isochrone centers, and the reverse.
     /// </summary>

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Net.Http;
 using System.Threading.Tasks;
 using SimpleJSON;
@@ -9,15 +10,71 @@ using UnityEngine;
 /// <summary>
 /// Temps de trajet : les zones isochrones autour de la borne et les itinéraires, demandés au serveur
 /// d'itinéraires de la configuration (API OpenRouteService, réponses GeoJSON).
+/// Au démarrage, lit le cache binaire des données persistantes ; sans cache lisible, lit les fichiers de
+/// StreamingAssets/Distances (iso_{profil}_{distance|time}.json : zones autour de la borne ;
+/// route_{profil}.json : un trajet par les lieux, ses étapes deux à deux) puis écrit le cache.
 /// </summary>
-public class IsochroneModule : MonoBehaviour
+public class IsochroneModule : MonoBehaviour, IModule
 {
+    private const string cIsoCache = "isochrones.bin";
+    private const string cRouteCache = "routes.bin";
     private static readonly HttpClient mClient = new HttpClient();
+    private static readonly IsochroneInfos.TypeTransport[] mTypes = { IsochroneInfos.TypeTransport.Car, IsochroneInfos.TypeTransport.Cycle, IsochroneInfos.TypeTransport.Walk };
 
     /// <summary>
     /// Vrai quand le dernier cache binaire lu l'a été en entier.
     /// </summary>
     public static bool status;
+
+    public IEnumerator Setup(Style pStyle, List<DataNode> pNode = null)
+    {
+        string lIsoCache = Path.Combine(Application.persistentDataPath, cIsoCache);
+        string lRouteCache = Path.Combine(Application.persistentDataPath, cRouteCache);
+        status = false;
+        if (File.Exists(lIsoCache) && File.Exists(lRouteCache))
+        {
+            // Les routes d'abord : status n'est vrai que si les deux lectures vont au bout
+            yield return StartCoroutine(BinaryHandler.GetRouteInfoFromBytes(lRouteCache));
+            yield return StartCoroutine(BinaryHandler.GetISOInfoFromBytes(lIsoCache));
+        }
+        if (status)
+        {
+            yield break;
+        }
+        string lFolder = Path.Combine(Application.streamingAssetsPath, "Distances");
+        foreach (IsochroneInfos.TypeTransport lType in mTypes)
+        {
+            foreach (bool lTime in new[] { false, true })
+            {
+                string lIsoFile = Path.Combine(lFolder, "iso_" + Profile(lType) + (lTime ? "_time.json" : "_distance.json"));
+                if (File.Exists(lIsoFile))
+                {
+                    IsochroneInfos.UpdateIso(ConfigurationManager.TabCoord, JSON.Parse(File.ReadAllText(lIsoFile)), lType, lTime);
+                }
+            }
+            string lRouteFile = Path.Combine(lFolder, "route_" + Profile(lType) + ".json");
+            if (File.Exists(lRouteFile))
+            {
+                IsochroneInfos.UpdateRoute(JSON.Parse(File.ReadAllText(lRouteFile)), lType);
+            }
+        }
+        yield return StartCoroutine(IsochroneInfos.OrderIsochrones());
+        BinaryHandler.writeIsoInfo(lIsoCache, IsochroneInfos.GetAllIso());
+        BinaryHandler.writeRouteInfo(lRouteCache, IsochroneInfos.GetAllRoutes());
+    }
+
+    public bool SetMode(int pMode)
+    {
+        return false;
+    }
+
+    public void UpdateModule()
+    {
+    }
+
+    public void UpdateLanguage()
+    {
+    }
 
     /// <summary>
     /// Demande l'itinéraire de pFrom à pTo (mètres Lambert-93) et le range avec les autres.
@@ -38,7 +95,8 @@ public class IsochroneModule : MonoBehaviour
             Debug.LogError("Route download failed: " + lRequest.Exception.InnerException.Message);
             yield break;
         }
-        IsochroneInfos.UpdateRoute(lFrom, lTo, JSON.Parse(lRequest.Result), pType);
+        // Réponse d'un trajet à deux étapes : rangée par ses points de passage, comme les fichiers
+        IsochroneInfos.UpdateRoute(JSON.Parse(lRequest.Result), pType);
     }
 
     /// <summary>
