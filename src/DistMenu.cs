@@ -25,6 +25,7 @@ public class DistMenu : MonoBehaviour, IMenu<DistMenuStyle, DistMenuData>
     public void Init(DataNode pData, Transform pParent, Style pStyle)
     {
         RectTr = transform.GetComponent<RectTransform>();
+        RectTr.SetParent(pParent, false);
         CurrentData = pData;
         currentStyle = pStyle;
         Fiche = transform.GetComponent<RectTransform>();

@@ -38,7 +38,7 @@ public class IsochroneListMenu : SimpleListMenu
                 // Every virtual id ends with the band count rather than the loop index, so all
                 // bands of one menu share the same id.
                 string vId = "vp_" + CurrentData.Id + virtualParents.Length;
-                SimpleJSON.JSONNode vn = SimpleJSON.JSON.Parse(string.Format(vNode, vId, key.Key, CurrentData.Behaviour.MainStyle.GetString(IsoListMenuData.Ref)));
+                SimpleJSON.JSONNode vn = SimpleJSON.JSON.Parse(string.Format(vNode, vId, key.Key, CurrentData.Behaviour.MainStyle.GetString(IsoListMenuData.Ref), key.Value[0].Behaviour.MenuItemTemplate));
                 virtualParents[compt] = new DataNode(vId, CurrentData.Url, vn, key.Key);
                 mCurrentItems.Add(CreateItem(virtualParents[compt]));
                 compt++;
@@ -209,9 +209,9 @@ public class IsochroneListMenu : SimpleListMenu
     }
 
     /// <summary>
-    /// Braces are doubled for string.Format; {0} id, {1} name, {2} style.
+    /// Braces are doubled for string.Format; {0} id, {1} name, {2} style, {3} the item template of the band's places.
     /// </summary>
-    private string vNode = "{{ \"id\": \"{0}\", \"nom\": \"{1}\", \"behaviour\": {{ \"main\": {{  \"template\": \"SimpleListMenu\",  \"style\": \"{2}\"}},  \"breadcrumb\": {{  \"template\": \"SimpleBreadcrumb\",  \"style\": \"{2}\"}}, }}}}";
+    private string vNode = "{{ \"id\": \"{0}\", \"nom\": \"{1}\", \"behaviour\": {{ \"main\": {{  \"template\": \"SimpleListMenu\",  \"style\": \"{2}\"}},  \"menuitem\": {{  \"template\": \"{3}\"}},  \"breadcrumb\": {{  \"template\": \"SimpleBreadcrumb\",  \"style\": \"{2}\"}}, }}}}";
 
     GameObject CreateList(string listName)
     {
