@@ -14,11 +14,14 @@ public static class Kiosk
         return Path.Combine(System.AppContext.BaseDirectory, "Data", pName);
     }
 
-    public static T Start<T>(string pData) where T : BaseApplication
+    /// <summary>
+    /// pData: a folder name under Data, or a full path; pPersistent: the persistent data of an earlier run, else a new folder.
+    /// </summary>
+    public static T Start<T>(string pData, string pPersistent = null) where T : BaseApplication
     {
         Engine.Reset();
         Engine.StreamingAssetsPath = Data(pData);
-        Engine.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
+        Engine.PersistentDataPath = pPersistent ?? Directory.CreateTempSubdirectory().FullName;
         T lApp = new GameObject(typeof(T).Name).AddComponent<T>();
         Engine.Run(1f);
         return lApp;

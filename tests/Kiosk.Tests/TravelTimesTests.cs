@@ -1,0 +1,177 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using GMaps;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+/// <summary>
+/// Travel times and routes: the isochrone module and its cache, the itinerary page, the travel-time list,
+/// Voyage against the routing server stand-in; the rules they rest on.
+/// </summary>
+public class TravelTimesTests
+{
+    const string cOffices = "EVLAVANCanvas(Clone)/EVLAVANMenuManager/Home/FirstMenu/Viewport/Content/";
+    const string cPage = "EVLAVANCanvas(Clone)/EVLAVANMenuManager/Menu/Tabs/Panel/DynamicZone/ScrollView_DynamicPart/";
+    const string cList = cPage + "IsochroneListMenu(Clone)/";
+    static readonly GPSCoords cKiosk = new GPSCoords(999760, 6543350);
+    static readonly GPSCoords cPont = new GPSCoords(1000900, 6544300);
+
+    // From the office to the travel-time page, as a finger goes
+    static void OpenTravelTimes()
+    {
+        Kiosk.Start<EVLAVAN_App>("Isochrones");
+        Kiosk.Click(cOffices + "Office");
+    }
+
+    [Fact]
+    public void StartLoadsZonesAndRoutesAndTheNextRunReadsThemFromTheCache()
+    {
+        Kiosk.Start<EVLAVAN_App>("Isochrones");
+        Assert.False(IsochroneModule.status);
+        IsochroneInfos.Route lRoute = IsochroneInfos.GetRoute(cPont);
+        Assert.Equal(3, lRoute.getSteps(IsochroneInfos.TypeTransport.Walk).Count);
+        Assert.Equal(5, IsochroneInfos.GetIso(cKiosk).maxDist_CarKm);
+
+        Kiosk.Start<EVLAVAN_App>("Isochrones", Application.persistentDataPath);
+        Assert.True(IsochroneModule.status);
+        IsochroneInfos.Route lRead = IsochroneInfos.GetRoute(cPont);
+        Assert.NotSame(lRoute, lRead);
+        Assert.Equal(lRoute.Car_Dist, lRead.Car_Dist);
+        Assert.Equal(lRoute.getSteps(IsochroneInfos.TypeTransport.Walk).Select(s => s.instruction), lRead.getSteps(IsochroneInfos.TypeTransport.Walk).Select(s => s.instruction));
+        Assert.Equal(5, IsochroneInfos.GetIso(cKiosk).maxDist_CarKm);
+        Kiosk.AssertNoErrors();
+    }
+
+    [Fact]
+    public void TheItineraryPageListsATransportPerRouteAndATapShowsItsStepsAndTrack()
+    {
+        OpenTravelTimes();
+        Kiosk.Click(cList + "ParentList/A moins de 2km en voiture");
+        Kiosk.Click(cList + "childrenList/Le pont");
+        string lScreen = Kiosk.Screen();
+        Assert.Contains("Name text \"Voiture\"", lScreen);
+        Assert.Contains("Name text \"Vélo\"", lScreen);
+        Assert.Contains("Name text \"À pied\"", lScreen);
+        Assert.Contains("Text text \"1 rue du Pont\"", lScreen);
+        Assert.DoesNotContain("Instruction", lScreen);
+
+        Kiosk.Click(cPage + "DistMenu(Clone)/Corps/transport(Clone)");
+        lScreen = Kiosk.Screen();
+        Assert.Contains("Instruction text \"Head east\"", lScreen);
+        Assert.Contains("Instruction text \"Arrive at your destination\"", lScreen);
+        TrackModule lTracks;
+        BaseApplication.GetModule(out lTracks);
+        Assert.Contains(lTracks.mAllTracks, t => t.Key.Id == "pont_Route" && t.Value.activeSelf);
+        Kiosk.AssertNoErrors();
+    }
+
+    [Fact]
+    public void TheTravelTimePageGroupsPlacesInCarBandsAndATapListsABand()
+    {
+        OpenTravelTimes();
+        string lScreen = Kiosk.Screen();
+        Assert.Contains("Text text \"A moins de 2km en voiture\"", lScreen);
+        Assert.Contains("Text text \"A moins de 5km en voiture\"", lScreen);
+        Assert.Contains("Text text \"A plus de 5km en voiture\"", lScreen);
+        Assert.DoesNotContain("La gare", lScreen);
+
+        Kiosk.Click(cList + "ParentList/A moins de 5km en voiture");
+        lScreen = Kiosk.Screen();
+        Assert.Contains("Text text \"La gare\"", lScreen);
+        Assert.DoesNotContain("Le pont", lScreen);
+        Assert.DoesNotContain("en voiture", lScreen);
+        Kiosk.AssertNoErrors();
+    }
+
+    [Fact]
+    public void VoyageFetchesTheMissingLegsFromTheRoutingServer()
+    {
+        Kiosk.Start<EVLAVAN_App>("Isochrones");
+        // Beyond every stored place: no leg of this tour is known yet
+        GPSCoords lA = new GPSCoords(1012000, 6552000);
+        GPSCoords lB = new GPSCoords(1015000, 6553000);
+        Assert.Null(IsochroneInfos.GetRoute(lA, lB));
+        bool lDone = false;
+        IEnumerator Travel()
+        {
+            yield return IsochroneInfos.Voyage(new List<GPSCoords> { lA, lB, lA }, IsochroneInfos.TypeTransport.Car);
+            lDone = true;
+        }
+        using (new RoutingServer(8765))
+        {
+            CoroutineObject.GetInstance().StartCoroutine(Travel());
+            for (int i = 0; i < 1000 && !lDone; i++)
+            {
+                Engine.Frame();
+                Thread.Sleep(5);
+            }
+        }
+        Assert.True(lDone);
+        // A grid route: 3 km east then 1 km north (a little less on the local flat Earth of the stand-in)
+        Assert.InRange(IsochroneInfos.GetRoute(lA, lB).Car_Dist, 3800, 4000);
+        Assert.InRange(IsochroneInfos.GetRoute(lB, lA).Car_Dist, 3800, 4000);
+        Assert.Equal(3, IsochroneInfos.GetRoute(lB, lA).getSteps(IsochroneInfos.TypeTransport.Car).Count);
+        Kiosk.AssertNoErrors();
+    }
+
+    [Fact]
+    public void APlaceFallsInTheSmallestZoneThatHoldsIt()
+    {
+        Kiosk.Start<EVLAVAN_App>("Isochrones");
+        IsochroneModule lModule;
+        BaseApplication.GetModule(out lModule);
+        List<DataNode> lPlaces = DataManager.GetInstance().GetNode("/departement/ete").Children;
+        Assert.Equal(new[] { 2000, 5000, -1 }, lPlaces.Select(n => lModule.GetSmallestZoneValue(n, ORS.IsochroneRangeType.Distance, ORS.TransportProfile.DrivingCar)));
+    }
+
+    [Fact]
+    public void LookupsTakeTheNearestStoredPlace()
+    {
+        Kiosk.Start<EVLAVAN_App>("Isochrones");
+        IsochroneInfos.Route lPont = IsochroneInfos.GetRoute(cPont);
+        Assert.Same(lPont, IsochroneInfos.GetRoute(new GPSCoords(1000950, 6544250)));
+        Assert.NotSame(lPont, IsochroneInfos.GetRoute(new GPSCoords(1002800, 6545200)));
+        Assert.Same(IsochroneInfos.GetIso(cKiosk), IsochroneInfos.GetIso(new GPSCoords(999700, 6543400)));
+    }
+
+    [Theory]
+    [InlineData("fr", "A moins de 2km à vélo", "A plus de 5km en voiture")]
+    [InlineData("en", "Less than 2km by bike", "More than 5km by car")]
+    [InlineData("es", "Menos de 2km a bicicleta", "Más de 5km en coche")]
+    public void BandLabelsSpeakTheKioskLanguage(string pLanguage, string pNear, string pFar)
+    {
+        string lData = Directory.CreateTempSubdirectory().FullName;
+        foreach (string lFile in Directory.GetFiles(Kiosk.Data("Isochrones"), "*", SearchOption.AllDirectories))
+        {
+            string lCopy = Path.Combine(lData, Path.GetRelativePath(Kiosk.Data("Isochrones"), lFile));
+            Directory.CreateDirectory(Path.GetDirectoryName(lCopy));
+            File.WriteAllText(lCopy, File.ReadAllText(lFile).Replace("\"language\": \"fr\"", "\"language\": \"" + pLanguage + "\""));
+        }
+        Kiosk.Start<EVLAVAN_App>(lData);
+        IsochroneInfos.Isochrone lIso = IsochroneInfos.GetIso(cKiosk);
+        Assert.Equal(pNear, lIso.ToString(IsochroneInfos.TypeTransport.Cycle, 2000));
+        // Outside every zone: beyond the largest zone
+        Assert.Equal(pFar, lIso.ToString(IsochroneInfos.TypeTransport.Car, -1));
+    }
+
+    [Fact]
+    public void Lambert93AndWgs84ConvertBothWays()
+    {
+        // The projection's origin: 3°E, 46.5°N is (700000, 6600000)
+        GPSCoords lOrigin = Conversion.Lambert93ToWGS84(new GPSCoords(700000, 6600000));
+        Assert.Equal(3, lOrigin.lon, 5);
+        Assert.Equal(46.5, lOrigin.lat, 5);
+        GPSCoords lBack = Conversion.WGS84ToLambert93(3, 46.5);
+        Assert.Equal(700000, lBack.longitude, 0);
+        Assert.Equal(6600000, lBack.latitude, 0);
+
+        GPSCoords lKiosk = Conversion.Lambert93ToWGS84(cKiosk);
+        GPSCoords lAgain = Conversion.WGS84ToLambert93(lKiosk.lon, lKiosk.lat);
+        Assert.InRange(lAgain.longitude - cKiosk.longitude, -1, 1);
+        Assert.InRange(lAgain.latitude - cKiosk.latitude, -1, 1);
+    }
+}
