@@ -48,8 +48,7 @@ namespace Helios.Client.Isochrone
         protected virtual IMenu<InfosEnum, InfosEnum> CreateItem(DataNode pNode)
         {
             string lTemplate = pNode.Behaviour.MenuItemTemplate;
-            // La réserve survit à la scène : un élément détruit avec elle n'est plus libre
-            IMenu<InfosEnum, InfosEnum> lItem = GetStock(lTemplate).Find(i => i.CurrentData == null && (MonoBehaviour)i != null);
+            IMenu<InfosEnum, InfosEnum> lItem = GetStock(lTemplate).Find(i => i.CurrentData == null);
             if (lItem == null)
             {
                 GameObject lObj;

@@ -24,8 +24,11 @@ public static class Kiosk
         Engine.Reset();
         Engine.StreamingAssetsPath = Data(pData);
         Engine.PersistentDataPath = pPersistent ?? Directory.CreateTempSubdirectory().FullName;
-        // the grid lists' pool of items is static, as in the program: a new app in this process starts with none
-        ((IDictionary)typeof(EVLAVAN_GridSelectorMenuList).GetField("MenuItemStock", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+        // the lists' pools of items are static, as in the program: a new app in this process starts with none
+        foreach (System.Type lList in new[] { typeof(EVLAVAN_GridSelectorMenuList), typeof(EVLAVAN_TGVMenu), typeof(Helios.Client.Isochrone.SimpleListMenu) })
+        {
+            ((IDictionary)lList.GetField("MenuItemStock", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+        }
         T lApp = new GameObject(typeof(T).Name).AddComponent<T>();
         Engine.Run(1f);
         return lApp;

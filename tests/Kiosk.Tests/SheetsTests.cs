@@ -16,8 +16,6 @@ public class SheetsTests
     // Ouvre l'application, choisit l'office puis l'élément de la grille d'été de ce nom
     static void Open(string pName)
     {
-        // La réserve d'éléments de grille est statique : elle survivrait au redémarrage du moteur entre deux tests
-        ((System.Collections.IDictionary)typeof(EVLAVAN_GridSelectorMenuList).GetField("MenuItemStock", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
         Kiosk.Start<EVLAVAN_App>("Sheets");
         Kiosk.Click("EVLAVANCanvas(Clone)/EVLAVANMenuManager/Home/FirstMenu/Viewport/Content/Office");
         Text lText = Engine.Find(cMenu + "EVLAVAN_GridSelectorMenuList(Clone)").GetComponentsInChildren<Text>().First(t => t.text == pName);
