@@ -80,6 +80,19 @@ public class SheetsTests
     }
 
     [Fact]
+    public void PointsOfInterestSheetListsItsPointsAndOpensOne()
+    {
+        Open("La boucle");
+        Engine.Run(1f);
+        GameObject lItem = Engine.Find(cMenu + "FicheCircuit(Clone)/POIContent/EVLAVAN_GridSelectorMenuItem(Clone)");
+        Assert.Contains("\"Le four\"", ScreenText.Print(lItem));
+        Assert.True(Finger.Click(lItem));
+        Engine.Run(1f);
+        Assert.Contains("Navigating to : /departement/ete/boucle/four", Engine.Logs);
+        Kiosk.AssertNoErrors();
+    }
+
+    [Fact]
     public void CircuitSheetHasTabsAndDirections()
     {
         Open("Le tour");
