@@ -10,11 +10,6 @@ public class Display3DManager
     private readonly Dictionary<string, List<DataNode>> mGroups = new Dictionary<string, List<DataNode>>();
     private readonly HashSet<DataNode> mShown = new HashSet<DataNode>();
 
-    /// <summary>
-    /// Les noeuds dont l'objet de carte est affiché.
-    /// </summary>
-    public IEnumerable<DataNode> Shown { get { return mShown; } }
-
     public void AddGroup(string pGroup, List<DataNode> pNodes)
     {
         mGroups[pGroup] = new List<DataNode>(pNodes);
