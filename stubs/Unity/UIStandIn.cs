@@ -62,7 +62,7 @@ namespace UnityEngine.StandIn
     }
 
     /// The screen as text: one line per active GameObject under a root, indented by depth, with its visible UI.
-    /// E.g. `  Play image=PlayIcon #FFFFFFFF button` or `  Title text "Hello" #323232FF`; "(off-screen)" after the name of an object wholly outside the canvas.
+    /// E.g. `  Play image=PlayIcon #FFFFFFFF button` or `  Title text "Hello" #323232FF`; "(off-screen)" after the name of an object of some size wholly outside the canvas.
     public static class ScreenText
     {
         public static string Print(GameObject root)
@@ -86,7 +86,7 @@ namespace UnityEngine.StandIn
             var go = t.gameObject;
             sb.Append(' ', depth * 2).Append(go.name);
             var box = Box(t);
-            if (box != null && screen != null && (box[2] <= screen[0] || box[0] >= screen[2] || box[3] <= screen[1] || box[1] >= screen[3]))
+            if (box != null && screen != null && box[2] > box[0] && box[3] > box[1] && (box[2] <= screen[0] || box[0] >= screen[2] || box[3] <= screen[1] || box[1] >= screen[3]))
                 sb.Append(" (off-screen)");
             var img = go.GetComponent<Image>();
             if (img != null) Graphic(sb.Append(" image=").Append(img.sprite != null ? img.sprite.name : "none"), img);
