@@ -94,10 +94,7 @@ public class Style
     /// </summary>
     public Color32 GetColor(InfosEnum pKey)
     {
-        string lHex = (GetString(pKey) ?? "#FFFFFF").TrimStart('#');
-        byte lAlpha = lHex.Length >= 8 ? byte.Parse(lHex.Substring(6, 2), NumberStyles.HexNumber) : (byte)255;
-        return new Color32(byte.Parse(lHex.Substring(0, 2), NumberStyles.HexNumber), byte.Parse(lHex.Substring(2, 2), NumberStyles.HexNumber),
-            byte.Parse(lHex.Substring(4, 2), NumberStyles.HexNumber), lAlpha);
+        return Utils.Str2Color(GetString(pKey));
     }
 
     /// <summary>
