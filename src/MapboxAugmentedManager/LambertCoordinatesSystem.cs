@@ -4,29 +4,21 @@ namespace MapboxAugmentedManager
 {
     /// <summary>
     /// Monde 3D centré sur un point de référence : x = est, z = nord, y = altitude, en Scale unités par mètre.
-    /// Sans référence (0, 0), le premier point converti en devient une.
     /// </summary>
     public class LambertCoordinatesSystem : ICoordinatesSystem
     {
-        private GPSCoords mOrigin;
-        private bool mHasOrigin;
+        private readonly GPSCoords mOrigin;
 
         public float Scale { get; private set; }
 
         public LambertCoordinatesSystem(GPSCoords pOrigin, float pScale)
         {
             mOrigin = pOrigin;
-            mHasOrigin = pOrigin.longitude != 0 || pOrigin.latitude != 0;
             Scale = pScale;
         }
 
         public Vector3 GPSToWorld(GPSCoords pCoords)
         {
-            if (!mHasOrigin)
-            {
-                mOrigin = new GPSCoords(pCoords.longitude, pCoords.latitude);
-                mHasOrigin = true;
-            }
             // Différence en double : les mètres Lambert dépassent la précision utile d'un float
             return new Vector3((float)(((double)pCoords.longitude - mOrigin.longitude) * Scale), pCoords.altitude * Scale,
                 (float)(((double)pCoords.latitude - mOrigin.latitude) * Scale));
