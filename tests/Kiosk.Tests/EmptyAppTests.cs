@@ -10,9 +10,7 @@ public class EmptyAppTests
     [Fact]
     public void StartsWithItsCanvasAndLogsNavigation()
     {
-        Engine.Reset();
-        EmptyApp lApp = new GameObject("App").AddComponent<EmptyApp>();
-        Engine.Frame();
+        EmptyApp lApp = Kiosk.Start<EmptyApp>("NoOffices");
 
         Canvas lCanvas = BaseApplication.GetInstance().MainCanvas;
         Assert.Equal("Empty", lCanvas.name);

@@ -87,8 +87,10 @@ public class SheetsTests
         GameObject lItem = Engine.Find(cMenu + "FicheCircuit(Clone)/POIContent/EVLAVAN_GridSelectorMenuItem(Clone)");
         Assert.Contains("\"Le four\"", ScreenText.Print(lItem));
         Assert.True(Finger.Click(lItem));
-        Engine.Run(1f);
-        Assert.Contains("Navigating to : /departement/ete/boucle/four", Engine.Logs);
+        Engine.Run(3f);
+        // La vue 3D se place au-dessus du four
+        MapObject lFour = DataManager.GetInstance().GetNode("/departement/ete/boucle/four").MapObject;
+        Assert.Equal(lFour.GetCamPositionToViewObject(), BaseApplication.GetInstance().CameraMgr.GetPos());
         Kiosk.AssertNoErrors();
     }
 

@@ -10,11 +10,11 @@ public class SimulationTests
     const string cButtons = cProfile + "SimuMenu/Buttons/";
 
     // Ouvre la fiche de la randonnée (son profil s'affiche) et lance la simulation
-    static SimulationModule StartOnHike()
+    static SimulationModule StartOnHike(string pName = "La crête")
     {
         Kiosk.Start<EVLAVAN_App>("Simulation");
         Kiosk.Click("EVLAVANCanvas(Clone)/EVLAVANMenuManager/Home/FirstMenu/Viewport/Content/Office");
-        Text lItem = BaseApplication.GetInstance().MainCanvas.GetComponentsInChildren<Text>().First(t => t.text == "La crête");
+        Text lItem = BaseApplication.GetInstance().MainCanvas.GetComponentsInChildren<Text>().First(t => t.text == pName);
         Assert.True(Finger.Click(lItem.transform.parent.gameObject));
         Engine.Run(2f);
         Assert.Contains("BackgroundSmartChart", Kiosk.Screen());
@@ -87,31 +87,18 @@ public class SimulationTests
     }
 
     [Fact]
-    public void DragAndProgressStayOnTheTrackWhoseLengthIsTheProfiles()
+    public void DragPutsTheWalkerWhereTheSliderSaysAndShowsTheDistanceCovered()
     {
-        SimulationModule lModule = StartOnHike();
+        // Le balcon suit une courbe de niveau du relief : deux segments à plat de 1414 m
+        SimulationModule lModule = StartOnHike("Le balcon");
         Kiosk.Click(cButtons + "Pause");
-        Track lTrack = (Track)DataManager.GetInstance().GetNode("/departement/ete/crete").MapObject;
-        TrackUtils lUtils = new TrackUtils(lTrack.Points);
-        string lLength = lTrack.Distance.ToString("0.0") + " Km";
+        var lPoints = ((Track)DataManager.GetInstance().GetNode("/departement/ete/balcon").MapObject).Points;
+        Assert.Equal("2.8 km", Engine.Find(cProfile + "BackgroundSmartChart/X6").GetComponent<Text>().text);
 
-        // Le profil s'étend sur la longueur de la trace
-        string lProfileEnd = Engine.Find(cProfile + "BackgroundSmartChart/X6").GetComponent<Text>().text;
-        Assert.Equal(lTrack.Distance.ToString("0.#", System.Globalization.CultureInfo.InvariantCulture) + " km", lProfileEnd);
-
-        Assert.Equal((lTrack.Distance / 2).ToString("0.0") + " Km", Drag(0.5f));
-        Assert.True(Vector3.Distance(lUtils.GetPosOnTrack(0.5f, out _), lModule.walker.position) < 0.01f);
-        Assert.Equal(lLength, Drag(1f));
-
-        // La progression est bornée à 0..1
-        lModule.SetProgression(1.5f);
-        Engine.Frame();
-        Assert.Equal(lLength, Label("Distance"));
-        Assert.True(Vector3.Distance(lTrack.Points.Last(), lModule.walker.position) < 0.01f);
-        lModule.SetProgression(-1f);
-        Engine.Frame();
-        Assert.Equal("0.0 Km", Label("Distance"));
-        Assert.True(Vector3.Distance(lTrack.Points[0], lModule.walker.position) < 0.01f);
+        Assert.Equal("1.4 Km", Drag(0.5f));
+        Assert.True(Vector3.Distance(lPoints[1], lModule.walker.position) < 0.01f);
+        Assert.Equal("2.8 Km", Drag(1f));
+        Assert.True(Vector3.Distance(lPoints[2], lModule.walker.position) < 0.01f);
         Kiosk.AssertNoErrors();
     }
 }

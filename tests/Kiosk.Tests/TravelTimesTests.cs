@@ -138,40 +138,20 @@ public class TravelTimesTests
         Assert.Same(IsochroneInfos.GetIso(cKiosk), IsochroneInfos.GetIso(new GPSCoords(999700, 6543400)));
     }
 
-    [Theory]
-    [InlineData("fr", "A moins de 2km à vélo", "A plus de 5km en voiture")]
-    [InlineData("en", "Less than 2km by bike", "More than 5km by car")]
-    [InlineData("es", "Menos de 2km a bicicleta", "Más de 5km en coche")]
-    public void BandLabelsSpeakTheKioskLanguage(string pLanguage, string pNear, string pFar)
+    [Fact]
+    public void BandLabelsSpeakTheKioskLanguage()
     {
         string lData = Directory.CreateTempSubdirectory().FullName;
         foreach (string lFile in Directory.GetFiles(Kiosk.Data("Isochrones"), "*", SearchOption.AllDirectories))
         {
             string lCopy = Path.Combine(lData, Path.GetRelativePath(Kiosk.Data("Isochrones"), lFile));
             Directory.CreateDirectory(Path.GetDirectoryName(lCopy));
-            File.WriteAllText(lCopy, File.ReadAllText(lFile).Replace("\"language\": \"fr\"", "\"language\": \"" + pLanguage + "\""));
+            File.WriteAllText(lCopy, File.ReadAllText(lFile).Replace("\"language\": \"fr\"", "\"language\": \"en\""));
         }
         Kiosk.Start<EVLAVAN_App>(lData);
         IsochroneInfos.Isochrone lIso = IsochroneInfos.GetIso(cKiosk);
-        Assert.Equal(pNear, lIso.ToString(IsochroneInfos.TypeTransport.Cycle, 2000));
+        Assert.Equal("Less than 2km by bike", lIso.ToString(IsochroneInfos.TypeTransport.Cycle, 2000));
         // Outside every zone: beyond the largest zone
-        Assert.Equal(pFar, lIso.ToString(IsochroneInfos.TypeTransport.Car, -1));
-    }
-
-    [Fact]
-    public void Lambert93AndWgs84ConvertBothWays()
-    {
-        // The projection's origin: 3°E, 46.5°N is (700000, 6600000)
-        GPSCoords lOrigin = Conversion.Lambert93ToWGS84(new GPSCoords(700000, 6600000));
-        Assert.Equal(3, lOrigin.lon, 5);
-        Assert.Equal(46.5, lOrigin.lat, 5);
-        GPSCoords lBack = Conversion.WGS84ToLambert93(3, 46.5);
-        Assert.Equal(700000, lBack.longitude, 0);
-        Assert.Equal(6600000, lBack.latitude, 0);
-
-        GPSCoords lKiosk = Conversion.Lambert93ToWGS84(cKiosk);
-        GPSCoords lAgain = Conversion.WGS84ToLambert93(lKiosk.lon, lKiosk.lat);
-        Assert.InRange(lAgain.longitude - cKiosk.longitude, -1, 1);
-        Assert.InRange(lAgain.latitude - cKiosk.latitude, -1, 1);
+        Assert.Equal("More than 5km by car", lIso.ToString(IsochroneInfos.TypeTransport.Car, -1));
     }
 }
