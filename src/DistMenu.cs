@@ -137,7 +137,7 @@ public class DistMenu : MonoBehaviour, IMenu<DistMenuStyle, DistMenuData>
         var coords = CurrentData.Behaviour.WorldNode["coordinates"];
         if (coords != null)
         {
-            (double lon, double lat) = Conversion.Lambert93ToWGS84(new GPSCoords(coords[0].AsFloat, coords[1].AsFloat));
+            (double lon, double lat) = Conversion.Lambert93ToWGS84(PointCoord);
             string geo = "geo:";
 
             string URL = geo + string.Format("{0:0.000000}", lat).Replace(',', '.') + "," + string.Format("{0:0.000000}", lon).Replace(',', '.');

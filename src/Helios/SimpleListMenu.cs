@@ -53,14 +53,15 @@ namespace Helios.Client.Isochrone
             {
                 GameObject lObj;
                 lItem = (IMenu<InfosEnum, InfosEnum>)Utils.CreateObjectWithInterface(lTemplate, typeof(IMenu<InfosEnum, InfosEnum>), out lObj);
-                IMenu<InfosEnum, InfosEnum> lClicked = lItem;
-                if (lObj.GetComponent<Button>() != null)
-                {
-                    lObj.GetComponent<Button>().onClick.AddListener(() => BaseApplication.GetInstance().MenuMgr.NavigateTo(lClicked.CurrentData));
-                }
                 MenuItemStock[lTemplate].Add(lItem);
             }
             lItem.Init(pNode, RectTr, pNode.Behaviour.MenuItemStyle);
+            // Un élément réutilisé peut garder l'action d'un autre menu : on la remplace par la sienne
+            if (lItem.RectTr.GetComponent<Button>() != null)
+            {
+                lItem.RectTr.GetComponent<Button>().onClick.RemoveAllListeners();
+                lItem.RectTr.GetComponent<Button>().onClick.AddListener(() => BaseApplication.GetInstance().MenuMgr.NavigateTo(pNode));
+            }
             // Placé sous la liste courante, qui peut changer pendant la vie du menu
             lItem.RectTr.SetParent(RectTr);
             lItem.RectTr.localScale = Vector3.one;

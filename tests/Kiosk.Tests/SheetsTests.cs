@@ -24,7 +24,7 @@ public class SheetsTests
     }
 
     // Tape sur un bouton de la fiche, lit le QR code du pop-up ouvert, puis tape sur le pop-up pour le fermer
-    static string OpenAndReadQR(string pButton)
+    internal static string OpenAndReadQR(string pButton)
     {
         Kiosk.Click(cMenu + pButton);
         GameObject lPopup = Engine.Find("EVLAVANCanvas(Clone)/QRPopup(Clone)");

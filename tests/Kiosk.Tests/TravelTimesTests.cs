@@ -70,6 +70,28 @@ public class TravelTimesTests
     }
 
     [Fact]
+    public void APlaceOpensOnASecondVisitAfterLeavingTheBands()
+    {
+        OpenTravelTimes();
+        Kiosk.Click("EVLAVANCanvas(Clone)/EVLAVANMenuManager/Menu/Header/NavigationButtons/BackButton");
+        Kiosk.Click(cOffices + "Office");
+        Kiosk.Click(cList + "ParentList/A moins de 2km en voiture");
+        Kiosk.Click(cList + "childrenList/Le pont");
+        Assert.Contains("Name text \"Voiture\"", Kiosk.Screen());
+        Kiosk.AssertNoErrors();
+    }
+
+    [Fact]
+    public void TheItineraryQRCodeOfALinePlaceIsItsFirstPoint()
+    {
+        OpenTravelTimes();
+        Kiosk.Click(cList + "ParentList/A plus de 5km en voiture");
+        Kiosk.Click(cList + "childrenList/Le col");
+        Assert.Equal("geo:45.953323,6.965074", SheetsTests.OpenAndReadQR("DistMenu(Clone)/Corps/Adresse"));
+        Kiosk.AssertNoErrors();
+    }
+
+    [Fact]
     public void TheTravelTimePageGroupsPlacesInCarBandsAndATapListsABand()
     {
         OpenTravelTimes();
