@@ -37,6 +37,7 @@ namespace UnityEngine.StandIn
     ///             gives the GameObject or the component of the member's type on it;
     ///   @path:Type.Method or @path:Type.Method(literal)   on a UnityEvent member: adds a persistent listener (repeat for several),
     ///             through the event's AddPersistentListener(UnityAction) if it has one, else AddListener.
+    ///   $Name     the prefab Assets/Resources/Name.prefab itself, as a prefab asset wired in the editor (a GameObject member).
     /// Example:
     ///   Popup | RectTransform anchorMin=(0,0) anchorMax=(1,1) sizeDelta=(0,0) | QRPopup title=@Title
     ///     !Title | Text text="Hello" fontSize=30
@@ -83,6 +84,7 @@ namespace UnityEngine.StandIn
                             string member = tok[..eq], val = tok[(eq + 1)..];
                             int at = lineNo;
                             if (val.StartsWith('@')) refs.Add(() => { lineNo = at; Reference(comp, member, val[1..], root); });
+                            else if (val.StartsWith('$')) Set(comp, member, t => Resources.Load<GameObject>(val[1..]) ?? throw new FormatException("no prefab " + val[1..]));
                             else Set(comp, member, v => Literal(val, v));
                         }
                     }

@@ -26,6 +26,11 @@ public class FoldTests
         Kiosk.Click(Menu + "WrapArrow");
         Assert.Equal(250, MenuWidth());
         Assert.Matches("Item\\(Clone\\) button[^\\n]*\\n.*\\n.*\\n\\s+Text text \"D1\"[\\s\\S]*Text text \"D2\"", Kiosk.Screen());
+        Vector3[] lList = new Vector3[4], lZone = new Vector3[4];
+        Engine.Find(Folded).GetComponent<RectTransform>().GetWorldCorners(lList);
+        Engine.Find(Menu + "Tabs/Panel/BreadcrumbZone").GetComponent<RectTransform>().GetWorldCorners(lZone);
+        Assert.Equal(lZone[1], lList[1]);  // drops from the zone's top-left
+        Assert.InRange(lList[0].y, 0, lList[1].y);  // its bottom on screen
 
         Kiosk.Click(Folded + "/Scroll/Viewport/Content/Item(Clone)#2");
         Assert.Equal("/departement/ete/d/d2", BaseApplication.GetInstance().MenuMgr.CurrentUrl);
