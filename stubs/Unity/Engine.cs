@@ -72,7 +72,7 @@ namespace UnityEngine.StandIn
             Resetting?.Invoke();
         }
 
-        /// <summary>One frame: Starts, Update, invokes, coroutines, LateUpdate, end-of-frame coroutines, destroys; then time advances.</summary>
+        /// <summary>One frame: Starts, Update, invokes, coroutines, LateUpdate, canvas layout, end-of-frame coroutines, destroys; then time advances.</summary>
         public static void Frame()
         {
             inFrame = true;
@@ -89,6 +89,7 @@ namespace UnityEngine.StandIn
                 RunInvokes();
                 Resume(false);
                 foreach (var b in Behaviours()) if (b.started && b.isActiveAndEnabled) Send(b, "LateUpdate");
+                LayOut();
                 endOfFrame = true;
                 Resume(true);
                 while (toDestroy.Count > 0)
@@ -105,6 +106,11 @@ namespace UnityEngine.StandIn
         public static void Run(float seconds)
         {
             for (int n = (int)Math.Ceiling(seconds / DeltaTime - 1e-3); n > 0; n--) Frame();
+        }
+        /// <summary>The canvas's layout at the end of a frame: every active layout group and fitter, started or not.</summary>
+        internal static void LayOut()
+        {
+            foreach (var b in Behaviours()) if (b.isActiveAndEnabled && (b is UI.LayoutGroup || b is UI.ContentSizeFitter)) UI.LayoutRebuilder.EndOfFrame((EventSystems.UIBehaviour)b);
         }
         static List<MonoBehaviour> Behaviours() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.comps.OfType<MonoBehaviour>()).ToList();
 

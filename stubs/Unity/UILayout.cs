@@ -83,7 +83,6 @@ namespace UnityEngine.UI
         internal Rect Area => Rt.rect;
         internal abstract Vector2 Preferred();
         internal abstract void Arrange();
-        protected void LateUpdate() => LayoutRebuilder.EndOfFrame(this);
     }
 
     public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
@@ -166,7 +165,6 @@ namespace UnityEngine.UI
             if (verticalFit != FitMode.Unconstrained) // after the width, which text height depends on
                 rt.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, LayoutRebuilder.Preferred(rt).y);
         }
-        protected void LateUpdate() => LayoutRebuilder.EndOfFrame(this);
     }
     [RequireComponent(typeof(RectTransform))]
     public class LayoutElement : UIBehaviour { public virtual bool ignoreLayout { get; set; } }

@@ -16,7 +16,7 @@ namespace UnityEngine.StandIn
         public UnityEvent up = new UnityEvent();
     }
 
-    /// What a finger does on the screen.
+    /// What a finger does on the screen. Unity takes it during a frame, whose end lays out the canvas before the next one.
     public static class Finger
     {
         /// A tap on a Button: selects it in the EventSystem, then runs onClick. False, with no effect,
@@ -28,6 +28,7 @@ namespace UnityEngine.StandIn
             var es = EventSystem.current;
             if (es != null) es.currentSelectedGameObject = button;
             b.onClick.Invoke();
+            Engine.LayOut();
             return true;
         }
 
@@ -48,6 +49,7 @@ namespace UnityEngine.StandIn
                 if (!down && c is IPointerUpHandler u) u.OnPointerUp(data);
                 if (c is PointerEvents p) (down ? p.down : p.up).Invoke();
             }
+            Engine.LayOut();
             return true;
         }
 
@@ -57,6 +59,7 @@ namespace UnityEngine.StandIn
             var s = slider != null ? slider.GetComponent<Slider>() : null;
             if (s == null || !slider.activeInHierarchy || !s.enabled || !s.interactable) return false;
             s.value = value;
+            Engine.LayOut();
             return true;
         }
     }
