@@ -276,8 +276,10 @@ public class EVLAVAN_PagedMenu : MonoBehaviour, IMenu<EVLAVAN_PagedMenuStyle, EV
 		switchImage.sprite = style.GetSprite(isInListView ? EVLAVAN_PagedMenuStyle.MosaicImage : EVLAVAN_PagedMenuStyle.ListImage);
 		switchImage.color = style.GetColor(isInListView ? EVLAVAN_PagedMenuStyle.MosaicImageColor : EVLAVAN_PagedMenuStyle.ListImageColor);
 
-		// The new view opens on the page that holds the first item shown.
-		ComputeIndex();
+		// Switching always returns to the first page, so the branches below only reach the first
+		// one.
+		pageNumber = 0;
+		index = 0;
 
 		DestroyItems(0);
 		StartCoroutine(InstantiateItems(isInListView ? listItemCount : mosaicItemCount));
@@ -425,7 +427,7 @@ public class EVLAVAN_PagedMenu : MonoBehaviour, IMenu<EVLAVAN_PagedMenuStyle, EV
 					// The last slots show the final pages: with 30 pages, slot 10 is page 30 and
 					// slot 6 is page 26.
 					buttons[x].GetComponentInChildren<Text>().text = (pageCount - (11 - x) + 1).ToString();
-					buttons[x].GetComponent<Button>().onClick.AddListener(() => { ChangePage((pageCount - (11 - buttonNumber)) + 1, buttonNumber); });
+					buttons[x].GetComponent<Button>().onClick.AddListener(() => { ChangePage(pageCount - (11 - buttonNumber), buttonNumber); });
 				}
 			}
 			buttons[0].GetComponent<Button>().onClick.AddListener(() => { ChangePage(0, 0); });

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Le point "vous êtes ici" : la position de la borne dans le monde.
+/// Le point "vous êtes ici" : la position de la borne dans le monde, posée sur le terrain.
 /// </summary>
 public class YouAreHerePOI : MonoBehaviour
 {
@@ -9,7 +9,8 @@ public class YouAreHerePOI : MonoBehaviour
     {
         get
         {
-            return BaseApplication.GetInstance().CoordSystem.GPSToWorld(ConfigurationManager.TabCoord);
+            BaseApplication lApp = BaseApplication.GetInstance();
+            return lApp.WorldMng.VerticalProjectPositionsOnTerrain(new[] { lApp.CoordSystem.GPSToWorld(ConfigurationManager.TabCoord) })[0];
         }
     }
 }

@@ -29,6 +29,8 @@ public static class Kiosk
         {
             ((IDictionary)lList.GetField("MenuItemStock", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         }
+        // nor the paged menu's office of an earlier app
+        EVLAVAN_PagedMenu.orderingRef = null;
         T lApp = new GameObject(typeof(T).Name).AddComponent<T>();
         Engine.Run(1f);
         return lApp;

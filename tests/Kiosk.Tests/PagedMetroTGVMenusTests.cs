@@ -15,17 +15,23 @@ public class PagedMetroTGVMenusTests
 
     /// <summary>
     /// Starts on the test data, chooses an office (which leads to the summer grid) and opens its n-th tile.
+    /// With no office: the Slope data (no offices, 50 places on a slope around the kiosk), through the start button.
     /// </summary>
     static void Open(int pTile, string pOffice = "Near")
     {
-        Kiosk.Start<EVLAVAN_App>("Menus6");
-        Kiosk.Click("EVLAVANCanvas(Clone)/EVLAVANMenuManager/Home/FirstMenu/Viewport/Content/" + pOffice);
+        Kiosk.Start<EVLAVAN_App>(pOffice == null ? "Slope" : "Menus6");
+        Kiosk.Click("EVLAVANCanvas(Clone)/EVLAVANMenuManager/Home/" + (pOffice == null ? "Start" : "FirstMenu/Viewport/Content/" + pOffice));
         Kiosk.Click(Zone + "EVLAVAN_GridSelectorMenuList(Clone)/EVLAVAN_GridSelectorMenuItem(Clone)#" + pTile);
     }
 
     static string[] PagedItems()
     {
         return Engine.Find(Paged + "Grid").GetComponentsInChildren<EVLAVAN_PagedMenuItem>().Select(i => i.CurrentData.Id).ToArray();
+    }
+
+    static string[] SelectedPages()
+    {
+        return Engine.Find(Paged + "Pages").GetComponentsInChildren<Button>().Where(b => !b.interactable).Select(b => b.GetComponentInChildren<Text>().text).ToArray();
     }
 
     static string Url()
@@ -41,6 +47,8 @@ public class PagedMetroTGVMenusTests
         // Title and image from the content (the image from the local media cache).
         Assert.Contains("text \"P0\"", Kiosk.Screen());
         Assert.Contains("raw=p0.png", Kiosk.Screen());
+        // The 8 x 8 image covers its 220 x 143 mask.
+        Assert.Equal(new Vector2(220, 220), Engine.Find(Paged + "Grid/EVLAVAN_PagedMenuItem(Clone)/Mosaic/Background/Mask/MainImage").GetComponent<RectTransform>().sizeDelta);
         Assert.Equal(3, Engine.Find(Paged + "Pages").transform.childCount);
 
         Kiosk.Click(Paged + "Pages/Page(Clone)#2");
@@ -55,30 +63,43 @@ public class PagedMetroTGVMenusTests
         Kiosk.AssertNoErrors();
     }
 
+    /// <summary>
+    /// With no office, from "you are here": on the Slope data pn is (n + 1) x 100 m away, uphill for an even n, downhill
+    /// for an odd one, so an order measured from the kiosk under the ground would put the downhill places first.
+    /// </summary>
     [Theory]
     [InlineData("Near", new[] { "p0", "p1", "p2", "p3" })]
     [InlineData("Far", new[] { "p10", "p9", "p8", "p7" })]
-    public void PagedMenuListsNearestFirstFromTheChosenOffice(string pOffice, string[] pFirst)
+    [InlineData(null, new[] { "p0", "p1", "p2", "p3" })]
+    public void PagedMenuListsNearestFirstFromTheChosenOfficeOrTheKiosk(string pOffice, string[] pFirst)
     {
         Open(1, pOffice);
         Assert.Equal(pFirst, PagedItems());
     }
 
     [Fact]
-    public void ViewSwitchKeepsThePageOfTheFirstItemShown()
+    public void ViewSwitchFromALaterPageOpensTheFirstPageOfTheOtherView()
     {
-        Open(1);
+        Open(1, null);
         Kiosk.Click(Paged + "Switch");
-        Assert.Equal(10, PagedItems().Length);
-        Kiosk.Click(Paged + "Pages/Page(Clone)");
-        Assert.Equal(new[] { "p10" }, PagedItems());
+        Kiosk.Click(Paged + "Pages/Page(Clone)#4");
+        Assert.Equal("p40", PagedItems()[0]);
 
-        // p10 is the 11th item: the third mosaic page of 4 (p8 to p10), whose button is selected.
+        // From the fifth list page to the first mosaic page, whose button alone is selected.
         Kiosk.Click(Paged + "Switch");
-        Assert.Equal(new[] { "p8", "p9", "p10" }, PagedItems());
-        Assert.False(Engine.Find(Paged + "Pages/Page(Clone)#2").GetComponent<Button>().interactable);
-        Kiosk.Click(Paged + "Pages/Page");
-        Assert.Equal(4, PagedItems().Length);
+        Assert.Equal(new[] { "p0", "p1", "p2", "p3" }, PagedItems());
+        Assert.Equal(new[] { "1" }, SelectedPages());
+        Kiosk.AssertNoErrors();
+    }
+
+    [Fact]
+    public void LastPageButtonOpensThePageItNames()
+    {
+        // 50 places, 4 a page: 13 pages, the last slot names the last one.
+        Open(1, null);
+        Assert.Equal("13", Engine.Find(Paged + "Pages/Page(Clone)#10").GetComponentInChildren<Text>().text);
+        Kiosk.Click(Paged + "Pages/Page(Clone)#10");
+        Assert.Equal(new[] { "p48", "p49" }, PagedItems());
     }
 
     [Fact]
