@@ -108,19 +108,19 @@ public class CameraManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Place la caméra derrière la cible, dans sa direction, et la regarde ; alignmentCompleted redevient vrai à l'arrivée.
+    /// Place la caméra à la position de suivi (derrière la cible), tournée vers le point de suivi ; alignmentCompleted
+    /// redevient vrai à l'arrivée.
     /// </summary>
     public void AlignWithTrackBegining(Transform pTarget, bool pSmooth)
     {
         alignmentCompleted = false;
         mTarget = pTarget;
-        StartCoroutine(Aligning(pTarget, pSmooth));
+        StartCoroutine(Aligning(pSmooth));
     }
 
-    private IEnumerator Aligning(Transform pTarget, bool pSmooth)
+    private IEnumerator Aligning(bool pSmooth)
     {
-        Vector3 lPosition = pTarget.position - pTarget.rotation * new Vector3(0, 0, 50f) + new Vector3(0, 25f, 0);
-        GoTo(lPosition, Quaternion.LookRotation(pTarget.position - lPosition, Vector3.up), pSmooth, CamMode.Basic);
+        GoTo(follow_Position, Quaternion.LookRotation(follow_LookPosition - follow_Position, Vector3.up), pSmooth, CamMode.Basic);
         while (mMove != null)
         {
             yield return null;

@@ -50,7 +50,7 @@ public abstract class MapObject : MapBaseObject
             Track lTrack = new Track();
             lTrack.Data = pNode;
             lTrack.Points = lPoints;
-            lTrack.Simulable = true;
+            lTrack.Simulable = lPoints.Length > 1;
             lTrack.LoadObject();
             TrackModule lModule;
             BaseApplication.GetModule(out lModule);

@@ -26,7 +26,7 @@ public class TrackUtils
     }
 
     /// <summary>
-    /// Indice du segment (track[i] à track[i + 1]) où se trouve la fraction, bornée à 0..1.
+    /// Indice du point qui commence le segment où se trouve la fraction (bornée à 0..1) ; le dernier point à la fin.
     /// </summary>
     public int GetSeg(float pFrac)
     {
@@ -41,7 +41,7 @@ public class TrackUtils
             // Premier point au-delà de la distance
             lIndex = ~lIndex - 1;
         }
-        return Math.Clamp(lIndex, 0, track.Length - 2);
+        return Math.Clamp(lIndex, 0, track.Length - 1);
     }
 
     /// <summary>
@@ -54,7 +54,7 @@ public class TrackUtils
             pDir = Vector3.zero;
             return track.Length > 0 ? track[0] : Vector3.zero;
         }
-        int lSeg = GetSeg(pFrac);
+        int lSeg = Math.Min(GetSeg(pFrac), track.Length - 2);
         float lSegLength = mCumul[lSeg + 1] - mCumul[lSeg];
         float lT = lSegLength > 0 ? Math.Clamp((Math.Clamp(pFrac, 0f, 1f) * TotalLength - mCumul[lSeg]) / lSegLength, 0f, 1f) : 0;
         pDir = (track[lSeg + 1] - track[lSeg]).normalized;

@@ -74,6 +74,28 @@ public class SimulationTests
     }
 
     [Fact]
+    public void OnePointHikeShowsNoProfile()
+    {
+        Kiosk.Start<EVLAVAN_App>("Simulation");
+        Kiosk.Click("EVLAVANCanvas(Clone)/EVLAVANMenuManager/Home/FirstMenu/Viewport/Content/Office");
+        Text lItem = BaseApplication.GetInstance().MainCanvas.GetComponentsInChildren<Text>().First(t => t.text == "Le sommet");
+        Assert.True(Finger.Click(lItem.transform.parent.gameObject));
+        Engine.Run(2f);
+        Assert.DoesNotContain("BackgroundSmartChart", Kiosk.Screen());
+        Kiosk.AssertNoErrors();
+    }
+
+    [Fact]
+    public void CameraStartsBehindTheWalkerLookingAlongTheTrack()
+    {
+        SimulationModule lModule = StartOnHike();
+        Vector3[] lPoints = ((Track)DataManager.GetInstance().GetNode("/departement/ete/crete").MapObject).Points;
+        Transform lCamera = BaseApplication.GetInstance().CameraMgr.transform;
+        Assert.True(Vector3.Dot(lModule.walker.position - lCamera.position, lPoints[1] - lPoints[0]) > 0);
+        Assert.True(Vector3.Dot(lCamera.rotation * new Vector3(0, 0, 1), lPoints[1] - lPoints[0]) > 0);
+    }
+
+    [Fact]
     public void SpeedButtonCyclesBackToOneAfterSixteen()
     {
         StartOnHike();
