@@ -192,6 +192,6 @@ public class EVLAVAN_DescriptionBloc : MonoBehaviour
 
     public void SetScrollBar(int value)
     {
-        gameObject.GetComponentInChildren<Scrollbar>().value = value;
+        gameObject.GetComponentInChildren<Scrollbar>(true).value = value;
     }
 }

@@ -442,7 +442,7 @@ public class EVLAVAN_FicheService : MonoBehaviour, IMenu<EVLAVAN_FicheServiceSty
         }
 
         Transform imagePannel = scrollContent.Find("MediaPart/Grid");
-        scrollContent.Find("MediaPart/Mask").GetComponent<RectTransform>().GetComponentInChildren<RawImage>().texture = null;
+        scrollContent.Find("MediaPart/Mask").GetComponent<RectTransform>().GetComponentInChildren<RawImage>(true).texture = null;
 
         // Thumbnail textures are detached and destroyed, then unused assets are unloaded to free
         // gallery memory.

@@ -41,7 +41,7 @@ namespace UnityEngine
         internal override string GetName() => go?.name;
         internal override void SetName(string v) => go.name = v;
         public T GetComponent<T>() => go.GetComponent<T>();
-        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
+        public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
         public T GetComponentInParent<T>()
         {
@@ -110,12 +110,12 @@ namespace UnityEngine
         internal Component Comp(Type t) => comps.FirstOrDefault(t.IsInstanceOfType);
         public Component GetComponent(Type t) => Comp(t);
         public T GetComponent<T>() { foreach (var c in comps) if (c is T t) return t; return default; }
-        public T GetComponentInChildren<T>() => InChildren<T>().FirstOrDefault();
+        public T GetComponentInChildren<T>(bool includeInactive = false) => InChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>() => InChildren<T>().ToArray();
-        // Self first, then depth-first in sibling order, skipping inactive objects.
-        internal IEnumerable<T> InChildren<T>()
+        // Self first, then depth-first in sibling order, skipping inactive objects unless asked for them.
+        internal IEnumerable<T> InChildren<T>(bool includeInactive = false)
         {
-            if (!ActiveChain) yield break;
+            if (!includeInactive && !ActiveChain) yield break;
             var stack = new Stack<GameObject>();
             stack.Push(this);
             while (stack.Count > 0)
@@ -123,7 +123,7 @@ namespace UnityEngine
                 var g = stack.Pop();
                 foreach (var c in g.comps.ToArray()) if (c is T t) yield return t;
                 var kids = g.transform.kids;
-                for (int i = kids.Count - 1; i >= 0; i--) if (kids[i].go.selfActive) stack.Push(kids[i].go);
+                for (int i = kids.Count - 1; i >= 0; i--) if (includeInactive || kids[i].go.selfActive) stack.Push(kids[i].go);
             }
         }
 

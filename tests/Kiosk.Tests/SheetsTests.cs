@@ -115,12 +115,39 @@ public class SheetsTests
     }
 
     [Fact]
+    public void CircuitSheetWithoutOrWithALongDescription()
+    {
+        // Sans description : la fiche s'ouvre avec son fil d'Ariane et Retour la ferme
+        Open("Le plateau");
+        Assert.Contains("Text text \"Le plateau\"", ScreenText.Print(Engine.Find("EVLAVANCanvas(Clone)/EVLAVANMenuManager/Menu/Tabs/Panel/BreadcrumbZone/EVLAVAN_IconBreadcrumb(Clone)")));
+        Kiosk.Click("EVLAVANCanvas(Clone)/EVLAVANMenuManager/Menu/Header/NavigationButtons/BackButton");
+        Assert.Null(Engine.Find(cMenu + "EVLAVAN_FicheCircuit(Clone)"));
+        Kiosk.AssertNoErrors();
+
+        // Texte plus haut que son bloc : le "+" ouvre tout le texte par-dessus le bloc, un tap le referme
+        Open("La crête");
+        const string cBloc = "EVLAVAN_FicheCircuit(Clone)/Onglets/Onglets_Content/Content/Content/EVLAVAN_DescriptionBloc";
+        RectTransform lBloc = Engine.Find(cMenu + cBloc).GetComponent<RectTransform>();
+        Kiosk.Click(cMenu + cBloc + "/Box");
+        RectTransform lCopy = Engine.Find("EVLAVANCanvas(Clone)/ClearPopup(Clone)/EVLAVAN_DescriptionBloc(Clone)").GetComponent<RectTransform>();
+        Vector3[] lBlocCorners = new Vector3[4], lCopyCorners = new Vector3[4];
+        lBloc.GetWorldCorners(lBlocCorners);
+        lCopy.GetWorldCorners(lCopyCorners);
+        Assert.Equal(lBlocCorners[1], lCopyCorners[1]);
+        Assert.Equal(lBloc.rect.width, lCopy.rect.width);
+        Assert.Equal(lCopy.Find("Content/DescriptionText").GetComponent<RectTransform>().rect.height + 1, lCopy.rect.height, 0.01f);
+        Kiosk.Click("EVLAVANCanvas(Clone)/ClearPopup(Clone)/HiddenCloseButton");
+        Assert.Null(Engine.Find("EVLAVANCanvas(Clone)/ClearPopup(Clone)/EVLAVAN_DescriptionBloc(Clone)"));
+        Kiosk.AssertNoErrors();
+    }
+
+    [Fact]
     public void PlaceSheetHasServicesPracticalInfosAndQRCodes()
     {
         Open("Le refuge");
         const string cContent = "EVLAVAN_FicheService(Clone)/Scroll View/Viewport/Content/";
         string lScreen = Kiosk.Screen();
-        Assert.Contains("Name text \"Le refuge\"", lScreen);
+        Assert.Contains("Name text \"Le refuge\" #323232FF", lScreen);
         Assert.Contains("Description text \"Au bord du lac.\\n<b>Langues : </b>fr, en\"", lScreen);
         Assert.Contains("text \"Dortoir\"", lScreen);
         Assert.Contains("text \"Repas\"", lScreen);
@@ -135,6 +162,11 @@ public class SheetsTests
         Assert.Equal("http://localhost/refuge", OpenAndReadQR(cContent + "Tabs/TabPanels/Infos/Web/OpenQR"));
         string lGeo = OpenAndReadQR(cContent + "Tabs/TabPanels/Infos/Adress/OpenQR");
         Assert.Matches(@"^geo:45\.\d{6},6\.\d{6}$", lGeo);
+
+        // Sans images, la fiche se ferme et la navigation continue
+        Kiosk.Click("EVLAVANCanvas(Clone)/EVLAVANMenuManager/Menu/Header/NavigationButtons/BackButton");
+        Assert.Null(Engine.Find(cMenu + "EVLAVAN_FicheService(Clone)"));
+        Assert.NotNull(Engine.Find(cMenu + "EVLAVAN_GridSelectorMenuList(Clone)"));
         Kiosk.AssertNoErrors();
     }
 }
