@@ -51,16 +51,16 @@ namespace Helios.Client.Isochrone
             IMenu<InfosEnum, InfosEnum> lItem = GetStock(lTemplate).Find(i => i.CurrentData == null);
             if (lItem == null)
             {
-                GameObject lObj;
-                lItem = (IMenu<InfosEnum, InfosEnum>)Utils.CreateObjectWithInterface(lTemplate, typeof(IMenu<InfosEnum, InfosEnum>), out lObj);
+                lItem = (IMenu<InfosEnum, InfosEnum>)Utils.CreateObjectWithInterface(lTemplate, typeof(IMenu<InfosEnum, InfosEnum>), out _);
                 MenuItemStock[lTemplate].Add(lItem);
             }
             lItem.Init(pNode, RectTr, pNode.Behaviour.MenuItemStyle);
             // Un élément réutilisé peut garder l'action d'un autre menu : on la remplace par la sienne
-            if (lItem.RectTr.GetComponent<Button>() != null)
+            Button lButton = lItem.RectTr.GetComponent<Button>();
+            if (lButton != null)
             {
-                lItem.RectTr.GetComponent<Button>().onClick.RemoveAllListeners();
-                lItem.RectTr.GetComponent<Button>().onClick.AddListener(() => BaseApplication.GetInstance().MenuMgr.NavigateTo(pNode));
+                lButton.onClick.RemoveAllListeners();
+                lButton.onClick.AddListener(() => BaseApplication.GetInstance().MenuMgr.NavigateTo(pNode));
             }
             // Placé sous la liste courante, qui peut changer pendant la vie du menu
             lItem.RectTr.SetParent(RectTr);

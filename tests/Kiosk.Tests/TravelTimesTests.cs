@@ -49,7 +49,10 @@ public class TravelTimesTests
     [Fact]
     public void TheItineraryPageListsATransportPerRouteAndATapShowsItsStepsAndTrack()
     {
+        // On a second visit the list hands out its pooled items again
         OpenTravelTimes();
+        Kiosk.Click("EVLAVANCanvas(Clone)/EVLAVANMenuManager/Menu/Header/NavigationButtons/BackButton");
+        Kiosk.Click(cOffices + "Office");
         Kiosk.Click(cList + "ParentList/A moins de 2km en voiture");
         Kiosk.Click(cList + "childrenList/Le pont");
         string lScreen = Kiosk.Screen();
@@ -66,18 +69,6 @@ public class TravelTimesTests
         TrackModule lTracks;
         BaseApplication.GetModule(out lTracks);
         Assert.Contains(lTracks.mAllTracks, t => t.Key.Id == "pont_Route" && t.Value.activeSelf);
-        Kiosk.AssertNoErrors();
-    }
-
-    [Fact]
-    public void APlaceOpensOnASecondVisitAfterLeavingTheBands()
-    {
-        OpenTravelTimes();
-        Kiosk.Click("EVLAVANCanvas(Clone)/EVLAVANMenuManager/Menu/Header/NavigationButtons/BackButton");
-        Kiosk.Click(cOffices + "Office");
-        Kiosk.Click(cList + "ParentList/A moins de 2km en voiture");
-        Kiosk.Click(cList + "childrenList/Le pont");
-        Assert.Contains("Name text \"Voiture\"", Kiosk.Screen());
         Kiosk.AssertNoErrors();
     }
 
