@@ -247,9 +247,8 @@ public class SimulationModule : MonoBehaviour, IModule
 
     public IEnumerator Setup(Style pStyle, List<DataNode> pNode = null)
     {
-        // This is integer division, so the scale is 0 on screens narrower than 1920 pixels and 2
-        // at 3840 pixels.
-        int lTailleReel = Screen.width / 1920;
+        // The panel is scaled by the screen width over 1920 pixels: 1 at 1920, 2 at 3840.
+        float lTailleReel = Screen.width / 1920f;
         GameObject lPrefab = null;
         string lTemplate = ConfigurationManager.GetTemplate();
 

@@ -316,7 +316,8 @@ namespace UnityEngine
     }
     public static class Screen
     {
-        public static int width => 1920;
+        /// <summary>Settable, so that a test can run on a narrower screen.</summary>
+        public static int width { get; set; } = 1920;
         public static int height => 1080;
         public static Resolution currentResolution => default;
     }

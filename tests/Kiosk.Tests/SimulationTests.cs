@@ -74,6 +74,24 @@ public class SimulationTests
     }
 
     [Fact]
+    public void OnANarrowerScreenTheProfileAndSliderAreScaledDown()
+    {
+        Screen.width = 1280;
+        try
+        {
+            StartOnHike();
+            Assert.Equal(1280 / 1920f, Engine.Find(cProfile.TrimEnd('/')).transform.localScale.x, 4);
+            var lCorners = new Vector3[4];
+            Engine.Find(cProfile + "Slider").GetComponent<RectTransform>().GetWorldCorners(lCorners);
+            Assert.True(lCorners[2].x - lCorners[0].x > 0);
+        }
+        finally
+        {
+            Screen.width = 1920;
+        }
+    }
+
+    [Fact]
     public void OnePointHikeShowsNoProfile()
     {
         Kiosk.Start<EVLAVAN_App>("Simulation");
