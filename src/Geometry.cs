@@ -25,7 +25,7 @@ public static class Geometry {
 
         // si il y a une intersection avec le rayon horizontale issue du point.x on incrémente le nb d'intersection
         if (HorizRightIntersects(p, polylines[j][i], polylines[j][i + 1], false)) {
-          if (p == new Vector3(175, 0, 58)) {
+          if (debug && p == new Vector3(175, 0, 58)) {
             Vector3 inte = GetIntersectionVector3(p, horPoint, polylines[j][i], polylines[j][i + 1]);
             GameObject go = GameObject.CreatePrimitive(PrimitiveType.Sphere);
             go.transform.position = inte + Vector3.up * 60;
@@ -262,7 +262,8 @@ public static class Geometry {
 
   /// <summary>
   /// Returns -1 when there is no interior point. dist is |AB| times the true distance. Ranking
-  /// still holds because |AB| is fixed for the call.
+  /// still holds because |AB| is fixed for the call. When A and B coincide (a closed loop), dist is
+  /// the squared distance to A.
   /// </summary>
   public static int GetMaxSqrDistancePointIdxOpt(List<Vector3> points, int startIndex, int endIndex) {
     if (endIndex - startIndex <= 1) {
@@ -286,7 +287,7 @@ public static class Geometry {
 
       // Need to check to avoid div by 0
       if (A.x == B.x && A.z == B.z) {
-        Vector2 temp = new Vector2(B.x - A.x, B.z - A.z);
+        Vector2 temp = new Vector2(points[i].x - A.x, points[i].z - A.z);
         dist = Vector2.Dot(temp, temp);
       } else {
         dist = Mathf.Abs(Ba_x * (A.z - points[i].z) - ((A.x - points[i].x) * Ba_z));
