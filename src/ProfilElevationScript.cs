@@ -64,22 +64,23 @@ public class ProfilElevationScript : MonoBehaviour
     /// </summary>
     IEnumerator SettingProfile(Vector3[] track)
     {
-        mAltitudes = BaseApplication.GetInstance().WorldMng.GetTerrainAltitudeUnder(track);
+        // A local reference: a later SetProfile replaces mAltitudes, not the array of this run.
+        float[] lAltitudes = mAltitudes = BaseApplication.GetInstance().WorldMng.GetTerrainAltitudeUnder(track);
         yield return null;
 
         GPSCoords[] lGPSCoord = BaseApplication.GetInstance().CoordSystem.WorldToGPS(track);
         yield return null;
         float lDist = 0.0f;
-        float lMin = mAltitudes[0];
-        float lMax = mAltitudes[0];
+        float lMin = lAltitudes[0];
+        float lMax = lAltitudes[0];
         for (int i = 1; i < lGPSCoord.Length; i++)
         {
             // The distance is summed in kilometres between consecutive GPS points, because the
             // chart's X axis is labelled "km".
             lDist += (Vector3.Distance(lGPSCoord[i - 1].ToVector3(), lGPSCoord[i].ToVector3()) / 1000.0f);
 
-            if (mAltitudes[i] > lMax) lMax = mAltitudes[i];
-            if (mAltitudes[i] < lMin) lMin = mAltitudes[i];
+            if (lAltitudes[i] > lMax) lMax = lAltitudes[i];
+            if (lAltitudes[i] < lMin) lMin = lAltitudes[i];
         }
         yield return null;
 
@@ -108,19 +109,19 @@ public class ProfilElevationScript : MonoBehaviour
         // Check si difference est nulle ou negative
         if ((lMarginMax - lMarginMin) <= 0)
         {
-            // A flat track makes the rounded range zero. Falling back to the unrounded margins
-            // avoids dividing by zero below, but if both lMin and lMax are 0 the range stays 0.
-            lMarginMin = Mathf.Max(0, (lMin - lFactorMargin));
-            lMarginMax = lMax + lFactorMargin;
+            // A flat track makes the rounded range zero, and its margin is zero too: the window is
+            // then 50 below (not under 0) and 50 above, so the division below has a range.
+            lMarginMin = Mathf.Max(0, (lMin - 50));
+            lMarginMax = lMax + 50;
         }
         else if ((((lMarginMax - lMarginMin) / 2) % 10) != 0)
         {
             // When half the range is not a multiple of 10, one bound is moved by 50 so the grid
-            // divisions land on round values. The lower bound is tried first, then shrinking the
+            // divisions land on round values. Raising the bottom is tried first, then shrinking the
             // top, then growing the top.
             if (lMarginMin + 50 < lMin)
             {
-                lMarginMin = lMarginMin - 50;
+                lMarginMin = lMarginMin + 50;
             }
             else if (lMarginMax - 50 > lMax)
             {
@@ -145,11 +146,11 @@ public class ProfilElevationScript : MonoBehaviour
             // Points are normalized to 0..1 on both axes. X is the fraction of total distance and
             // Y is the altitude within the rounded window. A zero lDist from coincident points
             // would make X NaN.
-            m_Chart.m_Positions.Add(new Vector2(0, (mAltitudes[0] - lMarginMin) / lTotal));
+            m_Chart.m_Positions.Add(new Vector2(0, (lAltitudes[0] - lMarginMin) / lTotal));
             for (int i = 1; i < lGPSCoord.Length; i++)
             {
                 lDist2 += (Vector3.Distance(lGPSCoord[i - 1].ToVector3(), lGPSCoord[i].ToVector3()) / 1000.0f) / lDist;
-                m_Chart.m_Positions.Add(new Vector2(lDist2, (mAltitudes[i] - lMarginMin) / lTotal));
+                m_Chart.m_Positions.Add(new Vector2(lDist2, (lAltitudes[i] - lMarginMin) / lTotal));
             }
             m_Chart.SetAmplitud(0, lDist, lMarginMin, lMarginMax, m_Max_X_Divisions, m_Max_Y_Divisions);
             m_Chart.DrawCaptions("km", "m");
