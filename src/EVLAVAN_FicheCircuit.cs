@@ -397,13 +397,18 @@ public class EVLAVAN_FicheCircuit : MonoBehaviour, IMenu<EVLAVAN_FicheCircuitSty
 
 
     /// <summary>
-    /// Only the first URL and style are passed to the popup.
+    /// The popup shows one URL with its style: the first one, or the second when the first is empty.
     /// </summary>
     private void OpenQRCompagnon(string URL, string styleName, string URL2 = null, string styleName2 = null)
     {
         GameObject qrpopup = ((GameObject)Instantiate(Resources.Load("QRPopup")));
         QRPopup popupContainer = qrpopup.GetComponent<QRPopup>();
 
+        if (string.IsNullOrEmpty(URL))
+        {
+            URL = URL2;
+            styleName = styleName2;
+        }
         popupContainer.SetQR(URL, styleName, "");
     }
 

@@ -301,12 +301,12 @@ public class EVLAVAN_FicheRando : MonoBehaviour, IMenu<EVLAVAN_FicheRandoStyle, 
     }
 
     /// <summary>
-    /// Only the first URL is passed to the popup. The style names and the second URL are accepted
-    /// but not used here.
+    /// The popup shows the first URL, or the second when the first is empty. The style names are
+    /// accepted but not used here.
     /// </summary>
     void OpenQRCompagnon(string URL, string styleName, string URL2 = null, string styleName2 = null) {
         QRPopup QRPop = (Instantiate(Resources.Load("QRPopup")) as GameObject).GetComponent<QRPopup>();
-        QRPop.SetQR(URL, "", "");
+        QRPop.SetQR(string.IsNullOrEmpty(URL) ? URL2 : URL, "", "");
     }
 
     public IEnumerator OnOpen() {

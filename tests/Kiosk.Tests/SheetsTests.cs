@@ -77,6 +77,11 @@ public class SheetsTests
         Assert.False(Engine.Find(cMenu + "EVLAVAN_FicheRando(Clone)/Scroll View/Viewport/MainFiche/Body/QRs/Compagnon").activeSelf);
         Assert.True(Engine.Find(cMenu + "EVLAVAN_FicheRando(Clone)/Scroll View/Viewport/MainFiche/Body/QRs/Adresse").activeSelf);
         Kiosk.AssertNoErrors();
+
+        // Un GPX sans PDF : le pop-up montre le GPX
+        Open("Le val");
+        Assert.Equal("http://localhost/val.gpx", OpenAndReadQR("EVLAVAN_FicheRando(Clone)/Scroll View/Viewport/MainFiche/Body/QRs/Compagnon"));
+        Kiosk.AssertNoErrors();
     }
 
     [Fact]
@@ -113,6 +118,8 @@ public class SheetsTests
 
         // Départ à l'origine du Lambert-93 : 46,5° N, 3° E
         Assert.Equal("geo:46.500000,3.000000", OpenAndReadQR(cSheet + "MainFiche/Body/QRs/Adresse"));
+        // Un GPX sans PDF : le pop-up montre le GPX
+        Assert.Equal("http://localhost/tour.gpx", OpenAndReadQR(cSheet + "MainFiche/Body/QRs/Compagnon"));
         Kiosk.AssertNoErrors();
     }
 
