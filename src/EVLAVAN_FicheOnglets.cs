@@ -80,7 +80,7 @@ public class EVLAVAN_FicheOnglets : MonoBehaviour
         {
             if(index-1 > 2)// on ne reduit le séparateur de l'onglet précédent que s'il n'est pas le premier onglet
             {
-                var rect = TitlesSection.transform.GetChild(index - 1).gameObject.transform.Find(cInnerColor).GetComponent<RectTransform>();
+                var rect = TitlesSection.transform.GetChild(index - 1).gameObject.transform.Find(cBackground + "/" + cInnerColor).GetComponent<RectTransform>();
                 rect.sizeDelta = new Vector2(-4, rect.sizeDelta.y);
             }
             var rect2 = separator.transform.Find(cInnerColor).GetComponent<RectTransform>();

@@ -115,6 +115,9 @@ public class SheetsTests
         Engine.Run(0.1f);
         Assert.False(Engine.Find(cMenu + cSheet + "Onglets/Onglets_Content/Content/Content").activeSelf);
         Assert.True(Engine.Find(cMenu + cSheet + "Onglets/Onglets_Content/Content/EVLAVAN_FicheOngletsGrid(Clone)").activeSelf);
+        // Un troisième onglet réduit le séparateur du deuxième
+        Engine.Find(cMenu + cSheet + "Onglets").GetComponent<EVLAVAN_FicheOnglets>().AddOnglet("Trois", new GameObject("Trois"), Style.GetStyle("Fiche"));
+        Assert.Equal(-4f, lTitles.transform.GetChild(3).Find("Background/InnerColor").GetComponent<RectTransform>().sizeDelta.x);
 
         // Départ à l'origine du Lambert-93 : 46,5° N, 3° E
         Assert.Equal("geo:46.500000,3.000000", OpenAndReadQR(cSheet + "MainFiche/Body/QRs/Adresse"));
