@@ -125,6 +125,8 @@ public class EVLAVAN_DescriptionBloc : MonoBehaviour
                     });
                     newBloc.transform.Find("Box").GetComponent<Button>().onClick.AddListener(() =>
                     {
+                        // Already closing: the hidden close button is gone.
+                        if (Rec.Find("HiddenCloseButton") == null) return;
                         Destroy(Rec.Find("HiddenCloseButton").GetComponent<Button>().gameObject);
                         StartCoroutine(ClosePopup(poprect, new Vector2(pop.width, pop.height)));
 
@@ -168,8 +170,8 @@ public class EVLAVAN_DescriptionBloc : MonoBehaviour
     }
 
     /// <summary>
-    /// Shrinks back from the current size and then destroys only the bloc copy; the ClearPopup
-    /// overlay itself stays.
+    /// Shrinks back from the current size and then destroys the ClearPopup overlay along with the
+    /// bloc copy it holds.
     /// </summary>
     public IEnumerator ClosePopup(RectTransform RectTr, Vector2 baseSize)
     {
@@ -184,7 +186,7 @@ public class EVLAVAN_DescriptionBloc : MonoBehaviour
         }
         try
         {
-            Destroy(RectTr.gameObject);
+            Destroy(RectTr.parent.gameObject);
         }
         catch { }
 

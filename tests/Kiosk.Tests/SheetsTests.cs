@@ -149,7 +149,7 @@ public class SheetsTests
         Assert.Equal(lBloc.rect.width, lCopy.rect.width);
         Assert.Equal(lCopy.Find("Content/DescriptionText").GetComponent<RectTransform>().rect.height + 1, lCopy.rect.height, 0.01f);
         Kiosk.Click("EVLAVANCanvas(Clone)/ClearPopup(Clone)/HiddenCloseButton");
-        Assert.Null(Engine.Find("EVLAVANCanvas(Clone)/ClearPopup(Clone)/EVLAVAN_DescriptionBloc(Clone)"));
+        Assert.Null(Engine.Find("EVLAVANCanvas(Clone)/ClearPopup(Clone)"));
         Kiosk.AssertNoErrors();
     }
 
