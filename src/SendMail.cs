@@ -40,10 +40,11 @@ public class SendMail {
     SmtpServer.Credentials = new NetworkCredential(from, "<SMTP_PASSWORD>");
     SmtpServer.EnableSsl = true;
 
-    SmtpServer.SendAsync(mail, null);
+    // The handler and the callback are in place before the send starts, however fast it ends.
     SmtpServer.SendCompleted += new SendCompletedEventHandler(SmtpServer_SendCompleted);
-
     receivers.Add(SmtpServer, whenSendFunc);
+
+    SmtpServer.SendAsync(mail, mail);
 
   }
 
@@ -56,5 +57,7 @@ public class SendMail {
 
     // Remove Entry
     receivers.Remove(client);
+    ((MailMessage)e.UserState).Dispose();
+    client.Dispose();
   }
 }
