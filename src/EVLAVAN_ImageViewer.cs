@@ -24,6 +24,7 @@ public class EVLAVAN_ImageViewer : MonoBehaviour
 
     private RectTransform mRT;
     private ScrollRect mScrollRect;
+    private IEnumerator mSetVideos;
 
     public static EVLAVAN_ImageViewer CreateImageViewer()
     {
@@ -88,10 +89,14 @@ public class EVLAVAN_ImageViewer : MonoBehaviour
         }
 
         //On simule un click pour que la premiere image selectionne soit la premiere image, ou compris les images fullscreen
-        OnImageClicked(itemsFather.GetComponentInChildren<Button>());
+        if (mItems.Count > 0)
+            OnImageClicked(mItems[0]);
         // Runs on the shared coroutine object, so it keeps going while this viewer is inactive;
-        // the OnDestroy stop does not reach it.
-        CoroutineObject.GetInstance().StartCoroutine(SetVideos());
+        // a rebuild and OnDestroy stop it.
+        if (mSetVideos != null)
+            CoroutineObject.GetInstance().StopCoroutine(mSetVideos);
+        mSetVideos = SetVideos();
+        CoroutineObject.GetInstance().StartCoroutine(mSetVideos);
     }
 
     /// <summary>
@@ -113,8 +118,8 @@ public class EVLAVAN_ImageViewer : MonoBehaviour
             if (showDescription)
             {
 
-                // Looks for Text on PreviewZone itself, while the new Text goes on a child object.
-                Text lDescTxt = PreviewZone.GetComponent<Text>();
+                // The label is a child of PreviewZone, made on the first click.
+                Text lDescTxt = PreviewZone.GetComponentInChildren<Text>();
                 if (lDescTxt == null)
                 {
                     lDescTxt = new GameObject("Text_" + lTexture.name).AddComponent<Text>();
@@ -205,18 +210,17 @@ public class EVLAVAN_ImageViewer : MonoBehaviour
     }
 
     /// <summary>
-    /// Destroys the buttons along with their sprite and texture; the lists are cleared afterwards,
-    /// so iteration is unaffected.
+    /// Destroys the buttons along with their texture; the lists are cleared afterwards, so
+    /// iteration is unaffected.
     /// </summary>
     private void ClearItems()
     {
         mPlayersAndFile.Clear();
         foreach (Button lButton in mItems)
         {
-            Sprite lSprite = lButton.image.sprite;
+            Texture lTexture = lButton.GetComponent<RawImage>().texture;
             Destroy(lButton.gameObject);
-            Destroy(lSprite);
-            Destroy(lSprite.texture);
+            Destroy(lTexture);
         }
         mItems.Clear();
         mVideos.Clear();
@@ -226,6 +230,8 @@ public class EVLAVAN_ImageViewer : MonoBehaviour
     private void OnDestroy()
     {
         StopAllCoroutines();
+        if (mSetVideos != null)
+            CoroutineObject.GetInstance().StopCoroutine(mSetVideos);
     }
 
     /// <summary>
