@@ -29,14 +29,14 @@ public class EVLAVAN_FicheCircuitData : InfosEnum
     public static EVLAVAN_FicheCircuitData DescriptionTrack = new EVLAVAN_FicheCircuitData("description", InfosType.String, "Description du parcours");
 
     /// <summary>
-    /// Node holding MarkupTitle and MarkupColor, although those two are declared without a parent.
+    /// Node holding MarkupTitle and MarkupColor, which are read relative to it.
     /// </summary>
     public static EVLAVAN_FicheCircuitData Markup = new EVLAVAN_FicheCircuitData("balisage", InfosType.Node, "Noeud contenant les information de balisage");
-    public static EVLAVAN_FicheCircuitData MarkupTitle = new EVLAVAN_FicheCircuitData("title", InfosType.String, "Nom du balisage (ex : Jaune, Vert, Bleu n°5, Papillon)");
+    public static EVLAVAN_FicheCircuitData MarkupTitle = new EVLAVAN_FicheCircuitData("title", InfosType.String, "Nom du balisage (ex : Jaune, Vert, Bleu n°5, Papillon)", Markup);
     /// <summary>
     /// A keyword, not a colour value; it selects an icon or builds one at run time.
     /// </summary>
-    public static EVLAVAN_FicheCircuitData MarkupColor = new EVLAVAN_FicheCircuitData("color", InfosType.String, "Couleur de balisage. Il s'agit d'un mot clé qui permet de récupérer une icône ou de créé l'icone à la volée.");
+    public static EVLAVAN_FicheCircuitData MarkupColor = new EVLAVAN_FicheCircuitData("color", InfosType.String, "Couleur de balisage. Il s'agit d'un mot clé qui permet de récupérer une icône ou de créé l'icone à la volée.", Markup);
 
     public static EVLAVAN_FicheCircuitData Images = new EVLAVAN_FicheCircuitData("images", InfosType.ImageArray, "Urls des images");
 

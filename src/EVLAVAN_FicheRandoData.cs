@@ -29,8 +29,8 @@ public class EVLAVAN_FicheRandoData : InfosEnum
     /// <summary>
     /// Title and color are read inside the "balisage" node, not at the content root.
     /// </summary>
-    public static EVLAVAN_FicheRandoData MarkupTitle = new EVLAVAN_FicheRandoData("title", InfosType.String, "Nom du balisage (ex : Jaune, Vert, Bleu n°5, Papillon)");
-    public static EVLAVAN_FicheRandoData MarkupColor = new EVLAVAN_FicheRandoData("color", InfosType.String, "Couleur de balisage. Il s'agit d'un mot clé qui permet de récupérer une icône ou de créé l'icone à la volée.");
+    public static EVLAVAN_FicheRandoData MarkupTitle = new EVLAVAN_FicheRandoData("title", InfosType.String, "Nom du balisage (ex : Jaune, Vert, Bleu n°5, Papillon)", Markup);
+    public static EVLAVAN_FicheRandoData MarkupColor = new EVLAVAN_FicheRandoData("color", InfosType.String, "Couleur de balisage. Il s'agit d'un mot clé qui permet de récupérer une icône ou de créé l'icone à la volée.", Markup);
 
     public static EVLAVAN_FicheRandoData Images = new EVLAVAN_FicheRandoData("images", InfosType.ImageArray, "Urls des images");
 
