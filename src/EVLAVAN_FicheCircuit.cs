@@ -230,9 +230,9 @@ public class EVLAVAN_FicheCircuit : MonoBehaviour, IMenu<EVLAVAN_FicheCircuitSty
             string lInfoString = CurrentData.ContentNode[EVLAVAN_FicheCircuitData.Distance.Value].Value.Replace('.', ',');
             Sprite lImage = currentStyle.GetSprite(EVLAVAN_FicheCircuitStyle.DistanceIcon);
 
-            // A distance of "0" counts as missing, so the track's measured length can be used
-            // instead.
-            if (lInfoString.Equals("0"))//ig,norer les valeurs à 0
+            // A zero distance ("0", "0.0") counts as missing, so the track's measured length can
+            // be used instead.
+            if (lInfoString.Trim('0', ',').Length == 0)//ig,norer les valeurs à 0
             {
                 lInfoString = "";
             }

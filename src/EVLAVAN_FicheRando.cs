@@ -176,8 +176,8 @@ public class EVLAVAN_FicheRando : MonoBehaviour, IMenu<EVLAVAN_FicheRandoStyle, 
         Sprite lIcon = currentStyle.GetSprite(EVLAVAN_FicheRandoStyle.DistanceIcon);
 
 
-        // "0" counts as missing, so the track's own distance can take its place.
-        if (lInfo.Equals("0")) {
+        // A zero ("0", "0.0") counts as missing, so the track's own distance can take its place.
+        if (lInfo.Trim('0', ',').Length == 0) {
             lInfo = "";
         }
 
