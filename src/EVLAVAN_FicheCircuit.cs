@@ -230,9 +230,9 @@ public class EVLAVAN_FicheCircuit : MonoBehaviour, IMenu<EVLAVAN_FicheCircuitSty
             string lInfoString = CurrentData.ContentNode[EVLAVAN_FicheCircuitData.Distance.Value].Value.Replace('.', ',');
             Sprite lImage = currentStyle.GetSprite(EVLAVAN_FicheCircuitStyle.DistanceIcon);
 
-            // A distance of "0" counts as missing, so the track's measured length can be used
-            // instead.
-            if (lInfoString.Equals("0"))//ig,norer les valeurs à 0
+            // A zero distance ("0", "0.0") counts as missing, so the track's measured length can
+            // be used instead.
+            if (lInfoString.Trim('0', ',').Length == 0)//ig,norer les valeurs à 0
             {
                 lInfoString = "";
             }
@@ -397,13 +397,18 @@ public class EVLAVAN_FicheCircuit : MonoBehaviour, IMenu<EVLAVAN_FicheCircuitSty
 
 
     /// <summary>
-    /// Only the first URL and style are passed to the popup.
+    /// The popup shows one URL with its style: the first one, or the second when the first is empty.
     /// </summary>
     private void OpenQRCompagnon(string URL, string styleName, string URL2 = null, string styleName2 = null)
     {
         GameObject qrpopup = ((GameObject)Instantiate(Resources.Load("QRPopup")));
         QRPopup popupContainer = qrpopup.GetComponent<QRPopup>();
 
+        if (string.IsNullOrEmpty(URL))
+        {
+            URL = URL2;
+            styleName = styleName2;
+        }
         popupContainer.SetQR(URL, styleName, "");
     }
 

@@ -77,6 +77,11 @@ public class SheetsTests
         Assert.False(Engine.Find(cMenu + "EVLAVAN_FicheRando(Clone)/Scroll View/Viewport/MainFiche/Body/QRs/Compagnon").activeSelf);
         Assert.True(Engine.Find(cMenu + "EVLAVAN_FicheRando(Clone)/Scroll View/Viewport/MainFiche/Body/QRs/Adresse").activeSelf);
         Kiosk.AssertNoErrors();
+
+        // Un GPX sans PDF : le pop-up montre le GPX
+        Open("Le val");
+        Assert.Equal("http://localhost/val.gpx", OpenAndReadQR("EVLAVAN_FicheRando(Clone)/Scroll View/Viewport/MainFiche/Body/QRs/Compagnon"));
+        Kiosk.AssertNoErrors();
     }
 
     [Fact]
@@ -110,9 +115,14 @@ public class SheetsTests
         Engine.Run(0.1f);
         Assert.False(Engine.Find(cMenu + cSheet + "Onglets/Onglets_Content/Content/Content").activeSelf);
         Assert.True(Engine.Find(cMenu + cSheet + "Onglets/Onglets_Content/Content/EVLAVAN_FicheOngletsGrid(Clone)").activeSelf);
+        // Un troisième onglet réduit le séparateur du deuxième
+        Engine.Find(cMenu + cSheet + "Onglets").GetComponent<EVLAVAN_FicheOnglets>().AddOnglet("Trois", new GameObject("Trois"), Style.GetStyle("Fiche"));
+        Assert.Equal(-4f, lTitles.transform.GetChild(3).Find("Background/InnerColor").GetComponent<RectTransform>().sizeDelta.x);
 
         // Départ à l'origine du Lambert-93 : 46,5° N, 3° E
         Assert.Equal("geo:46.500000,3.000000", OpenAndReadQR(cSheet + "MainFiche/Body/QRs/Adresse"));
+        // Un GPX sans PDF : le pop-up montre le GPX
+        Assert.Equal("http://localhost/tour.gpx", OpenAndReadQR(cSheet + "MainFiche/Body/QRs/Compagnon"));
         Kiosk.AssertNoErrors();
     }
 
@@ -139,7 +149,7 @@ public class SheetsTests
         Assert.Equal(lBloc.rect.width, lCopy.rect.width);
         Assert.Equal(lCopy.Find("Content/DescriptionText").GetComponent<RectTransform>().rect.height + 1, lCopy.rect.height, 0.01f);
         Kiosk.Click("EVLAVANCanvas(Clone)/ClearPopup(Clone)/HiddenCloseButton");
-        Assert.Null(Engine.Find("EVLAVANCanvas(Clone)/ClearPopup(Clone)/EVLAVAN_DescriptionBloc(Clone)"));
+        Assert.Null(Engine.Find("EVLAVANCanvas(Clone)/ClearPopup(Clone)"));
         Kiosk.AssertNoErrors();
     }
 
