@@ -832,7 +832,7 @@ public class EVLAVANMenuManager : MenuManager
             // When the node has no menu of its own, its parent's menu is opened (unless it is
             // already current) and the node is selected in it.
             DataNode lParent = DataManager.GetInstance().GetNode(pURL.Substring(0, pURL.LastIndexOf('/')));
-            if (lParent != null && lParent != mCurrentMenu.CurrentData)
+            if (lParent != null && (mCurrentMenu == null || lParent != mCurrentMenu.CurrentData))
             {
                 IMenu<InfosEnum, InfosEnum> lParentMenu = CreateMenu(lParent, tabs.transform);
                 if (lParentMenu != null)
@@ -842,7 +842,10 @@ public class EVLAVANMenuManager : MenuManager
                 }
             }
             //select the node to show
-            mCurrentMenu.Select(NodeToShow);
+            if (mCurrentMenu != null)
+            {
+                mCurrentMenu.Select(NodeToShow);
+            }
             GoBack();
             NodeToShow = lParent;
         }

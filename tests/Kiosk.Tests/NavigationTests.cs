@@ -63,8 +63,7 @@ public class NavigationTests
     public void ANodeWithoutItsOwnMenuOpensItsParentsWithItselfSelected()
     {
         Kiosk.Start<EVLAVAN_App>("Valley");
-        Kiosk.Click(Office);
-        Open("/departement/ete/d/d1");
+        Open("/departement/ete/d/d1");  // the first page: no menu is current yet
 
         Assert.Equal(new[] { "D2", "D1" }, Tiles());
         Assert.Equal(Color.black, Engine.Find(Tile + "1").GetComponent<Image>().color);
