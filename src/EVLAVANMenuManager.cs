@@ -434,6 +434,7 @@ public class EVLAVANMenuManager : MenuManager
             if (lGo != null)
             {
                 url = lGo.Url;
+                lNode = lGo;
             }
         }
 

@@ -68,6 +68,11 @@ public class NavigationTests
         Assert.Equal(new[] { "D2", "D1" }, Tiles());
         Assert.Equal(Color.black, Engine.Find(Tile + "1").GetComponent<Image>().color);
         Assert.Equal(new Color(1, 0, 0), Engine.Find(Tile + "2").GetComponent<Image>().color);
+
+        // f1 is a point: the 3D objects of its parent's page show, its sibling's too
+        Open("/departement/ete/f/f1");
+        Assert.Equal(new[] { "F2", "F1" }, Tiles());
+        Assert.True(Engine.Find("f2")?.activeSelf);
         Kiosk.AssertNoErrors();
     }
 
