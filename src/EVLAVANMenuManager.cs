@@ -562,6 +562,11 @@ public class EVLAVANMenuManager : MenuManager
         CurrentUrl = url;
 
         StartCoroutine(HandleHome(url));
+        // HandleHome has sent "/departement" on to home: that navigation carries on alone.
+        if (url == "/departement")
+        {
+            yield break;
+        }
         ShowHideMenu(true);
 
         MoveCameraToViewSelection(url);

@@ -85,6 +85,12 @@ public class NavigationTests
 
         Assert.Equal("/", BaseApplication.GetInstance().MenuMgr.CurrentUrl);
         Assert.Contains("Ici button", Kiosk.Screen());
+
+        // the season page's parent, the department, is no page: home too
+        Kiosk.Click(Office);
+        Kiosk.Click(Menu + "Header/NavigationButtons/BackButton");
+        Assert.Equal("/", BaseApplication.GetInstance().MenuMgr.CurrentUrl);
+        Assert.Contains("Ici button", Kiosk.Screen());
         Kiosk.AssertNoErrors();
     }
 }
