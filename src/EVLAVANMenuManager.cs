@@ -567,7 +567,10 @@ public class EVLAVANMenuManager : MenuManager
         {
             yield break;
         }
-        ShowHideMenu(true);
+        // This navigation holds the lock that ShowHideMenu checks, so the menu is shown here and
+        // the lock, released at the end of the slide, is taken back.
+        yield return SettingMenuVisibilty(true);
+        navigating = true;
 
         MoveCameraToViewSelection(url);
 

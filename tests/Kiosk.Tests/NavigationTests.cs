@@ -31,7 +31,10 @@ public class NavigationTests
         Assert.Equal(new[] { "D", "F", "S" }, Tiles());
         Assert.Null(Engine.Find(Crumbs + "EVLAVAN_IconBreadcrumb(Clone)"));
 
+        // the menu slid away: opening a page brings it back
+        Kiosk.Click(Menu + "ShowHide");
         Kiosk.Click(Tile + "1");
+        Assert.Equal(0, Engine.Find(Menu + "ShowHide").transform.parent.GetComponent<RectTransform>().anchoredPosition.x);
         Assert.Equal("/departement/ete/d", BaseApplication.GetInstance().MenuMgr.CurrentUrl);
         Assert.Matches("BreadcrumbZone\\s+Separator[^\\n]*\\s+EVLAVAN_IconBreadcrumb\\(Clone\\) button[\\s\\S]*Text text \"D\"[\\s\\S]*DynamicZone", Kiosk.Screen());
         Assert.Equal(new[] { "D2", "D1" }, Tiles());
