@@ -196,13 +196,13 @@ public class EVLAVANMenuManager : MenuManager
 
     public override void UpdateLanguage()
     {
-        transform.Find("Accueil/Demarrer/Text").GetComponent<Text>().text = LanguageManager.GetValue("Main_Start");
-        transform.Find("Accueil/Partenaires/Text").GetComponent<Text>().text = LanguageManager.GetValue("Main_Partners");
-        transform.Find("Accueil/SeasonToggle/Ete").GetComponent<Text>().text = LanguageManager.GetValue("Main_Summer");
-        transform.Find("Accueil/SeasonToggle/Hiver").GetComponent<Text>().text = LanguageManager.GetValue("Main_Winter");
+        transform.Find("Home/Start/Text").GetComponent<Text>().text = LanguageManager.GetValue("Main_Start");
+        transform.Find("PartnersPart/PartnersButton/Text").GetComponent<Text>().text = LanguageManager.GetValue("Main_Partners");
+        transform.Find("Home/SeasonToggle/Ete").GetComponent<Text>().text = LanguageManager.GetValue("Main_Summer");
+        transform.Find("Home/SeasonToggle/Hiver").GetComponent<Text>().text = LanguageManager.GetValue("Main_Winter");
 
-        transform.Find("BoutonsNavigation/HomeButton/Text").GetComponent<Text>().text = LanguageManager.GetValue("Main_Home");
-        transform.Find("BoutonsNavigation/BackButton/Text").GetComponent<Text>().text = LanguageManager.GetValue("Main_Back");
+        transform.Find("Menu/Header/NavigationButtons/HomeButton/Text").GetComponent<Text>().text = LanguageManager.GetValue("Main_Home");
+        transform.Find("Menu/Header/NavigationButtons/BackButton/Text").GetComponent<Text>().text = LanguageManager.GetValue("Main_Back");
         NavigateTo("/");
     }
 

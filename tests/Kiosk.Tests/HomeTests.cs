@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.StandIn;
+using UnityEngine.UI;
 using Xunit;
 
 public class HomeTests
@@ -25,6 +26,19 @@ public class HomeTests
 
         Assert.Contains("Start image", Kiosk.Screen());
         Assert.DoesNotContain("FirstMenu", Kiosk.Screen());
+        Kiosk.AssertNoErrors();
+    }
+
+    [Fact]
+    public void UpdateLanguageWritesTheHomeAndMenuTexts()
+    {
+        // no translations here: each text reads its key
+        Kiosk.Start<EVLAVAN_App>("Valley");
+        BaseApplication.GetInstance().MenuMgr.UpdateLanguage();
+        Engine.Run(1f);
+
+        Assert.Contains("Text text \"Main_Partners\"", Kiosk.Screen());
+        Assert.Equal("Main_Back", Engine.Find("EVLAVANCanvas(Clone)/EVLAVANMenuManager/Menu/Header/NavigationButtons/BackButton/Text").GetComponent<Text>().text);
         Kiosk.AssertNoErrors();
     }
 
