@@ -218,7 +218,7 @@ public class EVLAVANMenuManager : MenuManager
         //background
         home.GetComponent<Image>().color = lStyle.GetColor(EVLAVANMenuStyle.HomeBackgroundColor);
         menu.GetComponent<Image>().color = lStyle.GetColor(EVLAVANMenuStyle.HomeBackgroundColor);
-        if (menu.GetComponent<Image>().color.a == 255)
+        if (lStyle.GetColor(EVLAVANMenuStyle.HomeBackgroundColor).a == 255)
         {
             menu.GetComponent<Image>().material = null;
             home.GetComponent<Image>().material = null;
