@@ -196,13 +196,13 @@ public class EVLAVANMenuManager : MenuManager
 
     public override void UpdateLanguage()
     {
-        transform.Find("Accueil/Demarrer/Text").GetComponent<Text>().text = LanguageManager.GetValue("Main_Start");
-        transform.Find("Accueil/Partenaires/Text").GetComponent<Text>().text = LanguageManager.GetValue("Main_Partners");
-        transform.Find("Accueil/SeasonToggle/Ete").GetComponent<Text>().text = LanguageManager.GetValue("Main_Summer");
-        transform.Find("Accueil/SeasonToggle/Hiver").GetComponent<Text>().text = LanguageManager.GetValue("Main_Winter");
+        transform.Find("Home/Start/Text").GetComponent<Text>().text = LanguageManager.GetValue("Main_Start");
+        transform.Find("PartnersPart/PartnersButton/Text").GetComponent<Text>().text = LanguageManager.GetValue("Main_Partners");
+        transform.Find("Home/SeasonToggle/Ete").GetComponent<Text>().text = LanguageManager.GetValue("Main_Summer");
+        transform.Find("Home/SeasonToggle/Hiver").GetComponent<Text>().text = LanguageManager.GetValue("Main_Winter");
 
-        transform.Find("BoutonsNavigation/HomeButton/Text").GetComponent<Text>().text = LanguageManager.GetValue("Main_Home");
-        transform.Find("BoutonsNavigation/BackButton/Text").GetComponent<Text>().text = LanguageManager.GetValue("Main_Back");
+        transform.Find("Menu/Header/NavigationButtons/HomeButton/Text").GetComponent<Text>().text = LanguageManager.GetValue("Main_Home");
+        transform.Find("Menu/Header/NavigationButtons/BackButton/Text").GetComponent<Text>().text = LanguageManager.GetValue("Main_Back");
         NavigateTo("/");
     }
 
@@ -218,7 +218,7 @@ public class EVLAVANMenuManager : MenuManager
         //background
         home.GetComponent<Image>().color = lStyle.GetColor(EVLAVANMenuStyle.HomeBackgroundColor);
         menu.GetComponent<Image>().color = lStyle.GetColor(EVLAVANMenuStyle.HomeBackgroundColor);
-        if (menu.GetComponent<Image>().color.a == 255)
+        if (lStyle.GetColor(EVLAVANMenuStyle.HomeBackgroundColor).a == 255)
         {
             menu.GetComponent<Image>().material = null;
             home.GetComponent<Image>().material = null;
@@ -434,6 +434,7 @@ public class EVLAVANMenuManager : MenuManager
             if (lGo != null)
             {
                 url = lGo.Url;
+                lNode = lGo;
             }
         }
 
@@ -561,7 +562,15 @@ public class EVLAVANMenuManager : MenuManager
         CurrentUrl = url;
 
         StartCoroutine(HandleHome(url));
-        ShowHideMenu(true);
+        // HandleHome has sent "/departement" on to home: that navigation carries on alone.
+        if (url == "/departement")
+        {
+            yield break;
+        }
+        // This navigation holds the lock that ShowHideMenu checks, so the menu is shown here and
+        // the lock, released at the end of the slide, is taken back.
+        yield return SettingMenuVisibilty(true);
+        navigating = true;
 
         MoveCameraToViewSelection(url);
 
@@ -832,7 +841,7 @@ public class EVLAVANMenuManager : MenuManager
             // When the node has no menu of its own, its parent's menu is opened (unless it is
             // already current) and the node is selected in it.
             DataNode lParent = DataManager.GetInstance().GetNode(pURL.Substring(0, pURL.LastIndexOf('/')));
-            if (lParent != null && lParent != mCurrentMenu.CurrentData)
+            if (lParent != null && (mCurrentMenu == null || lParent != mCurrentMenu.CurrentData))
             {
                 IMenu<InfosEnum, InfosEnum> lParentMenu = CreateMenu(lParent, tabs.transform);
                 if (lParentMenu != null)
@@ -842,7 +851,10 @@ public class EVLAVANMenuManager : MenuManager
                 }
             }
             //select the node to show
-            mCurrentMenu.Select(NodeToShow);
+            if (mCurrentMenu != null)
+            {
+                mCurrentMenu.Select(NodeToShow);
+            }
             GoBack();
             NodeToShow = lParent;
         }

@@ -31,7 +31,10 @@ public class NavigationTests
         Assert.Equal(new[] { "D", "F", "S" }, Tiles());
         Assert.Null(Engine.Find(Crumbs + "EVLAVAN_IconBreadcrumb(Clone)"));
 
+        // the menu slid away: opening a page brings it back
+        Kiosk.Click(Menu + "ShowHide");
         Kiosk.Click(Tile + "1");
+        Assert.Equal(0, Engine.Find(Menu + "ShowHide").transform.parent.GetComponent<RectTransform>().anchoredPosition.x);
         Assert.Equal("/departement/ete/d", BaseApplication.GetInstance().MenuMgr.CurrentUrl);
         Assert.Matches("BreadcrumbZone\\s+Separator[^\\n]*\\s+EVLAVAN_IconBreadcrumb\\(Clone\\) button[\\s\\S]*Text text \"D\"[\\s\\S]*DynamicZone", Kiosk.Screen());
         Assert.Equal(new[] { "D2", "D1" }, Tiles());
@@ -63,12 +66,16 @@ public class NavigationTests
     public void ANodeWithoutItsOwnMenuOpensItsParentsWithItselfSelected()
     {
         Kiosk.Start<EVLAVAN_App>("Valley");
-        Kiosk.Click(Office);
-        Open("/departement/ete/d/d1");
+        Open("/departement/ete/d/d1");  // the first page: no menu is current yet
 
         Assert.Equal(new[] { "D2", "D1" }, Tiles());
         Assert.Equal(Color.black, Engine.Find(Tile + "1").GetComponent<Image>().color);
         Assert.Equal(new Color(1, 0, 0), Engine.Find(Tile + "2").GetComponent<Image>().color);
+
+        // f1 is a point: the 3D objects of its parent's page show, its sibling's too
+        Open("/departement/ete/f/f1");
+        Assert.Equal(new[] { "F2", "F1" }, Tiles());
+        Assert.True(Engine.Find("f2")?.activeSelf);
         Kiosk.AssertNoErrors();
     }
 
@@ -79,6 +86,12 @@ public class NavigationTests
         Open("/a");
         Kiosk.Click(Menu + "Header/NavigationButtons/BackButton");
 
+        Assert.Equal("/", BaseApplication.GetInstance().MenuMgr.CurrentUrl);
+        Assert.Contains("Ici button", Kiosk.Screen());
+
+        // the season page's parent, the department, is no page: home too
+        Kiosk.Click(Office);
+        Kiosk.Click(Menu + "Header/NavigationButtons/BackButton");
         Assert.Equal("/", BaseApplication.GetInstance().MenuMgr.CurrentUrl);
         Assert.Contains("Ici button", Kiosk.Screen());
         Kiosk.AssertNoErrors();
