@@ -106,6 +106,10 @@ public class EVLAVAN_TGVMenu : MonoBehaviour, IMenu<EVLAVAN_TGVMenuStyle, EVLAVA
         RectTr.offsetMax = Vector2.zero;
         RectTr.offsetMin = Vector2.zero;
 
+        // The previous node's items, destroyed by SetChildren below, leave the stock.
+        foreach (IMenu<InfosEnum, InfosEnum> lOld in mCurrentItems)
+            MenuItemStock[lOld.CurrentData.Behaviour.MenuItemTemplate].Remove(lOld);
+        mCurrentItems.Clear();
         List<IAutoMenuPart> ToAdd = new List<IAutoMenuPart>();
         for (int i = 0; i < data.Children.Count; i++)
         {
@@ -194,8 +198,8 @@ public class EVLAVAN_TGVMenu : MonoBehaviour, IMenu<EVLAVAN_TGVMenuStyle, EVLAVA
 
     /// <summary>
     /// When a child does not fit, every child is shrunk and the whole layout restarts without
-    /// resetting sizes. This only ends once everything fits or ReduceSize stops having any effect,
-    /// and ReduceSize here does nothing.
+    /// resetting sizes. This ends once everything fits or ReduceSize stops having any effect (this
+    /// menu's own ReduceSize does nothing); the children that still do not fit are left unplaced.
     /// </summary>
     private void UpdateChildrenPosition(bool firstCall=true)
     {
@@ -217,11 +221,15 @@ public class EVLAVAN_TGVMenu : MonoBehaviour, IMenu<EVLAVAN_TGVMenuStyle, EVLAVA
 
             if (!GetAvailablePositionOnGrid(Children[i],out Vector2Int lPosition))
             {
+                bool lReduced = false;
                 for (int j = 0; j < Children.Count; j++)
                 {
+                    int lCells = Children[j].realWidth * Children[j].realHeight;
                     Children[j].ReduceSize();
+                    lReduced |= Children[j].realWidth * Children[j].realHeight < lCells;
                 }
-                UpdateChildrenPosition(false);
+                if (lReduced)
+                    UpdateChildrenPosition(false);
                 break;
             }
             AddItemOnGrid(Children[i], lPosition);

@@ -167,4 +167,15 @@ public class PagedMetroTGVMenusTests
         Assert.Equal(new Vector2(20, -20), (Vector2)lT1.anchoredPosition3D);
         Assert.Equal(new Vector2(390, -20), (Vector2)lT2.anchoredPosition3D);
     }
+
+    [Fact]
+    public void TGVPlacesTheItemsThatFitWhenThereAreMoreThanCells()
+    {
+        // 21 items of 3 x 3 cells on the 20 cells: all shrink to one cell and the grid fills row by row.
+        Open(4);
+        RectTransform[] lTiles = Engine.Find(Zone + "EVLAVAN_TGVMenu(Clone)").GetComponentsInChildren<EVLAVAN_TGVMenuItem>().Select(t => t.GetComponent<RectTransform>()).ToArray();
+        Assert.Equal(new Vector2(180, 180), lTiles[19].sizeDelta);
+        Assert.Equal(new Vector2(760, -575), (Vector2)lTiles[19].anchoredPosition3D);
+        Kiosk.AssertNoErrors();
+    }
 }
