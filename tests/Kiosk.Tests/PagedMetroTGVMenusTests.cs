@@ -93,6 +93,17 @@ public class PagedMetroTGVMenusTests
     }
 
     [Fact]
+    public void PageButtonsOpenTheirPageAfterTwoViewSwitches()
+    {
+        // 11 places: the first switch selects the first page button, which the second one clones.
+        Open(1);
+        Kiosk.Click(Paged + "Switch");
+        Kiosk.Click(Paged + "Switch");
+        Kiosk.Click(Paged + "Pages/Page(Clone)");
+        Assert.Equal(new[] { "p4", "p5", "p6", "p7" }, PagedItems());
+    }
+
+    [Fact]
     public void LastPageButtonOpensThePageItNames()
     {
         // 50 places, 4 a page: 13 pages, the last slot names the last one.
