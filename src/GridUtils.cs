@@ -80,6 +80,8 @@ public class GridUtils {
     int saveY = -1;
 
     (int, int) sizeDisplayButton = ButtonSizeToTuple(preferedSize);
+    // A button wider than the grid is placed from the first column of a free row.
+    sizeDisplayButton.Item1 = Math.Min(sizeDisplayButton.Item1, nbOfColumn);
 
     // saveY starts at -1 so row 0 is tried before moving down.
     while (!IsThereEnoughSpace(x, y, sizeDisplayButton.Item1, sizeDisplayButton.Item2, nbOfColumn, grid)) {
