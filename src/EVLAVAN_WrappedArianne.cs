@@ -27,9 +27,9 @@ public class EVLAVAN_WrappedArianne : MonoBehaviour, IMenu<EVLAVAN_WrappedAriann
 
     public void Init(DataNode data, Transform pParent, Style pStyle)
     {
-        // Integer division: 930 over 4 children gives 232, capped at 200 below; with no children
-        // this divides by zero.
-        float size = (930) / data.Children.Count;
+        // 930 over 4 children gives 232.5, capped at 200 below, as is the infinity given by no
+        // children.
+        float size = (930f) / data.Children.Count;
         CurrentData = data;
         RectTr = GetComponent<RectTransform>();
         transform.SetParent(pParent, false);
