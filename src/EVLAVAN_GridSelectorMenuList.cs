@@ -45,6 +45,7 @@ public class EVLAVAN_GridSelectorMenuList : MonoBehaviour, IMenu<EVLAVAN_GridSel
     private bool isWrap = false;
     private Style _UsedStyle;
     protected bool mItemCreated = false;
+    private bool mCreatingItems = false;
     protected DataNode SelectedItem = null;
     protected int openItemCount = 0;
 
@@ -206,13 +207,13 @@ public class EVLAVAN_GridSelectorMenuList : MonoBehaviour, IMenu<EVLAVAN_GridSel
         // Number if item in column and row
         int lItemInRow;
         int lItemInColumn;
-        // Example: 9 children gives 3 columns' worth of rows (9/4+1=3); 9%3 is 0 so it stays 4 per
+        // Example: 9 children gives 3 columns' worth of rows (8/4+1=3); 9%3 is 0 so it stays 4 per
         // row. With 10 children, 10%3=1, so rows drop to 3 per row and 10/3+1=4 lines.
         if (lNbChild > MaxItemsInRow) // Multiline
         {
             lItemInRow = MaxItemsInRow;
             // Hard trying to get an division between lChildCount and lItemInRow without 1 as remainder. and by not changing lItemInRow
-            lItemInColumn = lNbChild / MaxItemsInRow; 
+            lItemInColumn = (lNbChild - 1) / MaxItemsInRow; 
             lItemInColumn++;
             if (lNbChild % lItemInColumn == 1)
             {
@@ -435,13 +436,20 @@ public class EVLAVAN_GridSelectorMenuList : MonoBehaviour, IMenu<EVLAVAN_GridSel
 
     public IEnumerator CreateItems()
     {
-        StartCoroutine(CreateAllItems());
+        // A pass already running (Select while OnOpen creates the items) is waited for, not
+        // started again.
+        if (!mCreatingItems)
+        {
+            mCreatingItems = true;
+            StartCoroutine(CreateAllItems());
+        }
         while (!mItemCreated)
         {
             // The parent layout is rebuilt every frame while items are still being created.
             LayoutRebuilder.ForceRebuildLayoutImmediate(RectTr.parent as RectTransform);
             yield return null;
         }
+        mCreatingItems = false;
     }
 
     #endregion
@@ -450,8 +458,8 @@ public class EVLAVAN_GridSelectorMenuList : MonoBehaviour, IMenu<EVLAVAN_GridSel
 
     public void Select(DataNode pNode)
     {
-        // Item creation is started but not awaited here; the positions below may be computed on a
-        // partial child count.
+        // Item creation is started (or joined, when OnOpen's is running) but not awaited here; the
+        // positions below may be computed on a partial child count.
         if (!mItemCreated)
             StartCoroutine(CreateItems());
 
