@@ -59,8 +59,12 @@ public class IsochroneListMenu : SimpleListMenu
         }
 
        
-        // Started only after all items exist, so the list slides in already filled.
-        base.StartCoroutine(openList(parentList));
+        // Started only after all items exist, so the list slides in already filled; a flat list
+        // has no band list to slide in.
+        if (parentList != null)
+        {
+            base.StartCoroutine(openList(parentList));
+        }
         mItemCreated = true;
     }
     /// <summary>

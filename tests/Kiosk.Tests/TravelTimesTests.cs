@@ -151,17 +151,34 @@ public class TravelTimesTests
         Assert.Same(IsochroneInfos.GetIso(cKiosk), IsochroneInfos.GetIso(new GPSCoords(999700, 6543400)));
     }
 
-    [Fact]
-    public void BandLabelsSpeakTheKioskLanguage()
+    // A copy of the test data with one setting changed
+    static string DataWith(string pOld, string pNew)
     {
         string lData = Directory.CreateTempSubdirectory().FullName;
         foreach (string lFile in Directory.GetFiles(Kiosk.Data("Isochrones"), "*", SearchOption.AllDirectories))
         {
             string lCopy = Path.Combine(lData, Path.GetRelativePath(Kiosk.Data("Isochrones"), lFile));
             Directory.CreateDirectory(Path.GetDirectoryName(lCopy));
-            File.WriteAllText(lCopy, File.ReadAllText(lFile).Replace("\"language\": \"fr\"", "\"language\": \"en\""));
+            File.WriteAllText(lCopy, File.ReadAllText(lFile).Replace(pOld, pNew));
         }
-        Kiosk.Start<EVLAVAN_App>(lData);
+        return lData;
+    }
+
+    [Fact]
+    public void APageOfPlacesWithNoPositionListsThemWithoutBands()
+    {
+        Kiosk.Start<EVLAVAN_App>(DataWith("\"SUMMER\"", "\"WINTER\""));
+        Kiosk.Click(cOffices + "Office");
+        string lScreen = Kiosk.Screen();
+        Assert.Contains("Text text \"Le refuge\"", lScreen);
+        Assert.DoesNotContain("en voiture", lScreen);
+        Kiosk.AssertNoErrors();
+    }
+
+    [Fact]
+    public void BandLabelsSpeakTheKioskLanguage()
+    {
+        Kiosk.Start<EVLAVAN_App>(DataWith("\"language\": \"fr\"", "\"language\": \"en\""));
         IsochroneInfos.Isochrone lIso = IsochroneInfos.GetIso(cKiosk);
         Assert.Equal("Less than 2km by bike", lIso.ToString(IsochroneInfos.TypeTransport.Cycle, 2000));
         // Outside every zone: beyond the largest zone
