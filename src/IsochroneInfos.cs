@@ -278,13 +278,12 @@ public sealed class IsochroneInfos
         }
 
         /// <summary>
-        /// Runs once per isochrone: any stored entry beyond one transport means the tables were
-        /// already built, and the Add calls below would throw on a second run. For every known
-        /// center it records the smallest enclosing zone for each transport, by distance and by
-        /// time.
+        /// Runs once per isochrone: any stored entry means the tables were already built, or
+        /// started by OrderList, and the Add calls below would throw. For every known center it
+        /// records the smallest enclosing zone for each transport, by distance and by time.
         /// </summary>
         public void CalculateInterIso(List<(Vector3, GPSCoords)> points) {
-            if (OrderedPointDist.Count > 1) {
+            if (OrderedPointDist.Count > 0 || OrderedPointTime.Count > 0) {
                 return;
             }
             Dictionary<GPSCoords, int> routeCar = new Dictionary<GPSCoords, int>();

@@ -142,6 +142,19 @@ public class TravelTimesTests
     }
 
     [Fact]
+    public void ZonesAddedAfterAListWasOrderedAreOrderedToo()
+    {
+        Kiosk.Start<EVLAVAN_App>("Isochrones");
+        GPSCoords lOther = new GPSCoords(1030000, 6560000);
+        IsochroneInfos.UpdateIso(lOther, SimpleJSON.JSON.Parse(File.ReadAllText(Path.Combine(Kiosk.Data("Isochrones"), "Distances", "iso_driving-car_distance.json"))), IsochroneInfos.TypeTransport.Car, false);
+        IsochroneInfos.GetIso(lOther).OrderListByDist(DataManager.GetInstance().GetNode("/departement/ete").Children, IsochroneInfos.TypeTransport.Car);
+        IEnumerator lOrder = IsochroneInfos.OrderIsochrones();
+        while (lOrder.MoveNext())
+        {
+        }
+    }
+
+    [Fact]
     public void LookupsTakeTheNearestStoredPlace()
     {
         Kiosk.Start<EVLAVAN_App>("Isochrones");
