@@ -1219,11 +1219,11 @@ public sealed class IsochroneInfos
         var toRemove = new List<(double, double)>();
         if (File.Exists(dB)) {
             foreach (string line in File.ReadLines(dB)) {
-                // Brackets become spaces and the two fields are split on the comma. double.Parse
-                // uses the current culture.
+                // Brackets become spaces and the two fields are split on the comma. The numbers
+                // are read with a decimal point, whatever the current culture.
                 var tmp = line.Replace('[', ' ').Replace(']', ' ').Split(',');
-                var x = double.Parse(tmp[0]);
-                var z = double.Parse(tmp[1]);
+                var x = double.Parse(tmp[0], System.Globalization.CultureInfo.InvariantCulture);
+                var z = double.Parse(tmp[1], System.Globalization.CultureInfo.InvariantCulture);
                 toRemove.Add((x, z));
             }
         }

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -116,7 +117,11 @@ public class TravelTimesTests
         }
         using (new RoutingServer(8765))
         {
+            // The blacklist is read at once, here under a comma-decimal culture
+            CultureInfo lCulture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
             CoroutineObject.GetInstance().StartCoroutine(Travel());
+            CultureInfo.CurrentCulture = lCulture;
             for (int i = 0; i < 1000 && !lDone; i++)
             {
                 Engine.Frame();
