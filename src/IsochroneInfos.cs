@@ -685,16 +685,14 @@ public sealed class IsochroneInfos
             }
             var lCoords = lRoot["geometry"]["coordinates"];
             List<Vector3> li = new List<Vector3>();
-            for (int i = 0; i < lCoords.Count; i++) {
-                Vector3[] list = new Vector3[lCoords[i].Count];
-                for (int j = 0; j < lCoords[i].Count; j++) {
-                    var latlnt = Conversion.WGS84ToLambert93(lCoords[i][j][0].AsFloat, lCoords[i][j][1].AsFloat);
-                    var coord = BaseApplication.GetInstance().CoordSystem.GPSToWorld(new GPSCoords((float)latlnt.lat, 0, (float)latlnt.lon));
-                    list[j] = coord;
-                }
-                li = BaseApplication.GetInstance().WorldMng.VerticalProjectPositionsOnTerrain(list).ToList();
-
+            Vector3[] list = new Vector3[lCoords.Count];
+            for (int j = 0; j < lCoords.Count; j++) {
+                var latlnt = Conversion.WGS84ToLambert93(lCoords[j][0].AsFloat, lCoords[j][1].AsFloat);
+                var coord = BaseApplication.GetInstance().CoordSystem.GPSToWorld(new GPSCoords((float)latlnt.lat, 0, (float)latlnt.lon));
+                list[j] = coord;
             }
+            li = BaseApplication.GetInstance().WorldMng.VerticalProjectPositionsOnTerrain(list).ToList();
+
             switch (type) {
                 case IsochroneInfos.TypeTransport.Car:
                     this.mRoute_Car = li;
@@ -1080,9 +1078,11 @@ public sealed class IsochroneInfos
 
     /// <summary>
     /// A and B arrive in WGS84 as longitude/latitude fields and are stored under Lambert93 keys.
-    /// LoadRoute and LoadSteps read properties from the features node itself.
+    /// LoadRoute and LoadSteps read the route's feature, the first of the features array.
     /// </summary>
     public static void UpdateRoute(GPSCoords A, GPSCoords B, SimpleJSON.JSONNode routeList, IsochroneInfos.TypeTransport type) {
+        // New route ends: earlier nearest lookups must be made again.
+        noCalculs.Clear();
         var latlnt = Conversion.WGS84ToLambert93(A.longitude, A.latitude);
         A = new GPSCoords((float)latlnt.lat, 0, (float)latlnt.lon); ;
         latlnt = Conversion.WGS84ToLambert93(B.longitude, B.latitude);
@@ -1094,9 +1094,9 @@ public sealed class IsochroneInfos
             } else {
                 tmp = new Route();
             }
-            tmp.LoadRoute(routeList[cfeatures], type);
+            tmp.LoadRoute(routeList[cfeatures][0], type);
 
-            tmp.LoadSteps(routeList[cfeatures], type);
+            tmp.LoadSteps(routeList[cfeatures][0], type);
             if (routes.ContainsKey((A, B)))
                 routes[(A, B)] = tmp;
             else
@@ -1264,8 +1264,8 @@ public sealed class IsochroneInfos
     #region Utils
     /// <summary>
     /// Memoizes the nearest stored key for each queried coordinate, until routes are added by
-    /// UpdateRoute(RouteList, type). The cache
-    /// is shared by both modes: a coordinate first resolved against route starts is returned as-is
+    /// UpdateRoute. The cache
+    /// is shared by both modes: a coordinate first resolved against route points is returned as-is
     /// when later asked against isochrone centers, and the reverse.
     /// </summary>
     public static GPSCoords GetNearest(GPSCoords coord, bool route) {
@@ -1277,19 +1277,18 @@ public sealed class IsochroneInfos
         GPSCoords tmp = new GPSCoords();
         double dist = double.MaxValue;
         if (route) {
-            // Only the start of each stored pair is compared, so GetRoute maps both A and B onto
-            // route start points.
-            foreach (var r in routes.Keys) {
-                var (begin, end) = r;
-                var lon = begin.longitude;
-                var lat = begin.latitude;
+            // Both ends of each stored pair are compared, so GetRoute maps A and B onto route
+            // points whether they start or end a route.
+            foreach (var p in routes.Keys.SelectMany(r => new[] { r.Item1, r.Item2 })) {
+                var lon = p.longitude;
+                var lat = p.latitude;
 
                 // Squared planar distance on longitude/latitude fields; no square root is needed
                 // because only the ordering matters.
                 var tmpDist = System.Math.Pow((coord.longitude - lon), 2) + System.Math.Pow((coord.latitude - lat), 2);
                 if (tmpDist < dist) {
                     dist = tmpDist;
-                    tmp = begin;
+                    tmp = p;
                 }
             }
         } else {

@@ -137,6 +137,26 @@ public class TravelTimesTests
     }
 
     [Fact]
+    public void ARouteDownloadedBetweenTwoPointsIsFoundWithItsLengthStepsAndPoints()
+    {
+        Kiosk.Start<EVLAVAN_App>("Isochrones");
+        // South-west of every stored place; B ends this route and starts none
+        GPSCoords lA = new GPSCoords(990000, 6535000);
+        GPSCoords lB = new GPSCoords(992000, 6536000);
+        Assert.Null(IsochroneInfos.GetRoute(lA, lB));
+        IsochroneInfos.UpdateRoute(Conversion.Lambert93ToWGS84(lA), Conversion.Lambert93ToWGS84(lB), SimpleJSON.JSON.Parse(File.ReadAllText(Path.Combine(Kiosk.Data("Isochrones"), "directions.json"))), IsochroneInfos.TypeTransport.Car);
+        IsochroneInfos.Route lRoute = IsochroneInfos.GetRoute(lA, lB);
+        Assert.InRange(lRoute.Car_Dist, 2900, 3000);
+        Assert.Equal(3, lRoute.getSteps(IsochroneInfos.TypeTransport.Car).Count);
+        Vector3[] lPoints = lRoute.GetTrack(IsochroneInfos.TypeTransport.Car, DataManager.GetInstance().GetNode("/departement/ete/pont")).Points;
+        Vector3 lStart = BaseApplication.GetInstance().CoordSystem.GPSToWorld(lA);
+        Assert.Equal(3, lPoints.Length);
+        Assert.InRange(lPoints[0].x - lStart.x, -1, 1);
+        Assert.InRange(lPoints[0].z - lStart.z, -1, 1);
+        Kiosk.AssertNoErrors();
+    }
+
+    [Fact]
     public void APlaceFallsInTheSmallestZoneThatHoldsIt()
     {
         Kiosk.Start<EVLAVAN_App>("Isochrones");
