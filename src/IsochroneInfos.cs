@@ -34,9 +34,9 @@ public sealed class IsochroneInfos
     private static Dictionary<GPSCoords, Isochrone> isochrones = new Dictionary<GPSCoords, Isochrone>();
     private static Dictionary<(GPSCoords, GPSCoords), Route> routes = new Dictionary<(GPSCoords, GPSCoords), Route>();
     /// <summary>
-    /// Cache of nearest-key lookups, keyed by the queried coordinate.
+    /// Cache of nearest-key lookups, keyed by the queried coordinate and the store searched.
     /// </summary>
-    private static Dictionary<GPSCoords, GPSCoords> noCalculs = new Dictionary<GPSCoords, GPSCoords>();
+    private static Dictionary<(GPSCoords, bool), GPSCoords> noCalculs = new Dictionary<(GPSCoords, bool), GPSCoords>();
     /// <summary>
     /// Filled by SaveTrackStatus. Stays null until the first save, which makes LoadTrackStatus do
     /// nothing.
@@ -1264,13 +1264,12 @@ public sealed class IsochroneInfos
     #region Utils
     /// <summary>
     /// Memoizes the nearest stored key for each queried coordinate, until routes are added by
-    /// UpdateRoute. The cache
-    /// is shared by both modes: a coordinate first resolved against route points is returned as-is
-    /// when later asked against isochrone centers, and the reverse.
+    /// UpdateRoute. Each mode has its own entries: a coordinate resolved against route points is
+    /// resolved again when asked against isochrone centers, and the reverse.
     /// </summary>
     public static GPSCoords GetNearest(GPSCoords coord, bool route) {
-        if (noCalculs.ContainsKey(coord)) {
-            return noCalculs[coord];
+        if (noCalculs.ContainsKey((coord, route))) {
+            return noCalculs[(coord, route)];
         }
         // With an empty store no candidate beats double.MaxValue, so a default GPSCoords is
         // returned and cached.
@@ -1305,7 +1304,7 @@ public sealed class IsochroneInfos
         }
         // Add throws on a duplicate key, but the early return above guarantees the key is absent
         // here.
-        noCalculs.Add(coord, tmp);
+        noCalculs.Add((coord, route), tmp);
 
         return tmp;
     }

@@ -145,6 +145,8 @@ public class TravelTimesTests
         GPSCoords lB = new GPSCoords(992000, 6536000);
         Assert.Null(IsochroneInfos.GetRoute(lA, lB));
         IsochroneInfos.UpdateRoute(Conversion.Lambert93ToWGS84(lA), Conversion.Lambert93ToWGS84(lB), SimpleJSON.JSON.Parse(File.ReadAllText(Path.Combine(Kiosk.Data("Isochrones"), "directions.json"))), IsochroneInfos.TypeTransport.Car);
+        // The zones around A are looked up first, as the travel-time list does before an itinerary
+        Assert.Same(IsochroneInfos.GetIso(cKiosk), IsochroneInfos.GetIso(lA));
         IsochroneInfos.Route lRoute = IsochroneInfos.GetRoute(lA, lB);
         Assert.InRange(lRoute.Car_Dist, 2900, 3000);
         Assert.Equal(3, lRoute.getSteps(IsochroneInfos.TypeTransport.Car).Count);
