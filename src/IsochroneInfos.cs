@@ -927,8 +927,7 @@ public sealed class IsochroneInfos
         }
         /// <summary>
         /// Reuses the cached track if one is set. Otherwise it builds one from the stored points
-        /// and returns null when that transport has no route. The carTrack, cycleTrack and
-        /// walkTrack fields are only read here, so a new track is built on each call.
+        /// and keeps it for the next calls, or returns null when that transport has no route.
         /// </summary>
         public Track GetTrack(IsochroneInfos.TypeTransport type, DataNode pData) {
             TrackModule trackMod;
@@ -974,6 +973,7 @@ public sealed class IsochroneInfos
                         Debug.LogWarning("Car Route indisponible. ");
                         return null;
                     }
+                    carTrack = track;
                     break;
                 case IsochroneInfos.TypeTransport.Cycle:
                     if (mRoute_Cycle != null)
@@ -982,6 +982,7 @@ public sealed class IsochroneInfos
                         Debug.LogWarning("Cycle Route indisponible. ");
                         return null;
                     }
+                    cycleTrack = track;
                     break;
                 case IsochroneInfos.TypeTransport.Walk:
                     if (mRoute_Walk != null)
@@ -990,6 +991,7 @@ public sealed class IsochroneInfos
                         Debug.LogWarning("Walk Route indisponible. ");
                         return null;
                     }
+                    walkTrack = track;
                     break;
             }
             track.LoadObject();

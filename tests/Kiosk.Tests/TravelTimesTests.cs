@@ -67,9 +67,11 @@ public class TravelTimesTests
         lScreen = Kiosk.Screen();
         Assert.Contains("Instruction text \"Head east\"", lScreen);
         Assert.Contains("Instruction text \"Arrive at your destination\"", lScreen);
+        // A second tap shows the same track again
+        Kiosk.Click(cPage + "DistMenu(Clone)/Corps/transport(Clone)");
         TrackModule lTracks;
         BaseApplication.GetModule(out lTracks);
-        Assert.Contains(lTracks.mAllTracks, t => t.Key.Id == "pont_Route" && t.Value.activeSelf);
+        Assert.True(Assert.Single(lTracks.mAllTracks, t => t.Key.Id == "pont_Route").Value.activeSelf);
         Kiosk.AssertNoErrors();
     }
 
