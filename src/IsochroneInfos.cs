@@ -251,19 +251,18 @@ public sealed class IsochroneInfos
                     priorite = -1;
                     var coord = BaseApplication.GetInstance().CoordSystem.GPSToWorld(gPSCoords);
 
-                    // Only distance zones are used here, so with distOverTime false the time table
-                    // is still filled from distance zones.
+                    // Distance zones fill the distance table, time zones the time table.
                     switch (type) {
                         case IsochroneInfos.TypeTransport.Car:
-                            stockage[TypeTransport.Car].Add(gPSCoords, CalculateLimitZone(coord, this.mIsoDistZone_Car));
+                            stockage[TypeTransport.Car].Add(gPSCoords, CalculateLimitZone(coord, distOverTime ? this.mIsoDistZone_Car : this.mIsoTimeZone_Car));
                             priorite = stockage[TypeTransport.Car][gPSCoords];
                             break;
                         case IsochroneInfos.TypeTransport.Cycle:
-                            stockage[TypeTransport.Cycle].Add(gPSCoords, CalculateLimitZone(coord, this.mIsoDistZone_Cycle));
+                            stockage[TypeTransport.Cycle].Add(gPSCoords, CalculateLimitZone(coord, distOverTime ? this.mIsoDistZone_Cycle : this.mIsoTimeZone_Cycle));
                             priorite = stockage[TypeTransport.Cycle][gPSCoords];
                             break;
                         case IsochroneInfos.TypeTransport.Walk:
-                            stockage[TypeTransport.Walk].Add(gPSCoords, CalculateLimitZone(coord, this.mIsoDistZone_Walk));
+                            stockage[TypeTransport.Walk].Add(gPSCoords, CalculateLimitZone(coord, distOverTime ? this.mIsoDistZone_Walk : this.mIsoTimeZone_Walk));
                             priorite = stockage[TypeTransport.Walk][gPSCoords];
                             break;
                     }
@@ -568,8 +567,7 @@ public sealed class IsochroneInfos
 
         /// <summary>
         /// proxima is a zone value, in metres or seconds. -1 means outside all zones and turns into
-        /// "more than" the largest distance zone. That fallback always uses the distance maximum,
-        /// even when TimeOverDistance is set.
+        /// "more than" the largest zone, of time when TimeOverDistance is set, else of distance.
         /// </summary>
         public string ToString(IsochroneInfos.TypeTransport locomotionType, int proxima, bool MoreOverLess = false, bool TimeOverDistance = false) {
             var txt = "";
@@ -577,13 +575,13 @@ public sealed class IsochroneInfos
                 MoreOverLess = true;
                 switch (locomotionType) {
                     case IsochroneInfos.TypeTransport.Car:
-                        proxima = maxDist_Car;
+                        proxima = TimeOverDistance ? maxTime_Car : maxDist_Car;
                         break;
                     case IsochroneInfos.TypeTransport.Cycle:
-                        proxima = maxDist_Cycle;
+                        proxima = TimeOverDistance ? maxTime_Cycle : maxDist_Cycle;
                         break;
                     case IsochroneInfos.TypeTransport.Walk:
-                        proxima = maxDist_Walk;
+                        proxima = TimeOverDistance ? maxTime_Walk : maxDist_Walk;
                         break;
                 }
 

@@ -168,6 +168,8 @@ public class TravelTimesTests
         BaseApplication.GetModule(out lModule);
         List<DataNode> lPlaces = DataManager.GetInstance().GetNode("/departement/ete").Children;
         Assert.Equal(new[] { 2000, 5000, -1 }, lPlaces.Select(n => lModule.GetSmallestZoneValue(n, ORS.IsochroneRangeType.Distance, ORS.TransportProfile.DrivingCar)));
+        // Time zones of 3 and 6 minutes by car
+        Assert.Equal(new[] { 180, 360, -1 }, lPlaces.Select(n => lModule.GetSmallestZoneValue(n, ORS.IsochroneRangeType.Time, ORS.TransportProfile.DrivingCar)));
     }
 
     [Fact]
@@ -225,5 +227,6 @@ public class TravelTimesTests
         Assert.Equal("Less than 2km by bike", lIso.ToString(IsochroneInfos.TypeTransport.Cycle, 2000));
         // Outside every zone: beyond the largest zone
         Assert.Equal("More than 5km by car", lIso.ToString(IsochroneInfos.TypeTransport.Car, -1));
+        Assert.Equal("More than 6 min by car", lIso.ToString(IsochroneInfos.TypeTransport.Car, -1, false, true));
     }
 }
