@@ -16,7 +16,7 @@ public class DistMenuStyle : InfosEnum
     {
         return MenuType.Module;
     }
-    public static IsoListMenuStyle BlocColor = new IsoListMenuStyle("DistMenu_bloc_color", InfosType.Color, "Couleur de fond de l'étape");
+    public static DistMenuStyle BlocColor = new DistMenuStyle("DistMenu_bloc_color", InfosType.Color, "Couleur de fond de l'étape");
 
     public DistMenuStyle(string name, InfosType type, string desc) : base(name, type, desc, null)
     {
