@@ -35,12 +35,12 @@ public class IsochroneListMenu : SimpleListMenu
             // succeeds, but is then empty.
             if (key.Key != "nopack")
             {
-                // Every virtual id ends with the band count rather than the loop index, so all
-                // bands of one menu share the same id.
-                string vId = "vp_" + CurrentData.Id + virtualParents.Length;
+                // Every virtual id ends with the band's index, so each band of one menu has its own
+                // id.
+                string vId = "vp_" + CurrentData.Id + compt;
                 SimpleJSON.JSONNode vn = SimpleJSON.JSON.Parse(string.Format(vNode, vId, key.Key, CurrentData.Behaviour.MainStyle.GetString(IsoListMenuData.Ref), key.Value[0].Behaviour.MenuItemTemplate));
                 virtualParents[compt] = new DataNode(vId, CurrentData.Url, vn, key.Key);
-                mCurrentItems.Add(CreateItem(virtualParents[compt]));
+                CreateItem(virtualParents[compt]);
                 compt++;
                 yield return null;
             }
