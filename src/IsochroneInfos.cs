@@ -34,9 +34,9 @@ public sealed class IsochroneInfos
     private static Dictionary<GPSCoords, Isochrone> isochrones = new Dictionary<GPSCoords, Isochrone>();
     private static Dictionary<(GPSCoords, GPSCoords), Route> routes = new Dictionary<(GPSCoords, GPSCoords), Route>();
     /// <summary>
-    /// Cache of nearest-key lookups, keyed by the queried coordinate.
+    /// Cache of nearest-key lookups, keyed by the queried coordinate and the store searched.
     /// </summary>
-    private static Dictionary<GPSCoords, GPSCoords> noCalculs = new Dictionary<GPSCoords, GPSCoords>();
+    private static Dictionary<(GPSCoords, bool), GPSCoords> noCalculs = new Dictionary<(GPSCoords, bool), GPSCoords>();
     /// <summary>
     /// Filled by SaveTrackStatus. Stays null until the first save, which makes LoadTrackStatus do
     /// nothing.
@@ -251,19 +251,18 @@ public sealed class IsochroneInfos
                     priorite = -1;
                     var coord = BaseApplication.GetInstance().CoordSystem.GPSToWorld(gPSCoords);
 
-                    // Only distance zones are used here, so with distOverTime false the time table
-                    // is still filled from distance zones.
+                    // Distance zones fill the distance table, time zones the time table.
                     switch (type) {
                         case IsochroneInfos.TypeTransport.Car:
-                            stockage[TypeTransport.Car].Add(gPSCoords, CalculateLimitZone(coord, this.mIsoDistZone_Car));
+                            stockage[TypeTransport.Car].Add(gPSCoords, CalculateLimitZone(coord, distOverTime ? this.mIsoDistZone_Car : this.mIsoTimeZone_Car));
                             priorite = stockage[TypeTransport.Car][gPSCoords];
                             break;
                         case IsochroneInfos.TypeTransport.Cycle:
-                            stockage[TypeTransport.Cycle].Add(gPSCoords, CalculateLimitZone(coord, this.mIsoDistZone_Cycle));
+                            stockage[TypeTransport.Cycle].Add(gPSCoords, CalculateLimitZone(coord, distOverTime ? this.mIsoDistZone_Cycle : this.mIsoTimeZone_Cycle));
                             priorite = stockage[TypeTransport.Cycle][gPSCoords];
                             break;
                         case IsochroneInfos.TypeTransport.Walk:
-                            stockage[TypeTransport.Walk].Add(gPSCoords, CalculateLimitZone(coord, this.mIsoDistZone_Walk));
+                            stockage[TypeTransport.Walk].Add(gPSCoords, CalculateLimitZone(coord, distOverTime ? this.mIsoDistZone_Walk : this.mIsoTimeZone_Walk));
                             priorite = stockage[TypeTransport.Walk][gPSCoords];
                             break;
                     }
@@ -278,13 +277,12 @@ public sealed class IsochroneInfos
         }
 
         /// <summary>
-        /// Runs once per isochrone: any stored entry beyond one transport means the tables were
-        /// already built, and the Add calls below would throw on a second run. For every known
-        /// center it records the smallest enclosing zone for each transport, by distance and by
-        /// time.
+        /// Runs once per isochrone: any stored entry means the tables were already built, or
+        /// started by OrderList, and the Add calls below would throw. For every known center it
+        /// records the smallest enclosing zone for each transport, by distance and by time.
         /// </summary>
         public void CalculateInterIso(List<(Vector3, GPSCoords)> points) {
-            if (OrderedPointDist.Count > 1) {
+            if (OrderedPointDist.Count > 0 || OrderedPointTime.Count > 0) {
                 return;
             }
             Dictionary<GPSCoords, int> routeCar = new Dictionary<GPSCoords, int>();
@@ -569,8 +567,7 @@ public sealed class IsochroneInfos
 
         /// <summary>
         /// proxima is a zone value, in metres or seconds. -1 means outside all zones and turns into
-        /// "more than" the largest distance zone. That fallback always uses the distance maximum,
-        /// even when TimeOverDistance is set.
+        /// "more than" the largest zone, of time when TimeOverDistance is set, else of distance.
         /// </summary>
         public string ToString(IsochroneInfos.TypeTransport locomotionType, int proxima, bool MoreOverLess = false, bool TimeOverDistance = false) {
             var txt = "";
@@ -578,13 +575,13 @@ public sealed class IsochroneInfos
                 MoreOverLess = true;
                 switch (locomotionType) {
                     case IsochroneInfos.TypeTransport.Car:
-                        proxima = maxDist_Car;
+                        proxima = TimeOverDistance ? maxTime_Car : maxDist_Car;
                         break;
                     case IsochroneInfos.TypeTransport.Cycle:
-                        proxima = maxDist_Cycle;
+                        proxima = TimeOverDistance ? maxTime_Cycle : maxDist_Cycle;
                         break;
                     case IsochroneInfos.TypeTransport.Walk:
-                        proxima = maxDist_Walk;
+                        proxima = TimeOverDistance ? maxTime_Walk : maxDist_Walk;
                         break;
                 }
 
@@ -686,16 +683,14 @@ public sealed class IsochroneInfos
             }
             var lCoords = lRoot["geometry"]["coordinates"];
             List<Vector3> li = new List<Vector3>();
-            for (int i = 0; i < lCoords.Count; i++) {
-                Vector3[] list = new Vector3[lCoords[i].Count];
-                for (int j = 0; j < lCoords[i].Count; j++) {
-                    var latlnt = Conversion.WGS84ToLambert93(lCoords[i][j][0].AsFloat, lCoords[i][j][1].AsFloat);
-                    var coord = BaseApplication.GetInstance().CoordSystem.GPSToWorld(new GPSCoords((float)latlnt.lat, 0, (float)latlnt.lon));
-                    list[j] = coord;
-                }
-                li = BaseApplication.GetInstance().WorldMng.VerticalProjectPositionsOnTerrain(list).ToList();
-
+            Vector3[] list = new Vector3[lCoords.Count];
+            for (int j = 0; j < lCoords.Count; j++) {
+                var latlnt = Conversion.WGS84ToLambert93(lCoords[j][0].AsFloat, lCoords[j][1].AsFloat);
+                var coord = BaseApplication.GetInstance().CoordSystem.GPSToWorld(new GPSCoords((float)latlnt.lat, 0, (float)latlnt.lon));
+                list[j] = coord;
             }
+            li = BaseApplication.GetInstance().WorldMng.VerticalProjectPositionsOnTerrain(list).ToList();
+
             switch (type) {
                 case IsochroneInfos.TypeTransport.Car:
                     this.mRoute_Car = li;
@@ -930,8 +925,7 @@ public sealed class IsochroneInfos
         }
         /// <summary>
         /// Reuses the cached track if one is set. Otherwise it builds one from the stored points
-        /// and returns null when that transport has no route. The carTrack, cycleTrack and
-        /// walkTrack fields are only read here, so a new track is built on each call.
+        /// and keeps it for the next calls, or returns null when that transport has no route.
         /// </summary>
         public Track GetTrack(IsochroneInfos.TypeTransport type, DataNode pData) {
             TrackModule trackMod;
@@ -977,6 +971,7 @@ public sealed class IsochroneInfos
                         Debug.LogWarning("Car Route indisponible. ");
                         return null;
                     }
+                    carTrack = track;
                     break;
                 case IsochroneInfos.TypeTransport.Cycle:
                     if (mRoute_Cycle != null)
@@ -985,6 +980,7 @@ public sealed class IsochroneInfos
                         Debug.LogWarning("Cycle Route indisponible. ");
                         return null;
                     }
+                    cycleTrack = track;
                     break;
                 case IsochroneInfos.TypeTransport.Walk:
                     if (mRoute_Walk != null)
@@ -993,6 +989,7 @@ public sealed class IsochroneInfos
                         Debug.LogWarning("Walk Route indisponible. ");
                         return null;
                     }
+                    walkTrack = track;
                     break;
             }
             track.LoadObject();
@@ -1081,9 +1078,11 @@ public sealed class IsochroneInfos
 
     /// <summary>
     /// A and B arrive in WGS84 as longitude/latitude fields and are stored under Lambert93 keys.
-    /// LoadRoute and LoadSteps read properties from the features node itself.
+    /// LoadRoute and LoadSteps read the route's feature, the first of the features array.
     /// </summary>
     public static void UpdateRoute(GPSCoords A, GPSCoords B, SimpleJSON.JSONNode routeList, IsochroneInfos.TypeTransport type) {
+        // New route ends: earlier nearest lookups must be made again.
+        noCalculs.Clear();
         var latlnt = Conversion.WGS84ToLambert93(A.longitude, A.latitude);
         A = new GPSCoords((float)latlnt.lat, 0, (float)latlnt.lon); ;
         latlnt = Conversion.WGS84ToLambert93(B.longitude, B.latitude);
@@ -1095,9 +1094,9 @@ public sealed class IsochroneInfos
             } else {
                 tmp = new Route();
             }
-            tmp.LoadRoute(routeList[cfeatures], type);
+            tmp.LoadRoute(routeList[cfeatures][0], type);
 
-            tmp.LoadSteps(routeList[cfeatures], type);
+            tmp.LoadSteps(routeList[cfeatures][0], type);
             if (routes.ContainsKey((A, B)))
                 routes[(A, B)] = tmp;
             else
@@ -1220,11 +1219,11 @@ public sealed class IsochroneInfos
         var toRemove = new List<(double, double)>();
         if (File.Exists(dB)) {
             foreach (string line in File.ReadLines(dB)) {
-                // Brackets become spaces and the two fields are split on the comma. double.Parse
-                // uses the current culture.
+                // Brackets become spaces and the two fields are split on the comma. The numbers
+                // are read with a decimal point, whatever the current culture.
                 var tmp = line.Replace('[', ' ').Replace(']', ' ').Split(',');
-                var x = double.Parse(tmp[0]);
-                var z = double.Parse(tmp[1]);
+                var x = double.Parse(tmp[0], System.Globalization.CultureInfo.InvariantCulture);
+                var z = double.Parse(tmp[1], System.Globalization.CultureInfo.InvariantCulture);
                 toRemove.Add((x, z));
             }
         }
@@ -1265,32 +1264,30 @@ public sealed class IsochroneInfos
     #region Utils
     /// <summary>
     /// Memoizes the nearest stored key for each queried coordinate, until routes are added by
-    /// UpdateRoute(RouteList, type). The cache
-    /// is shared by both modes: a coordinate first resolved against route starts is returned as-is
-    /// when later asked against isochrone centers, and the reverse.
+    /// UpdateRoute. Each mode has its own entries: a coordinate resolved against route points is
+    /// resolved again when asked against isochrone centers, and the reverse.
     /// </summary>
     public static GPSCoords GetNearest(GPSCoords coord, bool route) {
-        if (noCalculs.ContainsKey(coord)) {
-            return noCalculs[coord];
+        if (noCalculs.ContainsKey((coord, route))) {
+            return noCalculs[(coord, route)];
         }
         // With an empty store no candidate beats double.MaxValue, so a default GPSCoords is
         // returned and cached.
         GPSCoords tmp = new GPSCoords();
         double dist = double.MaxValue;
         if (route) {
-            // Only the start of each stored pair is compared, so GetRoute maps both A and B onto
-            // route start points.
-            foreach (var r in routes.Keys) {
-                var (begin, end) = r;
-                var lon = begin.longitude;
-                var lat = begin.latitude;
+            // Both ends of each stored pair are compared, so GetRoute maps A and B onto route
+            // points whether they start or end a route.
+            foreach (var p in routes.Keys.SelectMany(r => new[] { r.Item1, r.Item2 })) {
+                var lon = p.longitude;
+                var lat = p.latitude;
 
                 // Squared planar distance on longitude/latitude fields; no square root is needed
                 // because only the ordering matters.
                 var tmpDist = System.Math.Pow((coord.longitude - lon), 2) + System.Math.Pow((coord.latitude - lat), 2);
                 if (tmpDist < dist) {
                     dist = tmpDist;
-                    tmp = begin;
+                    tmp = p;
                 }
             }
         } else {
@@ -1307,7 +1304,7 @@ public sealed class IsochroneInfos
         }
         // Add throws on a duplicate key, but the early return above guarantees the key is absent
         // here.
-        noCalculs.Add(coord, tmp);
+        noCalculs.Add((coord, route), tmp);
 
         return tmp;
     }

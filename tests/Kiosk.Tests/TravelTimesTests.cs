@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -66,9 +67,11 @@ public class TravelTimesTests
         lScreen = Kiosk.Screen();
         Assert.Contains("Instruction text \"Head east\"", lScreen);
         Assert.Contains("Instruction text \"Arrive at your destination\"", lScreen);
+        // A second tap shows the same track again
+        Kiosk.Click(cPage + "DistMenu(Clone)/Corps/transport(Clone)");
         TrackModule lTracks;
         BaseApplication.GetModule(out lTracks);
-        Assert.Contains(lTracks.mAllTracks, t => t.Key.Id == "pont_Route" && t.Value.activeSelf);
+        Assert.True(Assert.Single(lTracks.mAllTracks, t => t.Key.Id == "pont_Route").Value.activeSelf);
         Kiosk.AssertNoErrors();
     }
 
@@ -116,7 +119,11 @@ public class TravelTimesTests
         }
         using (new RoutingServer(8765))
         {
+            // The blacklist is read at once, here under a comma-decimal culture
+            CultureInfo lCulture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
             CoroutineObject.GetInstance().StartCoroutine(Travel());
+            CultureInfo.CurrentCulture = lCulture;
             for (int i = 0; i < 1000 && !lDone; i++)
             {
                 Engine.Frame();
@@ -132,6 +139,28 @@ public class TravelTimesTests
     }
 
     [Fact]
+    public void ARouteDownloadedBetweenTwoPointsIsFoundWithItsLengthStepsAndPoints()
+    {
+        Kiosk.Start<EVLAVAN_App>("Isochrones");
+        // South-west of every stored place; B ends this route and starts none
+        GPSCoords lA = new GPSCoords(990000, 6535000);
+        GPSCoords lB = new GPSCoords(992000, 6536000);
+        Assert.Null(IsochroneInfos.GetRoute(lA, lB));
+        IsochroneInfos.UpdateRoute(Conversion.Lambert93ToWGS84(lA), Conversion.Lambert93ToWGS84(lB), SimpleJSON.JSON.Parse(File.ReadAllText(Path.Combine(Kiosk.Data("Isochrones"), "directions.json"))), IsochroneInfos.TypeTransport.Car);
+        // The zones around A are looked up first, as the travel-time list does before an itinerary
+        Assert.Same(IsochroneInfos.GetIso(cKiosk), IsochroneInfos.GetIso(lA));
+        IsochroneInfos.Route lRoute = IsochroneInfos.GetRoute(lA, lB);
+        Assert.InRange(lRoute.Car_Dist, 2900, 3000);
+        Assert.Equal(3, lRoute.getSteps(IsochroneInfos.TypeTransport.Car).Count);
+        Vector3[] lPoints = lRoute.GetTrack(IsochroneInfos.TypeTransport.Car, DataManager.GetInstance().GetNode("/departement/ete/pont")).Points;
+        Vector3 lStart = BaseApplication.GetInstance().CoordSystem.GPSToWorld(lA);
+        Assert.Equal(3, lPoints.Length);
+        Assert.InRange(lPoints[0].x - lStart.x, -1, 1);
+        Assert.InRange(lPoints[0].z - lStart.z, -1, 1);
+        Kiosk.AssertNoErrors();
+    }
+
+    [Fact]
     public void APlaceFallsInTheSmallestZoneThatHoldsIt()
     {
         Kiosk.Start<EVLAVAN_App>("Isochrones");
@@ -139,6 +168,21 @@ public class TravelTimesTests
         BaseApplication.GetModule(out lModule);
         List<DataNode> lPlaces = DataManager.GetInstance().GetNode("/departement/ete").Children;
         Assert.Equal(new[] { 2000, 5000, -1 }, lPlaces.Select(n => lModule.GetSmallestZoneValue(n, ORS.IsochroneRangeType.Distance, ORS.TransportProfile.DrivingCar)));
+        // Time zones of 3 and 6 minutes by car
+        Assert.Equal(new[] { 180, 360, -1 }, lPlaces.Select(n => lModule.GetSmallestZoneValue(n, ORS.IsochroneRangeType.Time, ORS.TransportProfile.DrivingCar)));
+    }
+
+    [Fact]
+    public void ZonesAddedAfterAListWasOrderedAreOrderedToo()
+    {
+        Kiosk.Start<EVLAVAN_App>("Isochrones");
+        GPSCoords lOther = new GPSCoords(1030000, 6560000);
+        IsochroneInfos.UpdateIso(lOther, SimpleJSON.JSON.Parse(File.ReadAllText(Path.Combine(Kiosk.Data("Isochrones"), "Distances", "iso_driving-car_distance.json"))), IsochroneInfos.TypeTransport.Car, false);
+        IsochroneInfos.GetIso(lOther).OrderListByDist(DataManager.GetInstance().GetNode("/departement/ete").Children, IsochroneInfos.TypeTransport.Car);
+        IEnumerator lOrder = IsochroneInfos.OrderIsochrones();
+        while (lOrder.MoveNext())
+        {
+        }
     }
 
     [Fact]
@@ -151,20 +195,38 @@ public class TravelTimesTests
         Assert.Same(IsochroneInfos.GetIso(cKiosk), IsochroneInfos.GetIso(new GPSCoords(999700, 6543400)));
     }
 
-    [Fact]
-    public void BandLabelsSpeakTheKioskLanguage()
+    // A copy of the test data with one setting changed
+    static string DataWith(string pOld, string pNew)
     {
         string lData = Directory.CreateTempSubdirectory().FullName;
         foreach (string lFile in Directory.GetFiles(Kiosk.Data("Isochrones"), "*", SearchOption.AllDirectories))
         {
             string lCopy = Path.Combine(lData, Path.GetRelativePath(Kiosk.Data("Isochrones"), lFile));
             Directory.CreateDirectory(Path.GetDirectoryName(lCopy));
-            File.WriteAllText(lCopy, File.ReadAllText(lFile).Replace("\"language\": \"fr\"", "\"language\": \"en\""));
+            File.WriteAllText(lCopy, File.ReadAllText(lFile).Replace(pOld, pNew));
         }
-        Kiosk.Start<EVLAVAN_App>(lData);
+        return lData;
+    }
+
+    [Fact]
+    public void APageOfPlacesWithNoPositionListsThemWithoutBands()
+    {
+        Kiosk.Start<EVLAVAN_App>(DataWith("\"SUMMER\"", "\"WINTER\""));
+        Kiosk.Click(cOffices + "Office");
+        string lScreen = Kiosk.Screen();
+        Assert.Contains("Text text \"Le refuge\"", lScreen);
+        Assert.DoesNotContain("en voiture", lScreen);
+        Kiosk.AssertNoErrors();
+    }
+
+    [Fact]
+    public void BandLabelsSpeakTheKioskLanguage()
+    {
+        Kiosk.Start<EVLAVAN_App>(DataWith("\"language\": \"fr\"", "\"language\": \"en\""));
         IsochroneInfos.Isochrone lIso = IsochroneInfos.GetIso(cKiosk);
         Assert.Equal("Less than 2km by bike", lIso.ToString(IsochroneInfos.TypeTransport.Cycle, 2000));
         // Outside every zone: beyond the largest zone
         Assert.Equal("More than 5km by car", lIso.ToString(IsochroneInfos.TypeTransport.Car, -1));
+        Assert.Equal("More than 6 min by car", lIso.ToString(IsochroneInfos.TypeTransport.Car, -1, false, true));
     }
 }
