@@ -109,15 +109,15 @@ public class EVLAVANMenuManager : MenuManager
 
     private void CreateFirstMenus(DataNode pOffices)
     {
-        Transform toto = transform.Find("Home/FirstMenu/Viewport/Content");
-        Debug.Log("item :" + toto);
+        Transform lContent = transform.Find("Home/FirstMenu/Viewport/Content");
+        Debug.Log("item :" + lContent);
         mOfficesNodes = pOffices.Children;
 
         IMenu<InfosEnum, InfosEnum> youAreHereMenu = null;
         for (int i = 0; i < mOfficesNodes.Count; i++)
         {
             DataNode lNode = mOfficesNodes[i];
-            IMenu<InfosEnum, InfosEnum> lNewMenu = CreateFirstMenu(lNode, toto, lNode.Behaviour.MenuItemTemplate, lNode.Behaviour.MenuItemStyle, false);
+            IMenu<InfosEnum, InfosEnum> lNewMenu = CreateFirstMenu(lNode, lContent, lNode.Behaviour.MenuItemTemplate, lNode.Behaviour.MenuItemStyle, false);
             StartCoroutine(lNewMenu.OnOpen());
             //ajouter le lien
             lNewMenu.RectTr.GetComponent<Button>().onClick.AddListener(() =>
@@ -230,8 +230,8 @@ public class EVLAVANMenuManager : MenuManager
         navigation.GetComponent<Image>().color = lStyle.GetColor(EVLAVANMenuStyle.navigationButtonBorderColor);
 
         //naviationButtonsText
-        navigation.transform.Find("HomeButton/Text").GetComponent<Text>().color = lStyle.GetColor(EVLAVANMenuStyle.TextButtonsBackgroundColor);
-        navigation.transform.Find("BackButton/Text").GetComponent<Text>().color = lStyle.GetColor(EVLAVANMenuStyle.TextButtonsBackgroundColor);
+        navigation.transform.Find("HomeButton/Text").GetComponent<Text>().color = lStyle.GetColor(EVLAVANMenuStyle.TextButtonsColor);
+        navigation.transform.Find("BackButton/Text").GetComponent<Text>().color = lStyle.GetColor(EVLAVANMenuStyle.TextButtonsColor);
         navigation.transform.Find("HomeButton/Image").GetComponent<Image>().color = lStyle.GetColor(EVLAVANMenuStyle.navigationButtonBackgroundColor);
         navigation.transform.Find("BackButton/Image").GetComponent<Image>().color = lStyle.GetColor(EVLAVANMenuStyle.navigationButtonBackgroundColor);
         navigation.transform.Find("HomeButton").GetComponent<Image>().color = lStyle.GetColor(EVLAVANMenuStyle.navigationBackgroundColor);
@@ -409,7 +409,7 @@ public class EVLAVANMenuManager : MenuManager
         partnersButton.GetComponent<Button>().onClick.AddListener(() => OnClickPartnersButton());
     }
 
-    public float MaxHeightForPannel
+    public float MaxHeightForPanel
     {
         get
         {
@@ -430,11 +430,11 @@ public class EVLAVANMenuManager : MenuManager
         {
             // Point nodes show the 3D content of their parent URL, so the surrounding objects stay
             // visible.
-            DataNode lGo = DataManager.GetInstance().GetNode(url.Substring(0, url.LastIndexOf('/')));
-            if (lGo != null)
+            DataNode lParent = DataManager.GetInstance().GetNode(url.Substring(0, url.LastIndexOf('/')));
+            if (lParent != null)
             {
-                url = lGo.Url;
-                lNode = lGo;
+                url = lParent.Url;
+                lNode = lParent;
             }
         }
 
@@ -474,11 +474,11 @@ public class EVLAVANMenuManager : MenuManager
             bool show = !menuIsVisible;
             if (forceShow) show = true;
             if (forceHide) show = false;
-            StartCoroutine(SettingMenuVisibilty(show));
+            StartCoroutine(SettingMenuVisibility(show));
         }
     }
 
-    private IEnumerator SettingMenuVisibilty(bool show)
+    private IEnumerator SettingMenuVisibility(bool show)
     {
         // When the menu is already in the requested state, the lock is released without any
         // animation.
@@ -569,7 +569,7 @@ public class EVLAVANMenuManager : MenuManager
         }
         // This navigation holds the lock that ShowHideMenu checks, so the menu is shown here and
         // the lock, released at the end of the slide, is taken back.
-        yield return SettingMenuVisibilty(true);
+        yield return SettingMenuVisibility(true);
         navigating = true;
 
         MoveCameraToViewSelection(url);

@@ -34,7 +34,7 @@ public class EVLAVANMenuStyle : InfosEnum
     public static EVLAVANMenuStyle BackgroundColorOpaque = new EVLAVANMenuStyle("EVLAVANMenu_OpaqueBgColor",
     InfosType.Color, "Couleur de fond des menus ne pouvant être transparents");
 
-    public static EVLAVANMenuStyle TextButtonsBackgroundColor = new EVLAVANMenuStyle("EVLAVANMenu_ButtonsTxtColor",
+    public static EVLAVANMenuStyle TextButtonsColor = new EVLAVANMenuStyle("EVLAVANMenu_ButtonsTxtColor",
         InfosType.Color, "Couleur de text des boutons accueil et retour");
 
     public static EVLAVANMenuStyle header = new EVLAVANMenuStyle("EVLAVANMenu_header", 
@@ -70,11 +70,7 @@ public class EVLAVANMenuStyle : InfosEnum
     public static EVLAVANMenuStyle toggleColor = new EVLAVANMenuStyle("EVLAVANMenu_toggleColor",
         InfosType.Color, "Couleur du switch été/hiver");
 
-    /// <summary>
-    /// Despite the field name, this colours the department/office switch, not a second
-    /// summer/winter colour.
-    /// </summary>
-    public static EVLAVANMenuStyle toggleColor2 = new EVLAVANMenuStyle("EVLAVANMenu_OfficeColor",
+    public static EVLAVANMenuStyle officeToggleColor = new EVLAVANMenuStyle("EVLAVANMenu_OfficeColor",
         InfosType.Color, "Couleur du switch département/office");
 
 
