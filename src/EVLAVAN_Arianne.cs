@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The layout group lines up the separators in a row; the rebuild in blbl depends on it.
+/// The layout group lines up the separators in a row; the rebuild in RebuildLayoutNextFrame depends on it.
 /// </summary>
 [RequireComponent(typeof(HorizontalLayoutGroup))]
 public class EVLAVAN_Arianne : MonoBehaviour, IMenu<EVLAVAN_ArianneStyle, EVLAVAN_ArianneData>, IWrappable
@@ -65,14 +65,14 @@ public class EVLAVAN_Arianne : MonoBehaviour, IMenu<EVLAVAN_ArianneStyle, EVLAVA
                 isFirst = false;
             }
         }
-        StartCoroutine(blbl());
+        StartCoroutine(RebuildLayoutNextFrame());
     }
 
 
     /// <summary>
     /// Waits one frame so the new children are sized before the layout is rebuilt.
     /// </summary>
-    IEnumerator blbl()
+    IEnumerator RebuildLayoutNextFrame()
     {
         yield return null;
         LayoutRebuilder.ForceRebuildLayoutImmediate(RectTr);

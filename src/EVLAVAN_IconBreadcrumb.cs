@@ -19,7 +19,7 @@ public class EVLAVAN_IconBreadcrumb : MonoBehaviour, IMenu<EVLAVAN_IconBreadcrum
     /// <summary>
     /// Not read anywhere in this class; long names are shown in full.
     /// </summary>
-    public int maxTextLenght = 20;
+    public int maxTextLength = 20;
 
     public void Init(DataNode data, Transform parent, Style style)
     {

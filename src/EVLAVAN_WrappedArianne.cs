@@ -40,12 +40,12 @@ public class EVLAVAN_WrappedArianne : MonoBehaviour, IMenu<EVLAVAN_WrappedAriann
 
         foreach (DataNode child in CurrentData.Children)
         {
-            GameObject temp = Instantiate(Prefab);
-            temp.transform.SetParent(parent.transform, false);
-            temp.GetComponentInChildren<RawImage>().color = child.Behaviour.BreadcrumbStyle.GetColor(EVLAVAN_WrappedArianneStyle.Color);
-            temp.GetComponentInChildren<Image>().sprite = child.Behaviour.BreadcrumbStyle.GetSprite(EVLAVAN_WrappedArianneStyle.Icon);
-            temp.GetComponentInChildren<TextMeshProUGUI>().text = child.Name;
-            temp.GetComponentInChildren<Button>().onClick.AddListener(() =>
+            GameObject lEntry = Instantiate(Prefab);
+            lEntry.transform.SetParent(parent.transform, false);
+            lEntry.GetComponentInChildren<RawImage>().color = child.Behaviour.BreadcrumbStyle.GetColor(EVLAVAN_WrappedArianneStyle.Color);
+            lEntry.GetComponentInChildren<Image>().sprite = child.Behaviour.BreadcrumbStyle.GetSprite(EVLAVAN_WrappedArianneStyle.Icon);
+            lEntry.GetComponentInChildren<TextMeshProUGUI>().text = child.Name;
+            lEntry.GetComponentInChildren<Button>().onClick.AddListener(() =>
             {
                 BaseApplication.GetInstance().MenuMgr.NavigateTo(child.Url);
                 // Set before RequestUnwrap so OnClose does not send a second request.
