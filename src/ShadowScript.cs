@@ -15,16 +15,16 @@ public class ShadowScript : MonoBehaviour {
 
 
   void Start() {
-    Style data = Style.GetStyle("Shadow");
+    Style style = Style.GetStyle("Shadow");
 
     GameObject shadow = transform.Find("BottomShadow").gameObject;
     bottomImg = shadow.GetComponent<Image>();
 
     // Only lowercase "true" enables. A disabled bottom shadow deactivates this whole object, so
     // Update never runs. The top shadow setup below still runs.
-    if (data.GetString(ShadowStyle.shadow_enable) == "true") {
+    if (style.GetString(ShadowStyle.shadow_enable) == "true") {
       shadow.SetActive(true);
-      bottomImg.sprite = data.GetSprite(ShadowStyle.shadow_image);
+      bottomImg.sprite = style.GetSprite(ShadowStyle.shadow_image);
       bottomImg.color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
     }else{
       this.gameObject.SetActive(false);
@@ -35,9 +35,9 @@ public class ShadowScript : MonoBehaviour {
     GameObject shadowTop = transform.Find("TopShadow").gameObject;
     topImg = shadowTop.GetComponent<Image>();
 
-    if (data.GetString(ShadowStyle.shadowTop_enable) == "true") {
+    if (style.GetString(ShadowStyle.shadowTop_enable) == "true") {
       shadowTop.SetActive(true);
-      topImg.sprite = data.GetSprite(ShadowStyle.shadowTop_image);
+      topImg.sprite = style.GetSprite(ShadowStyle.shadowTop_image);
       topImg.color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
     }else {
       shadowTop.SetActive(false);

@@ -18,8 +18,8 @@ public class WrapArrow : MonoBehaviour
   /// positions; CentralPosition is changed at runtime by the two static setters and is shared by
   /// every arrow.
   /// </summary>
-  private static Vector3 HiddenPosition = (Vector2)new Vector2(0, -50); 
-  private static Vector3 CentralPosition = (Vector2)new Vector2(0, 465); 
+  private static Vector3 HiddenPosition = new Vector2(0, -50); 
+  private static Vector3 CentralPosition = new Vector2(0, 465); 
 	
 	void Start()
 	{
