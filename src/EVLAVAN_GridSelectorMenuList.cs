@@ -82,7 +82,7 @@ public class EVLAVAN_GridSelectorMenuList : MonoBehaviour, IMenu<EVLAVAN_GridSel
         List<DataNode> lData = Sort();
         for (int i = 0; i < lData.Count; i++)
         {
-            // An entry already in mCurrentItemsByData is skipped with a warning, since Count would
+            // An entry already in mCurrentItemsByData is skipped with a warning, since CreateAndOpenItem would
             // throw on the duplicate key; the map is never cleared here, so entries from earlier
             // calls also count as duplicates.
             if (mCurrentItemsByData.ContainsKey(lData[i]))
@@ -91,10 +91,10 @@ public class EVLAVAN_GridSelectorMenuList : MonoBehaviour, IMenu<EVLAVAN_GridSel
             }
             else
             {
-                StartCoroutine(Count(lData[i]));
+                StartCoroutine(CreateAndOpenItem(lData[i]));
             }
             // Throttles creation to at most about six items opening at once; the loop resumes only
-            // when running Count coroutines finish.
+            // when running CreateAndOpenItem coroutines finish.
             while (openItemCount > 5)
                 yield return null;
         }
@@ -132,13 +132,13 @@ public class EVLAVAN_GridSelectorMenuList : MonoBehaviour, IMenu<EVLAVAN_GridSel
         return children;
     }
 
-    private IEnumerator Count(DataNode lRp)
+    private IEnumerator CreateAndOpenItem(DataNode pNode)
     {
         // Incremented before the item is created and opened, decremented after OnOpen finishes;
         // CreateAllItems reads it to throttle.
         openItemCount++;
-        mCurrentItemsByData.Add(lRp, CreateItem(lRp));
-        yield return StartCoroutine(mCurrentItemsByData[lRp].OnOpen());
+        mCurrentItemsByData.Add(pNode, CreateItem(pNode));
+        yield return StartCoroutine(mCurrentItemsByData[pNode].OnOpen());
         openItemCount--;
     }
 
