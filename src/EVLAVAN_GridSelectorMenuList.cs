@@ -252,12 +252,12 @@ public class EVLAVAN_GridSelectorMenuList : MonoBehaviour, IMenu<EVLAVAN_GridSel
             lcolumn = i % lItemInRow;
 
             Vector2 lPosInGrid = new Vector2(spacing+margin+lcolumn*spacing*2,spacing+margin+lrow*spacing*2);
-            Vector2 lNewMin = new Vector2(lcolumn*lItemSize.x + lPosInGrid.x, (1-(lrow*lItemSize.y + lPosInGrid.y + lDeltaMargin)));
+            Vector2 lTopLeft = new Vector2(lcolumn*lItemSize.x + lPosInGrid.x, (1-(lrow*lItemSize.y + lPosInGrid.y + lDeltaMargin)));
             // Anchors are returned as (bottom-left, top-right); y runs from the top down, so min y
-            // is lNewMin.y minus the item height.
-            Vector2 lNewMax = new Vector2(lNewMin.x, lNewMin.y-lItemSize.y);
-            Vector2 lNewMax2 = new Vector2(lNewMin.x+lItemSize.x, lNewMin.y);
-            lPositions.Add((lNewMax, lNewMax2));
+            // is lTopLeft.y minus the item height.
+            Vector2 lAnchorMin = new Vector2(lTopLeft.x, lTopLeft.y-lItemSize.y);
+            Vector2 lAnchorMax = new Vector2(lTopLeft.x+lItemSize.x, lTopLeft.y);
+            lPositions.Add((lAnchorMin, lAnchorMax));
         }
         InitialPositions = lPositions;
         return lPositions;
@@ -294,10 +294,10 @@ public class EVLAVAN_GridSelectorMenuList : MonoBehaviour, IMenu<EVLAVAN_GridSel
             lcolumn = i % lItemInRow;
             
             Vector2 lPosInGrid = new Vector2(lcolumn*spacing*2,spacing+margin+lrow*spacing*2);
-            Vector2 lNewMin = new Vector2(lcolumn*lItemSize.x + lPosInGrid.x, (1-(lrow*lItemSize.y + lPosInGrid.y)));
-            Vector2 lNewMax = new Vector2(lNewMin.x, lNewMin.y-lItemSize.y);
-            Vector2 lNewMax2 = new Vector2(lNewMin.x+lItemSize.x, lNewMin.y);
-            lPositions.Add((lNewMax, lNewMax2));
+            Vector2 lTopLeft = new Vector2(lcolumn*lItemSize.x + lPosInGrid.x, (1-(lrow*lItemSize.y + lPosInGrid.y)));
+            Vector2 lAnchorMin = new Vector2(lTopLeft.x, lTopLeft.y-lItemSize.y);
+            Vector2 lAnchorMax = new Vector2(lTopLeft.x+lItemSize.x, lTopLeft.y);
+            lPositions.Add((lAnchorMin, lAnchorMax));
         }
         SelectedPositions = lPositions;
         return lPositions;
@@ -334,10 +334,10 @@ public class EVLAVAN_GridSelectorMenuList : MonoBehaviour, IMenu<EVLAVAN_GridSel
             
             // The 0.1 offset shifts the column right by a tenth of the panel width.
             Vector2 lPosInGrid = new Vector2(0.1f+spacing+margin+lcolumn*spacing*2,spacing+margin+lrow*spacing*2);
-            Vector2 lNewMin = new Vector2(lcolumn*lItemSize.x + lPosInGrid.x, (1-(lrow*lItemSize.y + lPosInGrid.y)));
-            Vector2 lNewMax = new Vector2(lNewMin.x, lNewMin.y-lItemSize.y);
-            Vector2 lNewMax2 = new Vector2(lNewMin.x+lItemSize.x, lNewMin.y);
-            lPositions.Add((lNewMax, lNewMax2));
+            Vector2 lTopLeft = new Vector2(lcolumn*lItemSize.x + lPosInGrid.x, (1-(lrow*lItemSize.y + lPosInGrid.y)));
+            Vector2 lAnchorMin = new Vector2(lTopLeft.x, lTopLeft.y-lItemSize.y);
+            Vector2 lAnchorMax = new Vector2(lTopLeft.x+lItemSize.x, lTopLeft.y);
+            lPositions.Add((lAnchorMin, lAnchorMax));
         }
         WrappedPositions = lPositions;
         return lPositions;
