@@ -107,14 +107,14 @@ public class EVLAVAN_GridSelectorMenuList : MonoBehaviour, IMenu<EVLAVAN_GridSel
         List<DataNode> children = CurrentData.Children;
         if (CurrentData.JSONNode["key_order"] != null)
         {
-            string lOrderKey = (string)CurrentData.JSONNode["key_order"];
+            string lOrderKey = CurrentData.JSONNode["key_order"];
             // Tries three orderings in turn: duration in minutes, then float, then plain string.
             // Entries missing the key sort first (-1 or empty string).
             try //Integer OrderBy
             {
                 // ToList forces the OrderBy here, so a parse failure throws inside this try rather
                 // than later.
-                children = children.OrderBy(lnode => lnode.ContentNode[lOrderKey] != null ? Utils.StrDurationToMinutes((string)lnode.ContentNode[lOrderKey]) : -1).ToList();
+                children = children.OrderBy(lnode => lnode.ContentNode[lOrderKey] != null ? Utils.StrDurationToMinutes(lnode.ContentNode[lOrderKey]) : -1).ToList();
             }
             catch (System.Exception e) //Otherwise, try floats
             {

@@ -96,7 +96,7 @@ public class EVLAVAN_MetroMenu : MonoBehaviour, IMenu<EVLAVAN_MetroMenuStyle, EV
         // computing average number of children
         // if > average -> longmedium
         // else -> medium
-        float average = (float) totalInnerRequestInBrowser / (float) items.Count;
+        float average = (float) totalInnerRequestInBrowser / items.Count;
 
         foreach (EVLAVAN_MetroMenuItem item in items)
         {

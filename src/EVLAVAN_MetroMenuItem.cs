@@ -165,7 +165,7 @@ public class EVLAVAN_MetroMenuItem : UnityEngine.MonoBehaviour, IMenu<EVLAVAN_Me
 			foreach (DataNode child in CurrentData.Children) {
 				childCount += child.Children.Count;
 			}
-			childAverage = (float)childCount / (float)CurrentData.Children.Count;
+			childAverage = (float)childCount / CurrentData.Children.Count;
 			childThird = (childAverage * 2) / 3;
 		} else
 			childCount = CurrentData.Children.Count; 

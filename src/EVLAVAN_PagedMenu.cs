@@ -127,7 +127,7 @@ public class EVLAVAN_PagedMenu : MonoBehaviour, IMenu<EVLAVAN_PagedMenuStyle, EV
 					template = templates[item.Behaviour.MenuItemTemplate];
 				}
 
-				GameObject go = Instantiate(template) as GameObject;
+				GameObject go = Instantiate(template);
 				EVLAVAN_PagedMenuItem script = go.GetComponent<EVLAVAN_PagedMenuItem>();
 				script.Init(item, gridParent.transform, item.Behaviour.MenuItemStyle);
 
@@ -390,7 +390,7 @@ public class EVLAVAN_PagedMenu : MonoBehaviour, IMenu<EVLAVAN_PagedMenuStyle, EV
 	{
 		int itemsPerPage = isInListView ? listItemCount : mosaicItemCount;
 
-		int pageCount = Mathf.CeilToInt((float)this.CurrentData.Children.Count / (float)itemsPerPage);
+		int pageCount = Mathf.CeilToInt((float)this.CurrentData.Children.Count / itemsPerPage);
 		int visbleButtonCount = Mathf.Min(pageCount, 11);
 
 		Color normalColor = style.GetColor(EVLAVAN_PagedMenuStyle.ButtonColor);
@@ -403,7 +403,7 @@ public class EVLAVAN_PagedMenu : MonoBehaviour, IMenu<EVLAVAN_PagedMenuStyle, EV
 			buttons[0].GetComponent<Button>().onClick.RemoveAllListeners();
 			for (int x = 1; x < visbleButtonCount; x++)
 			{
-				buttons.Add(Instantiate(buttonPrefab) as GameObject);
+				buttons.Add(Instantiate(buttonPrefab));
 				buttons[x].transform.SetParent(buttonPrefab.transform.parent);
 				buttons[x].GetComponentInChildren<Image>().color = normalColor;
 				int buttonNumber = x;

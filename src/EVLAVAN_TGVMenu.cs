@@ -161,7 +161,7 @@ public class EVLAVAN_TGVMenu : MonoBehaviour, IMenu<EVLAVAN_TGVMenuStyle, EVLAVA
         {
             if (MenuItemStock[pName][i].CurrentData==null)
             {
-                return (IMenu<InfosEnum, InfosEnum>)MenuItemStock[pName][i];
+                return MenuItemStock[pName][i];
             }
         }
         return null;
