@@ -72,8 +72,7 @@ public class EVLAVAN_GridSelectorMenuItem : MonoBehaviour, IMenu<EVLAVAN_GridSel
             return;
 
         IsSelected = true;
-        Color lSelectedColor = currentStyle.GetColor(EVLAVAN_GridSelectorMenuItemStyle.BackgroundSelectedColor);
-        mBackground.color = lSelectedColor;
+        mBackground.color = currentStyle.GetColor(EVLAVAN_GridSelectorMenuItemStyle.BackgroundSelectedColor);
         if (CurrentData.MapObject != null)
         {
             CurrentData.MapObject.SetMode(1);
@@ -109,8 +108,7 @@ public class EVLAVAN_GridSelectorMenuItem : MonoBehaviour, IMenu<EVLAVAN_GridSel
         buttonColors.pressedColor = Color.white;
         buttonColors.selectedColor = Color.white;
         //Metro generale set
-        Color lBGColor = currentStyle.GetColor(EVLAVAN_GridSelectorMenuItemStyle.BackgroundColor);
-        mBackground.color = lBGColor;
+        mBackground.color = currentStyle.GetColor(EVLAVAN_GridSelectorMenuItemStyle.BackgroundColor);
         GetComponent<Button>().colors = buttonColors;
         if (CurrentData.MapObject != null)
         {
