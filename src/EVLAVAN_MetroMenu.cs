@@ -68,7 +68,7 @@ public class EVLAVAN_MetroMenu : MonoBehaviour, IMenu<EVLAVAN_MetroMenuStyle, EV
         if (data == CurrentData)
             return;
 
-        int totalInnerRequestInBrowser = 0;
+        int totalChildCount = 0;
 
         CurrentData = data;
 
@@ -90,13 +90,13 @@ public class EVLAVAN_MetroMenu : MonoBehaviour, IMenu<EVLAVAN_MetroMenuStyle, EV
             item.Init(inner, this.transform, inner.Behaviour.MenuItemStyle, this);
             items.Add(item);
 
-            totalInnerRequestInBrowser += item.GetChildCount();
+            totalChildCount += item.GetChildCount();
         }
 
         // computing average number of children
         // if > average -> longmedium
         // else -> medium
-        float average = (float) totalInnerRequestInBrowser / items.Count;
+        float average = (float) totalChildCount / items.Count;
 
         foreach (EVLAVAN_MetroMenuItem item in items)
         {
@@ -112,11 +112,11 @@ public class EVLAVAN_MetroMenu : MonoBehaviour, IMenu<EVLAVAN_MetroMenuStyle, EV
     {
         // update size of blocks if square size has been modify
         // (ex: openiing the info panel with the endline)
-        float tmpsize = Mathf.Abs(RectTr.rect.width) / nbOfColumn - spacing;
+        float newBlockSize = Mathf.Abs(RectTr.rect.width) / nbOfColumn - spacing;
         // Recomputed every frame so tiles follow width changes of the panel.
-        if (sizeOfOneBlock != tmpsize)
+        if (sizeOfOneBlock != newBlockSize)
         {
-            sizeOfOneBlock = tmpsize;
+            sizeOfOneBlock = newBlockSize;
             foreach(EVLAVAN_MetroMenuItem item in items)
             {
                 item.UpdateSize(sizeOfOneBlock);
