@@ -253,9 +253,9 @@ public class EVLAVAN_MetroMenuItem : UnityEngine.MonoBehaviour, IMenu<EVLAVAN_Me
 			}
 			
 			subMenuhasBeenCreated = true;
-			(int, int) pos2 = GridUtils.ButtonSizeToTuple (preferedSize);
+			(int, int) ownSize = GridUtils.ButtonSizeToTuple (preferedSize);
 			// The submenu height in rows is the lowest used row minus the parent's own height.
-			sizeofSubMenu = GridUtils.GetLowestY<EVLAVAN_MetroSubMenuItem> (grid, pos2.Item1) - pos2.Item2;
+			sizeofSubMenu = GridUtils.GetLowestY<EVLAVAN_MetroSubMenuItem> (grid, ownSize.Item1) - ownSize.Item2;
 
 			}
 
