@@ -149,7 +149,7 @@ public class EVLAVAN_PagedMenu : MonoBehaviour, IMenu<EVLAVAN_PagedMenuStyle, EV
 		}
 	}
 
-	List<DataNode> OrderWithIscochrones(List<DataNode> pNodes)
+	List<DataNode> OrderWithIsochrones(List<DataNode> pNodes)
 	{
 		IsochroneModule isoMd;
 		if (BaseApplication.GetModule(out isoMd))
@@ -391,7 +391,7 @@ public class EVLAVAN_PagedMenu : MonoBehaviour, IMenu<EVLAVAN_PagedMenuStyle, EV
 		int itemsPerPage = isInListView ? listItemCount : mosaicItemCount;
 
 		int pageCount = Mathf.CeilToInt((float)this.CurrentData.Children.Count / itemsPerPage);
-		int visbleButtonCount = Mathf.Min(pageCount, 11);
+		int visibleButtonCount = Mathf.Min(pageCount, 11);
 
 		Color normalColor = style.GetColor(EVLAVAN_PagedMenuStyle.ButtonColor);
 
@@ -401,7 +401,7 @@ public class EVLAVAN_PagedMenu : MonoBehaviour, IMenu<EVLAVAN_PagedMenuStyle, EV
 			buttons[0].GetComponentInChildren<Image>().color = style.GetColor(EVLAVAN_PagedMenuStyle.ButtonColorSelected);
 			buttons[0].GetComponentInChildren<Text>().text = "1";
 			buttons[0].GetComponent<Button>().onClick.RemoveAllListeners();
-			for (int x = 1; x < visbleButtonCount; x++)
+			for (int x = 1; x < visibleButtonCount; x++)
 			{
 				buttons.Add(Instantiate(buttonPrefab));
 				buttons[x].transform.SetParent(buttonPrefab.transform.parent);
@@ -409,7 +409,7 @@ public class EVLAVAN_PagedMenu : MonoBehaviour, IMenu<EVLAVAN_PagedMenuStyle, EV
 				int buttonNumber = x;
 
 				// SPECIAL CASES
-				if (pageCount == visbleButtonCount)
+				if (pageCount == visibleButtonCount)
 				{
 					buttons[x].GetComponentInChildren<Text>().text = (x + 1).ToString();
 					buttons[x].GetComponent<Button>().onClick.AddListener(() => { ChangePage(buttonNumber, buttonNumber); });
@@ -434,7 +434,7 @@ public class EVLAVAN_PagedMenu : MonoBehaviour, IMenu<EVLAVAN_PagedMenuStyle, EV
 			buttons[buttonIndex].transform.localScale = new Vector3(1f, 1f, 1f);
 		}
 
-		if (pageCount > visbleButtonCount)
+		if (pageCount > visibleButtonCount)
 		{
 			Action<GameObject, int, int> changeButton = (button, page, index) =>
 			{
