@@ -82,7 +82,7 @@ public class EVLAVAN_GridSelectorMenuList : MonoBehaviour, IMenu<EVLAVAN_GridSel
         List<DataNode> lData = Sort();
         for (int i = 0; i < lData.Count; i++)
         {
-            // An entry already in mCurrentItemsByData is skipped with a warning, since Count would
+            // An entry already in mCurrentItemsByData is skipped with a warning, since CreateAndOpenItem would
             // throw on the duplicate key; the map is never cleared here, so entries from earlier
             // calls also count as duplicates.
             if (mCurrentItemsByData.ContainsKey(lData[i]))
@@ -91,10 +91,10 @@ public class EVLAVAN_GridSelectorMenuList : MonoBehaviour, IMenu<EVLAVAN_GridSel
             }
             else
             {
-                StartCoroutine(Count(lData[i]));
+                StartCoroutine(CreateAndOpenItem(lData[i]));
             }
             // Throttles creation to at most about six items opening at once; the loop resumes only
-            // when running Count coroutines finish.
+            // when running CreateAndOpenItem coroutines finish.
             while (openItemCount > 5)
                 yield return null;
         }
@@ -107,14 +107,14 @@ public class EVLAVAN_GridSelectorMenuList : MonoBehaviour, IMenu<EVLAVAN_GridSel
         List<DataNode> children = CurrentData.Children;
         if (CurrentData.JSONNode["key_order"] != null)
         {
-            string lOrderKey = (string)CurrentData.JSONNode["key_order"];
+            string lOrderKey = CurrentData.JSONNode["key_order"];
             // Tries three orderings in turn: duration in minutes, then float, then plain string.
             // Entries missing the key sort first (-1 or empty string).
             try //Integer OrderBy
             {
                 // ToList forces the OrderBy here, so a parse failure throws inside this try rather
                 // than later.
-                children = children.OrderBy(lnode => lnode.ContentNode[lOrderKey] != null ? Utils.StrDurationToMinutes((string)lnode.ContentNode[lOrderKey]) : -1).ToList();
+                children = children.OrderBy(lnode => lnode.ContentNode[lOrderKey] != null ? Utils.StrDurationToMinutes(lnode.ContentNode[lOrderKey]) : -1).ToList();
             }
             catch (System.Exception e) //Otherwise, try floats
             {
@@ -132,13 +132,13 @@ public class EVLAVAN_GridSelectorMenuList : MonoBehaviour, IMenu<EVLAVAN_GridSel
         return children;
     }
 
-    private IEnumerator Count(DataNode lRp)
+    private IEnumerator CreateAndOpenItem(DataNode pNode)
     {
         // Incremented before the item is created and opened, decremented after OnOpen finishes;
         // CreateAllItems reads it to throttle.
         openItemCount++;
-        mCurrentItemsByData.Add(lRp, CreateItem(lRp));
-        yield return StartCoroutine(mCurrentItemsByData[lRp].OnOpen());
+        mCurrentItemsByData.Add(pNode, CreateItem(pNode));
+        yield return StartCoroutine(mCurrentItemsByData[pNode].OnOpen());
         openItemCount--;
     }
 
@@ -252,12 +252,12 @@ public class EVLAVAN_GridSelectorMenuList : MonoBehaviour, IMenu<EVLAVAN_GridSel
             lcolumn = i % lItemInRow;
 
             Vector2 lPosInGrid = new Vector2(spacing+margin+lcolumn*spacing*2,spacing+margin+lrow*spacing*2);
-            Vector2 lNewMin = new Vector2(lcolumn*lItemSize.x + lPosInGrid.x, (1-(lrow*lItemSize.y + lPosInGrid.y + lDeltaMargin)));
+            Vector2 lTopLeft = new Vector2(lcolumn*lItemSize.x + lPosInGrid.x, (1-(lrow*lItemSize.y + lPosInGrid.y + lDeltaMargin)));
             // Anchors are returned as (bottom-left, top-right); y runs from the top down, so min y
-            // is lNewMin.y minus the item height.
-            Vector2 lNewMax = new Vector2(lNewMin.x, lNewMin.y-lItemSize.y);
-            Vector2 lNewMax2 = new Vector2(lNewMin.x+lItemSize.x, lNewMin.y);
-            lPositions.Add((lNewMax, lNewMax2));
+            // is lTopLeft.y minus the item height.
+            Vector2 lAnchorMin = new Vector2(lTopLeft.x, lTopLeft.y-lItemSize.y);
+            Vector2 lAnchorMax = new Vector2(lTopLeft.x+lItemSize.x, lTopLeft.y);
+            lPositions.Add((lAnchorMin, lAnchorMax));
         }
         InitialPositions = lPositions;
         return lPositions;
@@ -294,10 +294,10 @@ public class EVLAVAN_GridSelectorMenuList : MonoBehaviour, IMenu<EVLAVAN_GridSel
             lcolumn = i % lItemInRow;
             
             Vector2 lPosInGrid = new Vector2(lcolumn*spacing*2,spacing+margin+lrow*spacing*2);
-            Vector2 lNewMin = new Vector2(lcolumn*lItemSize.x + lPosInGrid.x, (1-(lrow*lItemSize.y + lPosInGrid.y)));
-            Vector2 lNewMax = new Vector2(lNewMin.x, lNewMin.y-lItemSize.y);
-            Vector2 lNewMax2 = new Vector2(lNewMin.x+lItemSize.x, lNewMin.y);
-            lPositions.Add((lNewMax, lNewMax2));
+            Vector2 lTopLeft = new Vector2(lcolumn*lItemSize.x + lPosInGrid.x, (1-(lrow*lItemSize.y + lPosInGrid.y)));
+            Vector2 lAnchorMin = new Vector2(lTopLeft.x, lTopLeft.y-lItemSize.y);
+            Vector2 lAnchorMax = new Vector2(lTopLeft.x+lItemSize.x, lTopLeft.y);
+            lPositions.Add((lAnchorMin, lAnchorMax));
         }
         SelectedPositions = lPositions;
         return lPositions;
@@ -334,10 +334,10 @@ public class EVLAVAN_GridSelectorMenuList : MonoBehaviour, IMenu<EVLAVAN_GridSel
             
             // The 0.1 offset shifts the column right by a tenth of the panel width.
             Vector2 lPosInGrid = new Vector2(0.1f+spacing+margin+lcolumn*spacing*2,spacing+margin+lrow*spacing*2);
-            Vector2 lNewMin = new Vector2(lcolumn*lItemSize.x + lPosInGrid.x, (1-(lrow*lItemSize.y + lPosInGrid.y)));
-            Vector2 lNewMax = new Vector2(lNewMin.x, lNewMin.y-lItemSize.y);
-            Vector2 lNewMax2 = new Vector2(lNewMin.x+lItemSize.x, lNewMin.y);
-            lPositions.Add((lNewMax, lNewMax2));
+            Vector2 lTopLeft = new Vector2(lcolumn*lItemSize.x + lPosInGrid.x, (1-(lrow*lItemSize.y + lPosInGrid.y)));
+            Vector2 lAnchorMin = new Vector2(lTopLeft.x, lTopLeft.y-lItemSize.y);
+            Vector2 lAnchorMax = new Vector2(lTopLeft.x+lItemSize.x, lTopLeft.y);
+            lPositions.Add((lAnchorMin, lAnchorMax));
         }
         WrappedPositions = lPositions;
         return lPositions;
