@@ -7,7 +7,7 @@ using ZXing;
 using ZXing.Common;
 
 /// <summary>
-/// Issue 7: the hike, circuit and place sheets, opened from the summer grid, and their QR pop-up.
+/// The hike, circuit and place sheets, opened from the summer grid, and their QR pop-up.
 /// </summary>
 public class SheetsTests
 {
