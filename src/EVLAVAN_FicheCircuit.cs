@@ -80,13 +80,13 @@ public class EVLAVAN_FicheCircuit : MonoBehaviour, IMenu<EVLAVAN_FicheCircuitSty
         GetComponentInChildren<Image>().color = lColor;
         this.alpha = lColor.a;
 
-        StartCoroutine(Initialazing());
+        StartCoroutine(Initializing());
     }
     /// <summary>
     /// Blocks are built across several frames with a yield between groups, so the card appears
     /// before all content is ready.
     /// </summary>
-    private IEnumerator Initialazing()
+    private IEnumerator Initializing()
     {
         SetHeader();
         yield return null;

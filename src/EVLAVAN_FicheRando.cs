@@ -77,10 +77,10 @@ public class EVLAVAN_FicheRando : MonoBehaviour, IMenu<EVLAVAN_FicheRandoStyle, 
         alpha = lBgColor.a;
         // The content is built in a coroutine so that the layout rebuild and the scroll reset can
         // run one frame apart.
-        StartCoroutine(Initialazing());
+        StartCoroutine(Initializing());
     }
 
-    IEnumerator Initialazing() {
+    IEnumerator Initializing() {
         SetHeader();
         SetDescription();
 

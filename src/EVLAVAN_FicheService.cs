@@ -40,7 +40,7 @@ public class EVLAVAN_FicheService : MonoBehaviour, IMenu<EVLAVAN_FicheServiceSty
         CurrentData = pData;
 
         // Init runs before the coroutine, so RectTr, scrollRct and scrollContent must be set here
-        // before Initialazing reads them.
+        // before Initializing reads them.
         RectTr = GetComponent<RectTransform>();
 
         // On se place dans le panel parent
@@ -61,7 +61,7 @@ public class EVLAVAN_FicheService : MonoBehaviour, IMenu<EVLAVAN_FicheServiceSty
 
         // Layout and image loading run as a coroutine so that SetImages can yield a frame per
         // gallery image.
-        StartCoroutine(Initialazing());
+        StartCoroutine(Initializing());
     }
     
     /// <summary>
@@ -88,7 +88,7 @@ public class EVLAVAN_FicheService : MonoBehaviour, IMenu<EVLAVAN_FicheServiceSty
         Utils.RebuildRecursivly(scrollContent);
     }
 
-    private IEnumerator Initialazing()
+    private IEnumerator Initializing()
     {
         // Ces actions sont réalisées en premier pour des raisons de placement partiellement incorrect sur certains appareils
         SetHeaderAndDescription();
