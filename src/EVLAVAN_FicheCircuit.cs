@@ -64,13 +64,13 @@ public class EVLAVAN_FicheCircuit : MonoBehaviour, IMenu<EVLAVAN_FicheCircuitSty
 
         // Only images named "Separator" take the separator colour; the background is coloured
         // separately below.
-        Image[] lImageCHildren = transform.GetComponentsInChildren<Image>();
+        Image[] lImageChildren = transform.GetComponentsInChildren<Image>();
 
-        for (int i = 0; i < lImageCHildren.Length; i++)
+        for (int i = 0; i < lImageChildren.Length; i++)
         {
-            if (lImageCHildren[i].name == "Separator")
+            if (lImageChildren[i].name == "Separator")
             {
-                lImageCHildren[i].color = pStyle.GetColor(EVLAVAN_FicheStyle.SeparatorColor);
+                lImageChildren[i].color = pStyle.GetColor(EVLAVAN_FicheStyle.SeparatorColor);
             }
         }
 

@@ -131,17 +131,17 @@ public class EVLAVAN_FicheRando : MonoBehaviour, IMenu<EVLAVAN_FicheRandoStyle, 
 
     void SetDifficulty(Transform lInfosBloc) {
         DifficultyBloc lDifficulty = lInfosBloc.GetComponentInChildren<DifficultyBloc>();
-        JSONNode lDifficulyNode = CurrentData.ContentNode[(EVLAVAN_FicheRandoData.Difficulty.Value)];
+        JSONNode lDifficultyNode = CurrentData.ContentNode[(EVLAVAN_FicheRandoData.Difficulty.Value)];
 
-        if (lDifficulyNode != null) {
+        if (lDifficultyNode != null) {
             Sprite lSprite = currentStyle.GetSprite(EVLAVAN_FicheRandoStyle.Notation);
             Sprite lSprite_off = currentStyle.GetSprite(EVLAVAN_FicheRandoStyle.Notation_off);
-            string lTitle = (string)lDifficulyNode[(EVLAVAN_FicheRandoData.DifficultyTitle.Value)];
-            int lValue = lDifficulyNode[(EVLAVAN_FicheRandoData.DifficultyValue.Value)].AsInt;
+            string lTitle = (string)lDifficultyNode[(EVLAVAN_FicheRandoData.DifficultyTitle.Value)];
+            int lValue = lDifficultyNode[(EVLAVAN_FicheRandoData.DifficultyValue.Value)].AsInt;
             // The scale defaults to 4 when the node gives no maximum value.
             int lMax = 4;
-            if (lDifficulyNode[(EVLAVAN_FicheRandoData.DifficultyMaxValue.Value)] != null) {
-                lMax = lDifficulyNode[(EVLAVAN_FicheRandoData.DifficultyMaxValue.Value)].AsInt;
+            if (lDifficultyNode[(EVLAVAN_FicheRandoData.DifficultyMaxValue.Value)] != null) {
+                lMax = lDifficultyNode[(EVLAVAN_FicheRandoData.DifficultyMaxValue.Value)].AsInt;
             }
 
             // The localized prefix is added only when the title does not already contain "diff" in

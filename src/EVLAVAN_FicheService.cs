@@ -245,10 +245,10 @@ public class EVLAVAN_FicheService : MonoBehaviour, IMenu<EVLAVAN_FicheServiceSty
         }
 
         string address = (string)CurrentData.ContentNode[EVLAVAN_FicheServiceData.address.Value];
-        bool adressIsSet = !string.IsNullOrEmpty(address);
+        bool addressIsSet = !string.IsNullOrEmpty(address);
 
-        panel.Find("Adress").gameObject.SetActive(adressIsSet);
-        if (adressIsSet)
+        panel.Find("Adress").gameObject.SetActive(addressIsSet);
+        if (addressIsSet)
         {
             panel.Find("Adress/Adress").GetComponentInChildren<Text>().text = address;
             // The coordinates are read from the world node and converted from Lambert 93 to WGS84.
@@ -274,7 +274,7 @@ public class EVLAVAN_FicheService : MonoBehaviour, IMenu<EVLAVAN_FicheServiceSty
             }
         }
 
-        pRefButton.gameObject.SetActive(mailIsSet || phoneIsSet || webIsSet || adressIsSet);
+        pRefButton.gameObject.SetActive(mailIsSet || phoneIsSet || webIsSet || addressIsSet);
         panel.gameObject.SetActive(pRefButton.gameObject.activeSelf);
     }
 
@@ -441,15 +441,15 @@ public class EVLAVAN_FicheService : MonoBehaviour, IMenu<EVLAVAN_FicheServiceSty
             CurrentData.MapObject.SetMode(MapBaseObject.eMapMode.Hybrid);
         }
 
-        Transform imagePannel = scrollContent.Find("MediaPart/Grid");
+        Transform imagePanel = scrollContent.Find("MediaPart/Grid");
         scrollContent.Find("MediaPart/Mask").GetComponent<RectTransform>().GetComponentInChildren<RawImage>(true).texture = null;
 
         // Thumbnail textures are detached and destroyed, then unused assets are unloaded to free
         // gallery memory.
-        for (int i = 0; i < imagePannel.childCount; i++)
+        for (int i = 0; i < imagePanel.childCount; i++)
         {
-            var t = imagePannel.GetChild(i).GetComponentInChildren<RawImage>().texture;
-            imagePannel.GetChild(i).GetComponentInChildren<RawImage>().texture = null;
+            var t = imagePanel.GetChild(i).GetComponentInChildren<RawImage>().texture;
+            imagePanel.GetChild(i).GetComponentInChildren<RawImage>().texture = null;
 
             Destroy(t);
         }
