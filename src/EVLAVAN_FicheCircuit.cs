@@ -131,9 +131,9 @@ public class EVLAVAN_FicheCircuit : MonoBehaviour, IMenu<EVLAVAN_FicheCircuitSty
     private void SetCircuit(EVLAVAN_FicheOnglets OngletZone)
     {
         GameObject lContentOriginal = Instantiate(Resources.Load("EVLAVAN_FicheOngletsGrid") as GameObject);
-        EVLAVAN_FicheOngletsGrid lOriginalData = lContentOriginal.GetComponentInChildren<EVLAVAN_FicheOngletsGrid>();
+        EVLAVAN_FicheOngletsGrid lGrid = lContentOriginal.GetComponentInChildren<EVLAVAN_FicheOngletsGrid>();
 
-        OngletZone.AddOnglet(LanguageManager.GetValue("DPT_FicheCircuit_Circuit"), lOriginalData.gameObject, currentStyle);
+        OngletZone.AddOnglet(LanguageManager.GetValue("DPT_FicheCircuit_Circuit"), lGrid.gameObject, currentStyle);
     }
 
     private void SetHeader()
@@ -180,7 +180,7 @@ public class EVLAVAN_FicheCircuit : MonoBehaviour, IMenu<EVLAVAN_FicheCircuitSty
         if (lNode != null)
         {
             Sprite lStarSprite = currentStyle.GetSprite(EVLAVAN_FicheCircuitStyle.Notation);
-            Sprite lROstarSprite = currentStyle.GetSprite(EVLAVAN_FicheCircuitStyle.Notation_off);
+            Sprite lOffStarSprite = currentStyle.GetSprite(EVLAVAN_FicheCircuitStyle.Notation_off);
 
             string lDifficulty = (string)lNode[EVLAVAN_FicheCircuitData.DifficultyTitle.Value];
             int lValue = lNode[EVLAVAN_FicheCircuitData.DifficultyValue.Value].AsInt;
@@ -196,7 +196,7 @@ public class EVLAVAN_FicheCircuit : MonoBehaviour, IMenu<EVLAVAN_FicheCircuitSty
             // Example: a title "Facile" is shown after the localised "difficulty" prefix.
             lDifficulty = LanguageManager.GetValue("DPT_FicheRando_Difficulty") + lDifficulty;
 
-            lDiffBloc.SetInfos(lDifficulty, lStarSprite, lROstarSprite, lValue, currentStyle.GetColor(EVLAVAN_FicheStyle.FicheTextColor), currentStyle.GetColor(EVLAVAN_FicheStyle.FicheBackgroundColor), lMaxValue);
+            lDiffBloc.SetInfos(lDifficulty, lStarSprite, lOffStarSprite, lValue, currentStyle.GetColor(EVLAVAN_FicheStyle.FicheTextColor), currentStyle.GetColor(EVLAVAN_FicheStyle.FicheBackgroundColor), lMaxValue);
 
         }
         else
@@ -338,7 +338,7 @@ public class EVLAVAN_FicheCircuit : MonoBehaviour, IMenu<EVLAVAN_FicheCircuitSty
     }
     private void SetQRCompagnon(Transform QRBloc)
     {
-        Button lProchButton = QRBloc.Find("Adresse").GetComponent<Button>();
+        Button lAddressButton = QRBloc.Find("Adresse").GetComponent<Button>();
 
         // Only the first point of the world node coordinates is used, read as Lambert 93 and
         // converted to WGS 84.
@@ -358,11 +358,11 @@ public class EVLAVAN_FicheCircuit : MonoBehaviour, IMenu<EVLAVAN_FicheCircuitSty
             // turned into dots so the URI stays valid under any culture.
             URL = lHeaderURL + string.Format("{0:0.000000}", lCoor.ToVector2().y).Replace(',', '.') + "," + string.Format("{0:0.000000}", lCoor.ToVector2().x).Replace(',', '.');
 
-            lProchButton.onClick.AddListener(delegate { OpenQRCompagnon(URL, currentStyle.GetString(EVLAVAN_FicheCircuitStyle.QRStyle_geo)); });
-            lProchButton.transform.Find("Logo").GetComponent<Image>().sprite = currentStyle.GetSprite(EVLAVAN_FicheCircuitStyle.ItineraireIcon);
+            lAddressButton.onClick.AddListener(delegate { OpenQRCompagnon(URL, currentStyle.GetString(EVLAVAN_FicheCircuitStyle.QRStyle_geo)); });
+            lAddressButton.transform.Find("Logo").GetComponent<Image>().sprite = currentStyle.GetSprite(EVLAVAN_FicheCircuitStyle.ItineraireIcon);
 
             string lInfoString = (string)CurrentData.ContentNode[EVLAVAN_FicheCircuitData.Departure.Value];
-            TextMeshProUGUI lInfo = lProchButton.transform.Find("Text").GetComponent<TextMeshProUGUI>();
+            TextMeshProUGUI lInfo = lAddressButton.transform.Find("Text").GetComponent<TextMeshProUGUI>();
 
             if (!string.IsNullOrEmpty(lInfoString))
             {
@@ -375,7 +375,7 @@ public class EVLAVAN_FicheCircuit : MonoBehaviour, IMenu<EVLAVAN_FicheCircuitSty
         }
         else
         {
-            lProchButton.gameObject.SetActive(false);
+            lAddressButton.gameObject.SetActive(false);
         }
 
         string pdfURL = CurrentData.ContentNode[EVLAVAN_FicheCircuitData.pdf.Value].Value;

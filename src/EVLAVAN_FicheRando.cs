@@ -170,7 +170,7 @@ public class EVLAVAN_FicheRando : MonoBehaviour, IMenu<EVLAVAN_FicheRandoStyle, 
             l_ImageAndText.SetImageAndText(lText, lSprite, currentStyle.GetString(EVLAVAN_FicheRandoStyle.GridItemStyle));
         }
 
-        string lUnity = " km";
+        string lUnit = " km";
         // The decimal point becomes a comma, so "12.5" shows as "12,5".
         string lInfo = CurrentData.ContentNode[EVLAVAN_FicheRandoData.Distance.Value].Value.Replace('.', ',');
         Sprite lIcon = currentStyle.GetSprite(EVLAVAN_FicheRandoStyle.DistanceIcon);
@@ -194,7 +194,7 @@ public class EVLAVAN_FicheRando : MonoBehaviour, IMenu<EVLAVAN_FicheRandoStyle, 
         // The label and the value sit on two lines. With no value at all, only " km" is left under
         // the label.
         lInfo = LanguageManager.GetValue("DPT_FicheRando_Distance")  +  "\n" +  lInfo;
-        l_ImageAndText.SetImageAndText(lInfo + lUnity, lIcon, currentStyle.GetString(EVLAVAN_FicheRandoStyle.GridItemStyle));
+        l_ImageAndText.SetImageAndText(lInfo + lUnit, lIcon, currentStyle.GetString(EVLAVAN_FicheRandoStyle.GridItemStyle));
 
 
         if (CurrentData.ContentNode[FicheRandoData.TripType.Value] != null){
@@ -225,7 +225,7 @@ public class EVLAVAN_FicheRando : MonoBehaviour, IMenu<EVLAVAN_FicheRandoStyle, 
             lTxt.transform.SetParent(lInfosBloc);
         }
 
-        lUnity = " m";
+        lUnit = " m";
         lInfo = CurrentData.ContentNode[(FicheRandoData.Elevation.Value)].Value;
         lIcon = currentStyle.GetSprite(EVLAVAN_FicheRandoStyle.DeniveleIcon);
 
@@ -238,7 +238,7 @@ public class EVLAVAN_FicheRando : MonoBehaviour, IMenu<EVLAVAN_FicheRandoStyle, 
         }
 
         l_ImageAndText = (Instantiate(Resources.Load(cImageAndTextPrefab)) as GameObject).GetComponent<EVLAVAN_ImageAndText>();
-        l_ImageAndText.SetImageAndText(lInfo + lUnity, lIcon, currentStyle.GetString(EVLAVAN_FicheRandoStyle.GridItemStyle));
+        l_ImageAndText.SetImageAndText(lInfo + lUnit, lIcon, currentStyle.GetString(EVLAVAN_FicheRandoStyle.GridItemStyle));
         l_ImageAndText.transform.SetParent(lInfosBloc);
     }
 

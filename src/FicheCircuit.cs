@@ -32,14 +32,14 @@ public class FicheCircuit : EVLAVAN_FicheRando, IMenu<FicheCircuitStyle, FicheCi
     // One item per child node; a child listed twice makes Dictionary.Add throw.
     for (int lIdx = 0; lIdx < this.CurrentData.Children.Count; lIdx++)
     {
-     	DataNode lChildren = this.CurrentData.Children[lIdx];
+     	DataNode lChild = this.CurrentData.Children[lIdx];
       
-      mMenusByData.Add(lChildren, CreateItem(lChildren));
+      mMenusByData.Add(lChild, CreateItem(lChild));
       
       // Children's map modules are shown only when both the map object and its module exist.
-      if (lChildren.MapObject != null && lChildren.MapObject.RefModule != null)
+      if (lChild.MapObject != null && lChild.MapObject.RefModule != null)
       {
-        lChildren.MapObject.RefModule.Show(lChildren);
+        lChild.MapObject.RefModule.Show(lChild);
       }
     }
   }
