@@ -12,7 +12,7 @@ public class EVLAVAN_FicheOngletsGrid : MonoBehaviour
     {
         Transform Desc = transform.Find("DescriptionZone");
         Transform Grid = transform.Find("GridZone");
-        GameObject grid = Resources.Load(cEVLAVAN_FicheOngletsPrefab) as GameObject;
+        GameObject itemPrefab = Resources.Load(cEVLAVAN_FicheOngletsPrefab) as GameObject;
         foreach (KeyValuePair <string,Sprite> i in pInfos)
         {
             // Keys longer than 50 characters are shown as plain description blocks, without
@@ -32,7 +32,7 @@ public class EVLAVAN_FicheOngletsGrid : MonoBehaviour
             }
             else
             {
-                GameObject item = Instantiate(grid);
+                GameObject item = Instantiate(itemPrefab);
                 item.transform.SetParent(Grid);
                 
                 item.GetComponent<EVLAVAN_FicheOngletsItem>().SetInfos(i.Value, i.Key, pBgColor, pTxtColor);

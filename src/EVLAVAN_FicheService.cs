@@ -77,10 +77,10 @@ public class EVLAVAN_FicheService : MonoBehaviour, IMenu<EVLAVAN_FicheServiceSty
 
         foreach (Button bt in panelsByButtons.Keys)
         {
-            bool actived = bt == pClickedButton;
-            panelsByButtons[bt].gameObject.SetActive(actived);
-            bt.image.color = actived ? new Color (241f/255f, 142f/255f, 0) : Color.white;
-            bt.GetComponentInChildren<Text>().color = actived ? Color.white : new Color(50f/255f, 50f/255f, 50f / 255f);
+            bool isActive = bt == pClickedButton;
+            panelsByButtons[bt].gameObject.SetActive(isActive);
+            bt.image.color = isActive ? new Color (241f/255f, 142f/255f, 0) : Color.white;
+            bt.GetComponentInChildren<Text>().color = isActive ? Color.white : new Color(50f/255f, 50f/255f, 50f / 255f);
         }
         Utils.RebuildRecursivly(scrollContent);
 
@@ -357,16 +357,16 @@ public class EVLAVAN_FicheService : MonoBehaviour, IMenu<EVLAVAN_FicheServiceSty
             // main image.
             for (int i = 0; i < imagesUrls.Count && i < 15; i++)
             {
-                var tempObj = Instantiate(Resources.Load<GameObject>("EVLAVAN_FicheService_ImgMask"));
-                tempObj.transform.SetParent(grid);
+                var thumbnail = Instantiate(Resources.Load<GameObject>("EVLAVAN_FicheService_ImgMask"));
+                thumbnail.transform.SetParent(grid);
 
                 Texture2D lTex = MediaManager.GetInstance().GetTexture(imagesUrls[i], FilterMode.Trilinear, TextureWrapMode.Clamp);
 
-                var rawImg = tempObj.GetComponentInChildren<RawImage>();
+                var rawImg = thumbnail.GetComponentInChildren<RawImage>();
                 rawImg.texture = lTex;
-                Utils.FitRectTr(rawImg, tempObj.GetComponent<RectTransform>());
+                Utils.FitRectTr(rawImg, thumbnail.GetComponent<RectTransform>());
                 // Each closure captures its own lTex, since lTex is declared inside the loop body.
-                tempObj.GetComponent<Button>().onClick.AddListener(() => { SetMainImage(lTex); });
+                thumbnail.GetComponent<Button>().onClick.AddListener(() => { SetMainImage(lTex); });
 
                 if(i == 0)
                 {
