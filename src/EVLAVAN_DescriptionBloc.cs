@@ -152,9 +152,9 @@ public class EVLAVAN_DescriptionBloc : MonoBehaviour
     {
         Vector3[] corners = new Vector3[4];
         rt.GetWorldCorners(corners);
-        Vector3 TempTransform = corners[0];
-        TempTransform.y += size.y;
-        return new Rect(TempTransform, size);
+        Vector3 topLeft = corners[0];
+        topLeft.y += size.y;
+        return new Rect(topLeft, size);
     }
     public IEnumerator OpenPopup(RectTransform RectTr, Vector2 baseSize, Vector2 fullSize)
     {
