@@ -182,7 +182,7 @@ public class EVLAVAN_FicheCircuit : MonoBehaviour, IMenu<EVLAVAN_FicheCircuitSty
             Sprite lStarSprite = currentStyle.GetSprite(EVLAVAN_FicheCircuitStyle.Notation);
             Sprite lOffStarSprite = currentStyle.GetSprite(EVLAVAN_FicheCircuitStyle.Notation_off);
 
-            string lDifficulty = (string)lNode[EVLAVAN_FicheCircuitData.DifficultyTitle.Value];
+            string lDifficulty = lNode[EVLAVAN_FicheCircuitData.DifficultyTitle.Value];
             int lValue = lNode[EVLAVAN_FicheCircuitData.DifficultyValue.Value].AsInt;
 
             // Four stars are shown by default when the node has no maximum value.
@@ -319,7 +319,7 @@ public class EVLAVAN_FicheCircuit : MonoBehaviour, IMenu<EVLAVAN_FicheCircuitSty
         {
             for (int i = 0; i < lLabelsNode.Count; ++i)
             {
-                string lStyleName = (string)lLabelsNode[i];
+                string lStyleName = lLabelsNode[i];
 
                 Style lLabelStyle = Style.GetStyle(lStyleName);
 
@@ -361,7 +361,7 @@ public class EVLAVAN_FicheCircuit : MonoBehaviour, IMenu<EVLAVAN_FicheCircuitSty
             lAddressButton.onClick.AddListener(delegate { OpenQRCompagnon(URL, currentStyle.GetString(EVLAVAN_FicheCircuitStyle.QRStyle_geo)); });
             lAddressButton.transform.Find("Logo").GetComponent<Image>().sprite = currentStyle.GetSprite(EVLAVAN_FicheCircuitStyle.ItineraireIcon);
 
-            string lInfoString = (string)CurrentData.ContentNode[EVLAVAN_FicheCircuitData.Departure.Value];
+            string lInfoString = CurrentData.ContentNode[EVLAVAN_FicheCircuitData.Departure.Value];
             TextMeshProUGUI lInfo = lAddressButton.transform.Find("Text").GetComponent<TextMeshProUGUI>();
 
             if (!string.IsNullOrEmpty(lInfoString))

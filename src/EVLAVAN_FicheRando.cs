@@ -136,7 +136,7 @@ public class EVLAVAN_FicheRando : MonoBehaviour, IMenu<EVLAVAN_FicheRandoStyle, 
         if (lDifficultyNode != null) {
             Sprite lSprite = currentStyle.GetSprite(EVLAVAN_FicheRandoStyle.Notation);
             Sprite lSprite_off = currentStyle.GetSprite(EVLAVAN_FicheRandoStyle.Notation_off);
-            string lTitle = (string)lDifficultyNode[(EVLAVAN_FicheRandoData.DifficultyTitle.Value)];
+            string lTitle = lDifficultyNode[(EVLAVAN_FicheRandoData.DifficultyTitle.Value)];
             int lValue = lDifficultyNode[(EVLAVAN_FicheRandoData.DifficultyValue.Value)].AsInt;
             // The scale defaults to 4 when the node gives no maximum value.
             int lMax = 4;
@@ -248,7 +248,7 @@ public class EVLAVAN_FicheRando : MonoBehaviour, IMenu<EVLAVAN_FicheRandoStyle, 
         JSONNode lLabels = CurrentData.ContentNode["labels"];
         if (lLabels != null) {
             for (int i = 0; i < lLabels.Count; i++) {
-                Style lStyle = Style.GetStyle((string)lLabels[i]);
+                Style lStyle = Style.GetStyle(lLabels[i]);
                 if (lStyle != null) {
                     string lText = lStyle.GetString(LabelStyle.Text);
 

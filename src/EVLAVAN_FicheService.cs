@@ -228,11 +228,11 @@ public class EVLAVAN_FicheService : MonoBehaviour, IMenu<EVLAVAN_FicheServiceSty
     /// </summary>
     private void SetPracticesInfosPanel(Button pRefButton, Transform panel)
     {
-        bool mailIsSet = SetInfo(panel.Find("Infos/Mail").gameObject, (string)CurrentData.ContentNode[EVLAVAN_FicheServiceData.mails.Value]);
-        bool phoneIsSet = SetInfo(panel.Find("Infos/Phone").gameObject, (string)CurrentData.ContentNode[EVLAVAN_FicheServiceData.phone.Value]);
+        bool mailIsSet = SetInfo(panel.Find("Infos/Mail").gameObject, CurrentData.ContentNode[EVLAVAN_FicheServiceData.mails.Value]);
+        bool phoneIsSet = SetInfo(panel.Find("Infos/Phone").gameObject, CurrentData.ContentNode[EVLAVAN_FicheServiceData.phone.Value]);
         panel.Find("Infos").gameObject.SetActive(mailIsSet || phoneIsSet);
 
-        string web = (string)CurrentData.ContentNode[EVLAVAN_FicheServiceData.web.Value];
+        string web = CurrentData.ContentNode[EVLAVAN_FicheServiceData.web.Value];
         bool webIsSet = !string.IsNullOrEmpty(web);
 
         panel.Find("Web").gameObject.SetActive(webIsSet);
@@ -244,7 +244,7 @@ public class EVLAVAN_FicheService : MonoBehaviour, IMenu<EVLAVAN_FicheServiceSty
             webCode.onClick.AddListener(() => { WebClick(web, web); });
         }
 
-        string address = (string)CurrentData.ContentNode[EVLAVAN_FicheServiceData.address.Value];
+        string address = CurrentData.ContentNode[EVLAVAN_FicheServiceData.address.Value];
         bool addressIsSet = !string.IsNullOrEmpty(address);
 
         panel.Find("Adress").gameObject.SetActive(addressIsSet);
@@ -318,7 +318,7 @@ public class EVLAVAN_FicheService : MonoBehaviour, IMenu<EVLAVAN_FicheServiceSty
             mediaPart.gameObject.SetActive(true);
             for (int i = 0; i < CurrentData.ContentNode[EVLAVAN_FicheServiceData.Images.Value].Count; i++)
             {
-                imagesUrls.Add((string)CurrentData.ContentNode[EVLAVAN_FicheServiceData.Images.Value][i]);
+                imagesUrls.Add(CurrentData.ContentNode[EVLAVAN_FicheServiceData.Images.Value][i]);
             }
         } else if(CurrentData.ContentNode[EVLAVAN_FicheServiceData.Medias.Value] != null && CurrentData.ContentNode[EVLAVAN_FicheServiceData.Medias.Value].Count > 0)
         {
