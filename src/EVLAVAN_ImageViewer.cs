@@ -338,7 +338,7 @@ public class EVLAVAN_ImageViewer : MonoBehaviour
         if (showDescription)
         {
             string path = Path.GetFileNameWithoutExtension(lMedia);
-            Text lDescTxt = lDescTxt = new GameObject("Text_" + path).AddComponent<Text>();
+            Text lDescTxt = new GameObject("Text_" + path).AddComponent<Text>();
             lDescTxt.alignment = TextAnchor.MiddleCenter;
             lDescTxt.text = path;
             lDescTxt.font = descriptionFont;
