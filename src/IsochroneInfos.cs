@@ -83,7 +83,7 @@ public sealed class IsochroneInfos
         /// lowers them.
         /// </summary>
         public void Loadisochrones(SimpleJSON.JSONNode lRoot, IsochroneInfos.TypeTransport type, bool TimeOverDistance) {
-            List<List<Vector3>> pList = new List<List<Vector3>>();
+            List<List<Vector3>> lRings = new List<List<Vector3>>();
 
             var lCoords = lRoot["geometry"]["coordinates"];
 
@@ -98,66 +98,66 @@ public sealed class IsochroneInfos
                 }
                 List<Vector3> li = BaseApplication.GetInstance().WorldMng.VerticalProjectPositionsOnTerrain(list).ToList();
 
-                pList.Add(li);
+                lRings.Add(li);
             }
             // Value is in metres for distance zones and seconds for time zones, as the Km and
             // Minutes getters imply. Example: 1800 becomes 30 min.
-            var tmp = lRoot[cproperties]["value"].AsInt;
+            var lZoneValue = lRoot[cproperties]["value"].AsInt;
             if (type == TypeTransport.Car) {
                 if (TimeOverDistance) {
-                    if (!mIsoTimeZone_Car.ContainsKey(tmp))
-                        mIsoTimeZone_Car.Add(tmp, pList);
+                    if (!mIsoTimeZone_Car.ContainsKey(lZoneValue))
+                        mIsoTimeZone_Car.Add(lZoneValue, lRings);
                     else
-                        mIsoTimeZone_Car[tmp] = pList;
-                    if (tmp > maxTime_Car) {
-                        maxTime_Car = tmp;
+                        mIsoTimeZone_Car[lZoneValue] = lRings;
+                    if (lZoneValue > maxTime_Car) {
+                        maxTime_Car = lZoneValue;
                     }
                 }
                 else {
-                    if (!mIsoDistZone_Car.ContainsKey(tmp))
-                        mIsoDistZone_Car.Add(tmp, pList);
+                    if (!mIsoDistZone_Car.ContainsKey(lZoneValue))
+                        mIsoDistZone_Car.Add(lZoneValue, lRings);
                     else
-                        mIsoDistZone_Car[tmp] = pList;
-                    if (tmp > maxDist_Car) {
-                        maxDist_Car = tmp;
+                        mIsoDistZone_Car[lZoneValue] = lRings;
+                    if (lZoneValue > maxDist_Car) {
+                        maxDist_Car = lZoneValue;
                     }
                 }
             } else if (type == TypeTransport.Cycle) {
                 if (TimeOverDistance) {
-                    if (!mIsoTimeZone_Cycle.ContainsKey(tmp))
-                        mIsoTimeZone_Cycle.Add(tmp, pList);
+                    if (!mIsoTimeZone_Cycle.ContainsKey(lZoneValue))
+                        mIsoTimeZone_Cycle.Add(lZoneValue, lRings);
                     else
-                        mIsoTimeZone_Cycle[tmp] = pList;
-                    if (tmp > maxTime_Cycle) {
-                        maxTime_Cycle = tmp;
+                        mIsoTimeZone_Cycle[lZoneValue] = lRings;
+                    if (lZoneValue > maxTime_Cycle) {
+                        maxTime_Cycle = lZoneValue;
                     }
                 }
                 else {
-                    if (!mIsoDistZone_Cycle.ContainsKey(tmp))
-                        mIsoDistZone_Cycle.Add(tmp, pList);
+                    if (!mIsoDistZone_Cycle.ContainsKey(lZoneValue))
+                        mIsoDistZone_Cycle.Add(lZoneValue, lRings);
                     else
-                        mIsoDistZone_Cycle[tmp] = pList;
-                    if (tmp > maxDist_Cycle) {
-                        maxDist_Cycle = tmp;
+                        mIsoDistZone_Cycle[lZoneValue] = lRings;
+                    if (lZoneValue > maxDist_Cycle) {
+                        maxDist_Cycle = lZoneValue;
                     }
                 }
             } else if (type == TypeTransport.Walk) {
                 if (TimeOverDistance) {
-                    if (!mIsoTimeZone_Walk.ContainsKey(tmp))
-                        mIsoTimeZone_Walk.Add(tmp, pList);
+                    if (!mIsoTimeZone_Walk.ContainsKey(lZoneValue))
+                        mIsoTimeZone_Walk.Add(lZoneValue, lRings);
                     else
-                        mIsoTimeZone_Walk[tmp] = pList;
-                    if (tmp > maxTime_Walk) {
-                        maxTime_Walk = tmp;
+                        mIsoTimeZone_Walk[lZoneValue] = lRings;
+                    if (lZoneValue > maxTime_Walk) {
+                        maxTime_Walk = lZoneValue;
                     }
                 }
                 else {
-                    if (!mIsoDistZone_Walk.ContainsKey(tmp))
-                        mIsoDistZone_Walk.Add(tmp, pList);
+                    if (!mIsoDistZone_Walk.ContainsKey(lZoneValue))
+                        mIsoDistZone_Walk.Add(lZoneValue, lRings);
                     else
-                        mIsoDistZone_Walk[tmp] = pList;
-                    if (tmp > maxDist_Walk) {
-                        maxDist_Walk = tmp;
+                        mIsoDistZone_Walk[lZoneValue] = lRings;
+                    if (lZoneValue > maxDist_Walk) {
+                        maxDist_Walk = lZoneValue;
                     }
                 }
             }
