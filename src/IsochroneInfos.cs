@@ -320,16 +320,16 @@ public sealed class IsochroneInfos
         /// point inside 900 and 600 but not 300 gives 600.
         /// </summary>
         int CalculateLimitZone(Vector3 pPoint, Dictionary<int, List<List<Vector3>>> pZones) {
-            int tmp = -1;
+            int lSmallestZone = -1;
 
             foreach (int i in pZones.Keys.OrderByDescending(i => i)) {
                 if (InsideShape(pPoint, pZones[i])) {
-                    tmp = i;
+                    lSmallestZone = i;
                 } else {
-                    return tmp;
+                    return lSmallestZone;
                 }
             }
-            return tmp;
+            return lSmallestZone;
         }
         /// <summary>
         /// Even-odd ray test: casts a ray from p toward +x at constant z and counts edge crossings
@@ -353,8 +353,8 @@ public sealed class IsochroneInfos
                             var inter = Geometry.GetIntersectionVector3(p, V, pZone[j][i], pZone[j][i + 1]);
                             // In debug mode, spawns a sphere 60 units above each crossing so hits
                             // can be seen in the scene.
-                            var tmp = GameObject.CreatePrimitive(PrimitiveType.Sphere);
-                            tmp.transform.position = inter + Vector3.up * 60;
+                            var lSphere = GameObject.CreatePrimitive(PrimitiveType.Sphere);
+                            lSphere.transform.position = inter + Vector3.up * 60;
                         }
                         count++;
                     } else if (debug && test) {
