@@ -337,8 +337,7 @@ public sealed class IsochroneInfos
         /// not matter. Each ring is treated as an ordered polyline from point i to i+1, so a ring
         /// counts as closed only if its last point repeats its first.
         /// </summary>
-        public static bool InsideShape(Vector3 p, List<List<Vector3>> zone, bool debug = false) {
-            List<List<Vector3>> pZone = zone;
+        public static bool InsideShape(Vector3 p, List<List<Vector3>> pZone, bool debug = false) {
             var V = new Vector3(float.MaxValue, 0, p.z);
             int count = 0;
             for (int j = 0; j < pZone.Count; j++) {
@@ -363,8 +362,7 @@ public sealed class IsochroneInfos
                     }
                 }
             }
-            var test2 = count % 2 != 0;
-            return test2;
+            return count % 2 != 0;
         }
 
         /// <summary>
