@@ -168,23 +168,23 @@ public sealed class IsochroneInfos
         /// of the central point on the horizontal x/z plane. The central node must hold a Point.
         /// Nodes with no map object or of another type are dropped.
         /// </summary>
-        public static List<DataNode> OrderListByIsoVolDwazo(DataNode CentralPoint, List<DataNode> pNodes, float distance) {
+        public static List<DataNode> OrderListByIsoVolDOiseau(DataNode CentralPoint, List<DataNode> pNodes, float distance) {
             List<DataNode> filteredList = new List<DataNode>();
             Vector3 central = ((Point)CentralPoint.MapObject).WorldCoordinates;
 
             for (int i = 0; i < pNodes.Count; i++) {
                 var data = pNodes[i];
                 if (data.MapObject != null) {
-                    Vector3 tmpV;
+                    Vector3 lPosition;
                     if (data.MapObject is Point)
-                        tmpV = ((Point)data.MapObject).WorldCoordinates;
+                        lPosition = ((Point)data.MapObject).WorldCoordinates;
                     else if (data.MapObject is Track) 
-                        tmpV = ((Track)data.MapObject).Points[0];
+                        lPosition = ((Track)data.MapObject).Points[0];
                     else
                         continue;
 
                     // Compares squared distances, which avoids a square root.
-                    if ((Math.Pow(central.x - tmpV.x, 2) + (Math.Pow(central.z - tmpV.z, 2)) < Math.Pow(distance, 2))) {
+                    if ((Math.Pow(central.x - lPosition.x, 2) + (Math.Pow(central.z - lPosition.z, 2)) < Math.Pow(distance, 2))) {
                         filteredList.Add(data);
                     }
 
