@@ -395,24 +395,24 @@ public sealed class IsochroneInfos
             TrackModule trackMod;
             BaseApplication.GetModule(out trackMod);
             trackMod.HideAll();
-            List<Track> routes = new List<Track>();
+            List<Track> lTracks = new List<Track>();
             if (TimeOverDist) {
                 switch (type) {
                     case IsochroneInfos.TypeTransport.Car:
                         foreach (var iso in mIsoTimeZone_Car) {
                             // Only the first ring of each zone is drawn, so extra rings and holes
                             // are not shown.
-                            routes.Add(GetIsoTrack(iso.Value[0], pData));
+                            lTracks.Add(GetIsoTrack(iso.Value[0], pData));
                         }
                         break;
                     case IsochroneInfos.TypeTransport.Cycle:
                         foreach (var iso in mIsoTimeZone_Cycle) {
-                            routes.Add(GetIsoTrack(iso.Value[0], pData));
+                            lTracks.Add(GetIsoTrack(iso.Value[0], pData));
                         }
                         break;
                     case IsochroneInfos.TypeTransport.Walk:
                         foreach (var iso in mIsoTimeZone_Walk) {
-                            routes.Add(GetIsoTrack(iso.Value[0], pData));
+                            lTracks.Add(GetIsoTrack(iso.Value[0], pData));
                         }
                         break;
                 }
@@ -421,23 +421,23 @@ public sealed class IsochroneInfos
                 switch (type) {
                     case IsochroneInfos.TypeTransport.Car:
                         foreach (var iso in mIsoDistZone_Car) {
-                            routes.Add(GetIsoTrack(iso.Value[0], pData));
+                            lTracks.Add(GetIsoTrack(iso.Value[0], pData));
                         }
                         break;
                     case IsochroneInfos.TypeTransport.Cycle:
                         foreach (var iso in mIsoDistZone_Cycle) {
-                            routes.Add(GetIsoTrack(iso.Value[0], pData));
+                            lTracks.Add(GetIsoTrack(iso.Value[0], pData));
                         }
                         break;
                     case IsochroneInfos.TypeTransport.Walk:
                         foreach (var iso in mIsoDistZone_Walk) {
-                            routes.Add(GetIsoTrack(iso.Value[0], pData));
+                            lTracks.Add(GetIsoTrack(iso.Value[0], pData));
                         }
                         break;
                 }
             }
 
-            return routes;
+            return lTracks;
         }
         string LocomotionTypeToString(IsochroneInfos.TypeTransport locomotionType) {
             string txt = "";
