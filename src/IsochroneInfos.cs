@@ -645,7 +645,7 @@ public sealed class IsochroneInfos
             public string getDistance()
             {
                 string format = "{0:0.00}km";
-                float km = (float)this.distance / 1000f;
+                float km = this.distance / 1000f;
                 return string.Format(format, km);
             }
         }
