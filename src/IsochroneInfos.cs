@@ -1016,21 +1016,21 @@ public sealed class IsochroneInfos
     public static void UpdateIso(GPSCoords coord, SimpleJSON.JSONNode IsoList, IsochroneInfos.TypeTransport type, bool TimeOverRoute) {
 
         if (IsoList[cfeatures] != null) {
-            Isochrone tmp;
+            Isochrone lIso;
 
             if (isochrones.ContainsKey(coord)) {
-                tmp = isochrones[coord];
+                lIso = isochrones[coord];
             } else {
-                tmp = new Isochrone();
+                lIso = new Isochrone();
             }
 
             for (int i = 0; i < IsoList[cfeatures].Count; i++) {
-                tmp.Loadisochrones(IsoList[cfeatures][i], type, TimeOverRoute);
+                lIso.Loadisochrones(IsoList[cfeatures][i], type, TimeOverRoute);
             }
             if (isochrones.ContainsKey(coord))
-                isochrones[coord] = tmp;
+                isochrones[coord] = lIso;
             else
-                isochrones.Add(coord, tmp);
+                isochrones.Add(coord, lIso);
         }
     }
 
@@ -1046,8 +1046,8 @@ public sealed class IsochroneInfos
         Isochrone tmpIso = null;
 
         for (int i = 0; i < IsoList[cfeatures].Count; i++) {
-            var tmp = IsoList[cfeatures][i];
-            if (group_index != tmp[cproperties][cgroup_index].AsInt) {
+            var lFeature = IsoList[cfeatures][i];
+            if (group_index != lFeature[cproperties][cgroup_index].AsInt) {
                 if (tmpIso != null) {
                     if (isochrones.ContainsKey(tmpCoord))
                         isochrones[tmpCoord] = tmpIso;
@@ -1055,7 +1055,7 @@ public sealed class IsochroneInfos
                         isochrones.Add(tmpCoord, tmpIso);
 
                 }
-                var latlnt = Conversion.WGS84ToLambert93(tmp[cproperties][ccenter][0].AsDouble, tmp[cproperties][ccenter][1].AsDouble);
+                var latlnt = Conversion.WGS84ToLambert93(lFeature[cproperties][ccenter][0].AsDouble, lFeature[cproperties][ccenter][1].AsDouble);
                 tmpCoord = new GPSCoords((float)latlnt.lat, 0, (float)latlnt.lon); ;
                 if (isochrones.ContainsKey(tmpCoord)) {
                     tmpIso = isochrones[tmpCoord];
@@ -1063,7 +1063,7 @@ public sealed class IsochroneInfos
                     tmpIso = new Isochrone();
                 }
             }
-            tmpIso.Loadisochrones(tmp, type, TimeOverRoute);
+            tmpIso.Loadisochrones(lFeature, type, TimeOverRoute);
         }
         // Flushes the last group, which the loop leaves unsaved.
         if (tmpIso != null) {
@@ -1086,19 +1086,19 @@ public sealed class IsochroneInfos
         latlnt = Conversion.WGS84ToLambert93(B.longitude, B.latitude);
         B = new GPSCoords((float)latlnt.lat, 0, (float)latlnt.lon);
         if (routeList[cfeatures] != null) {
-            Route tmp;
+            Route lRoute;
             if (routes.ContainsKey((A, B))) {
-                tmp = routes[(A, B)];
+                lRoute = routes[(A, B)];
             } else {
-                tmp = new Route();
+                lRoute = new Route();
             }
-            tmp.LoadRoute(routeList[cfeatures][0], type);
+            lRoute.LoadRoute(routeList[cfeatures][0], type);
 
-            tmp.LoadSteps(routeList[cfeatures][0], type);
+            lRoute.LoadSteps(routeList[cfeatures][0], type);
             if (routes.ContainsKey((A, B)))
-                routes[(A, B)] = tmp;
+                routes[(A, B)] = lRoute;
             else
-                routes.Add((A, B), tmp);
+                routes.Add((A, B), lRoute);
         }
     }
 
@@ -1119,7 +1119,7 @@ public sealed class IsochroneInfos
             var begin = new GPSCoords(coordinates[from_index][0].AsFloat, coordinates[from_index][1].AsFloat);
             int to_index = waypoints[i + 1].AsInt;
             var end = new GPSCoords(coordinates[to_index][0].AsFloat, coordinates[to_index][1].AsFloat);
-            Route tmp;
+            Route lRoute;
             // A waypoint exactly equal to the configured coordinate in WGS84 maps straight to
             // TabCoord, so it keys the same as GetRoute(B). This depends on an exact float match.
             if (begin.longitude == gPSCoords.longitude && begin.latitude == gPSCoords.latitude) {
@@ -1136,17 +1136,17 @@ public sealed class IsochroneInfos
             }
 
             if (routes.ContainsKey((begin, end))) {
-                tmp = routes[(begin, end)];
+                lRoute = routes[(begin, end)];
             } else {
-                tmp = new Route();
+                lRoute = new Route();
 
             }
-            tmp.LoadPartRoute(feature, type, from_index, to_index, i);
-            tmp.LoadPartSteps(feature, type, i);
+            lRoute.LoadPartRoute(feature, type, from_index, to_index, i);
+            lRoute.LoadPartSteps(feature, type, i);
             if (routes.ContainsKey((begin, end)))
-                routes[(begin, end)] = tmp;
+                routes[(begin, end)] = lRoute;
             else
-                routes.Add((begin, end), tmp);
+                routes.Add((begin, end), lRoute);
         }
     }
     public static Isochrone GetIso(GPSCoords coord) {
