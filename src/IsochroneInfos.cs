@@ -1152,8 +1152,7 @@ public sealed class IsochroneInfos
     public static Isochrone GetIso(GPSCoords coord) {
         coord = GetNearest(coord, false);
         if (isochrones.ContainsKey(coord)) {
-            var iso = isochrones[coord];
-            return iso;
+            return isochrones[coord];
         }
         return null;
     }
@@ -1200,8 +1199,7 @@ public sealed class IsochroneInfos
         B = GetNearest(B, true);
 
         if (routes.ContainsKey((A, B))) {
-            var route = routes[(A, B)];
-            return route;
+            return routes[(A, B)];
         }
         return null;
     }
