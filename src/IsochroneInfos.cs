@@ -1211,15 +1211,15 @@ public sealed class IsochroneInfos
     /// </summary>
     public static IEnumerator Voyage(List<GPSCoords> coords, IsochroneInfos.TypeTransport type) {
         //blak list for distances
-        string dB = Path.Combine(Application.streamingAssetsPath, "Distances", "BlackList.txt");
+        string lBlackListPath = Path.Combine(Application.streamingAssetsPath, "Distances", "BlackList.txt");
         var toRemove = new List<(double, double)>();
-        if (File.Exists(dB)) {
-            foreach (string line in File.ReadLines(dB)) {
+        if (File.Exists(lBlackListPath)) {
+            foreach (string line in File.ReadLines(lBlackListPath)) {
                 // Brackets become spaces and the two fields are split on the comma. The numbers
                 // are read with a decimal point, whatever the current culture.
-                var tmp = line.Replace('[', ' ').Replace(']', ' ').Split(',');
-                var x = double.Parse(tmp[0], System.Globalization.CultureInfo.InvariantCulture);
-                var z = double.Parse(tmp[1], System.Globalization.CultureInfo.InvariantCulture);
+                var lFields = line.Replace('[', ' ').Replace(']', ' ').Split(',');
+                var x = double.Parse(lFields[0], System.Globalization.CultureInfo.InvariantCulture);
+                var z = double.Parse(lFields[1], System.Globalization.CultureInfo.InvariantCulture);
                 toRemove.Add((x, z));
             }
         }
@@ -1269,7 +1269,7 @@ public sealed class IsochroneInfos
         }
         // With an empty store no candidate beats double.MaxValue, so a default GPSCoords is
         // returned and cached.
-        GPSCoords tmp = new GPSCoords();
+        GPSCoords lNearest = new GPSCoords();
         double dist = double.MaxValue;
         if (route) {
             // Both ends of each stored pair are compared, so GetRoute maps A and B onto route
@@ -1283,7 +1283,7 @@ public sealed class IsochroneInfos
                 var tmpDist = System.Math.Pow((coord.longitude - lon), 2) + System.Math.Pow((coord.latitude - lat), 2);
                 if (tmpDist < dist) {
                     dist = tmpDist;
-                    tmp = p;
+                    lNearest = p;
                 }
             }
         } else {
@@ -1294,15 +1294,15 @@ public sealed class IsochroneInfos
                 var tmpDist = System.Math.Pow((coord.longitude - lon), 2) + System.Math.Pow((coord.latitude - lat), 2);
                 if (tmpDist < dist) {
                     dist = tmpDist;
-                    tmp = c;
+                    lNearest = c;
                 }
             }
         }
         // Add throws on a duplicate key, but the early return above guarantees the key is absent
         // here.
-        noCalculs.Add((coord, route), tmp);
+        noCalculs.Add((coord, route), lNearest);
 
-        return tmp;
+        return lNearest;
     }
     #endregion Utils
     #region Saving & Loading
@@ -1341,8 +1341,8 @@ public sealed class IsochroneInfos
     /// </summary>
     public static GPSCoords GetWGSYAH() {
         if (WGSYAH.longitude == 0) {
-            var tmp = Conversion.Lambert93ToWGS84(ConfigurationManager.TabCoord);
-            WGSYAH = new GPSCoords((float)tmp.lat, 0, (float)tmp.lon);
+            var lWGS84 = Conversion.Lambert93ToWGS84(ConfigurationManager.TabCoord);
+            WGSYAH = new GPSCoords((float)lWGS84.lat, 0, (float)lWGS84.lon);
         }
         return WGSYAH;
     }
