@@ -118,18 +118,18 @@ public class IsochroneListMenu : SimpleListMenu
                 
                 lDic["nopack"].Clear();
                 //make label output
-                foreach (var lEllipse in lDicTemp.Keys)
+                foreach (var lZone in lDicTemp.Keys)
                 {
-                    string lLabel = lIso.ToString(IsochroneInfos.TypeTransport.Car, lEllipse,false,false);
+                    string lLabel = lIso.ToString(IsochroneInfos.TypeTransport.Car, lZone,false,false);
                     // Different bands can produce the same label, so their places are merged under
                     // one key.
                     if (!lDic.ContainsKey(lLabel))
                     {
-                        lDic.Add(lLabel, lDicTemp[lEllipse]);
+                        lDic.Add(lLabel, lDicTemp[lZone]);
                     }
                     else
                     {
-                        lDic[lLabel].AddRange(lDicTemp[lEllipse]);
+                        lDic[lLabel].AddRange(lDicTemp[lZone]);
                     }
                 }
             }
@@ -219,9 +219,9 @@ public class IsochroneListMenu : SimpleListMenu
 
     GameObject CreateList(string listName)
     {
-        GameObject lDepartementMenu = new GameObject(listName);
-        lDepartementMenu.transform.SetParent(RectTr);
-        RectTransform lRectTr = lDepartementMenu.AddComponent<RectTransform>();
+        GameObject lList = new GameObject(listName);
+        lList.transform.SetParent(RectTr);
+        RectTransform lRectTr = lList.AddComponent<RectTransform>();
         lRectTr.anchoredPosition = Vector2.zero;
         lRectTr.anchorMin = Vector2.zero;
         lRectTr.anchorMax = Vector2.one;
@@ -232,16 +232,16 @@ public class IsochroneListMenu : SimpleListMenu
         lRectTr.localScale = Vector3.one;
         lRectTr.pivot = new Vector2(0.5f, 1);
 
-        var lHGroup = lDepartementMenu.AddComponent<VerticalLayoutGroup>();
-        lHGroup.childForceExpandWidth = true;
-        lHGroup.childControlWidth = true;
-        lHGroup.childForceExpandHeight = false;
-        lHGroup.childControlHeight = false;
+        var lVGroup = lList.AddComponent<VerticalLayoutGroup>();
+        lVGroup.childForceExpandWidth = true;
+        lVGroup.childControlWidth = true;
+        lVGroup.childForceExpandHeight = false;
+        lVGroup.childControlHeight = false;
 
-        var lContentSizeFilter = lDepartementMenu.AddComponent<ContentSizeFitter>();
-        lContentSizeFilter.verticalFit = ContentSizeFitter.FitMode.PreferredSize;
+        var lContentSizeFitter = lList.AddComponent<ContentSizeFitter>();
+        lContentSizeFitter.verticalFit = ContentSizeFitter.FitMode.PreferredSize;
 
-        return lDepartementMenu;
+        return lList;
     }
 
 
