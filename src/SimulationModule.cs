@@ -451,13 +451,13 @@ public class SimulationModule : MonoBehaviour, IModule
     {
         if (walker == null) return;
 
-        Vector3 lDeltaColor = Vector3.zero;
+        Vector3 lDirection = Vector3.zero;
         if (!paused || force)
         {
             //update walker
-            walker.position = mTrackUse.GetPosOnTrack(animationFrac, out lDeltaColor);
+            walker.position = mTrackUse.GetPosOnTrack(animationFrac, out lDirection);
             Quaternion walkerRot = walker.rotation;
-            walker.LookAt(walker.position + lDeltaColor);
+            walker.LookAt(walker.position + lDirection);
             walker.rotation = Quaternion.Lerp(walkerRot, walker.rotation, 0.3f);
 
             // A point 240 frames ahead of the walker sets the travel direction used to place the
@@ -466,7 +466,7 @@ public class SimulationModule : MonoBehaviour, IModule
 
             //update camera
 
-            walker_camera.position = mTrackUse.GetPosOnTrack(lNewFrac, out lDeltaColor);
+            walker_camera.position = mTrackUse.GetPosOnTrack(lNewFrac, out lDirection);
 
             // lSavePosition is the zero vector until the first moving frame, and then it is seeded
             // with the walker position.
@@ -490,7 +490,7 @@ public class SimulationModule : MonoBehaviour, IModule
         }
         else
         {
-            walker.position = mTrackUse.GetPosOnTrack(animationFrac, out lDeltaColor);
+            walker.position = mTrackUse.GetPosOnTrack(animationFrac, out lDirection);
             walker_camera.position = walker.position;
             cam.follow_LookPosition = walker.position;
         }
@@ -505,20 +505,20 @@ public class SimulationModule : MonoBehaviour, IModule
 
     private void MoveWalker_Selection()
     {
-        Vector3 lDeltaColor = Vector3.zero;
+        Vector3 lDirection = Vector3.zero;
         if (!paused)
         {
             //update walker
-            walker.position = mTrackUse.GetPosOnTrack(animationFrac, out lDeltaColor);
+            walker.position = mTrackUse.GetPosOnTrack(animationFrac, out lDirection);
             Quaternion walkerRot = walker.rotation;
-            walker.LookAt(walker.position + lDeltaColor);
+            walker.LookAt(walker.position + lDirection);
             walker.rotation = Quaternion.Lerp(walkerRot, walker.rotation, 0.1f);
 
             float lNewFrac = animationFrac +  (speedInMeterPerSecond * 240 * (1f / (mTrackUse.TotalLength))) * Time.smoothDeltaTime;
 
             //update camera
 
-            walker_camera.position = mTrackUse.GetPosOnTrack(lNewFrac, out lDeltaColor);
+            walker_camera.position = mTrackUse.GetPosOnTrack(lNewFrac, out lDirection);
 
             if (lSavePosition == Vector3.zero)
             {
@@ -540,7 +540,7 @@ public class SimulationModule : MonoBehaviour, IModule
         }
         else if (isPlaying)
         {
-            walker.position = mTrackUse.GetPosOnTrack(animationFrac, out lDeltaColor);
+            walker.position = mTrackUse.GetPosOnTrack(animationFrac, out lDirection);
             walker_camera.position = walker.position;
             cam.follow_LookPosition = walker.position;
         }
