@@ -29,10 +29,10 @@ public class ProfilElevationScript : MonoBehaviour
     /// The index is clamped into range, so out-of-range segment indexes read the first or last
     /// sample. Calling this before SetProfile has run fails because mAltitudes is still unset.
     /// </summary>
-    public float GetAltitude(int mIndex)
+    public float GetAltitude(int pIndex)
     {
-        mIndex = Mathf.Clamp(mIndex, 0, mAltitudes.Length - 1);
-        return (mAltitudes[mIndex]);
+        pIndex = Mathf.Clamp(pIndex, 0, mAltitudes.Length - 1);
+        return (mAltitudes[pIndex]);
     }
 
     public void Hide()
