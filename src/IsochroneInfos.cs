@@ -564,31 +564,31 @@ public sealed class IsochroneInfos
 
 
         /// <summary>
-        /// proxima is a zone value, in metres or seconds. -1 means outside all zones and turns into
+        /// zoneValue is in metres or seconds. -1 means outside all zones and turns into
         /// "more than" the largest zone, of time when TimeOverDistance is set, else of distance.
         /// </summary>
-        public string ToString(IsochroneInfos.TypeTransport locomotionType, int proxima, bool MoreOverLess = false, bool TimeOverDistance = false) {
+        public string ToString(IsochroneInfos.TypeTransport locomotionType, int zoneValue, bool MoreOverLess = false, bool TimeOverDistance = false) {
             var txt = "";
-            if (proxima == -1) {
+            if (zoneValue == -1) {
                 MoreOverLess = true;
                 switch (locomotionType) {
                     case IsochroneInfos.TypeTransport.Car:
-                        proxima = TimeOverDistance ? maxTime_Car : maxDist_Car;
+                        zoneValue = TimeOverDistance ? maxTime_Car : maxDist_Car;
                         break;
                     case IsochroneInfos.TypeTransport.Cycle:
-                        proxima = TimeOverDistance ? maxTime_Cycle : maxDist_Cycle;
+                        zoneValue = TimeOverDistance ? maxTime_Cycle : maxDist_Cycle;
                         break;
                     case IsochroneInfos.TypeTransport.Walk:
-                        proxima = TimeOverDistance ? maxTime_Walk : maxDist_Walk;
+                        zoneValue = TimeOverDistance ? maxTime_Walk : maxDist_Walk;
                         break;
                 }
 
             }
             txt += MoreOverLessToString(MoreOverLess);
             if (!TimeOverDistance)
-                txt += proxima / 1000f + "km";
+                txt += zoneValue / 1000f + "km";
             else
-                txt += proxima / 60f + " min";
+                txt += zoneValue / 60f + " min";
             txt += LocomotionTypeToString(locomotionType);
             return txt;
         }
