@@ -36,7 +36,7 @@ public sealed class IsochroneInfos
     /// <summary>
     /// Cache of nearest-key lookups, keyed by the queried coordinate and the store searched.
     /// </summary>
-    private static Dictionary<(GPSCoords, bool), GPSCoords> noCalculs = new Dictionary<(GPSCoords, bool), GPSCoords>();
+    private static Dictionary<(GPSCoords, bool), GPSCoords> nearestCache = new Dictionary<(GPSCoords, bool), GPSCoords>();
     /// <summary>
     /// Filled by SaveTrackStatus. Stays null until the first save, which makes LoadTrackStatus do
     /// nothing.
@@ -1080,7 +1080,7 @@ public sealed class IsochroneInfos
     /// </summary>
     public static void UpdateRoute(GPSCoords A, GPSCoords B, SimpleJSON.JSONNode routeList, IsochroneInfos.TypeTransport type) {
         // New route ends: earlier nearest lookups must be made again.
-        noCalculs.Clear();
+        nearestCache.Clear();
         var latlnt = Conversion.WGS84ToLambert93(A.longitude, A.latitude);
         A = new GPSCoords((float)latlnt.lat, 0, (float)latlnt.lon); ;
         latlnt = Conversion.WGS84ToLambert93(B.longitude, B.latitude);
@@ -1109,7 +1109,7 @@ public sealed class IsochroneInfos
     /// </summary>
     public static void UpdateRoute(SimpleJSON.JSONNode RouteList, IsochroneInfos.TypeTransport type) {
         // New route ends: earlier nearest lookups must be made again.
-        noCalculs.Clear();
+        nearestCache.Clear();
         GPSCoords gPSCoords = GetWGSYAH();
         var feature = RouteList[cfeatures][0];
         SimpleJSON.JSONNode coordinates = feature["geometry"]["coordinates"];
@@ -1178,7 +1178,7 @@ public sealed class IsochroneInfos
     }
 
     /// <summary>
-    /// Replaces the whole store by reference. The noCalculs cache is kept, so earlier nearest
+    /// Replaces the whole store by reference. The nearestCache is kept, so earlier nearest
     /// lookups may now point at keys that no longer exist.
     /// </summary>
     public static void LoadFromBin(Dictionary<GPSCoords, Isochrone> isos) {
@@ -1264,8 +1264,8 @@ public sealed class IsochroneInfos
     /// resolved again when asked against isochrone centers, and the reverse.
     /// </summary>
     public static GPSCoords GetNearest(GPSCoords coord, bool route) {
-        if (noCalculs.ContainsKey((coord, route))) {
-            return noCalculs[(coord, route)];
+        if (nearestCache.ContainsKey((coord, route))) {
+            return nearestCache[(coord, route)];
         }
         // With an empty store no candidate beats double.MaxValue, so a default GPSCoords is
         // returned and cached.
@@ -1300,7 +1300,7 @@ public sealed class IsochroneInfos
         }
         // Add throws on a duplicate key, but the early return above guarantees the key is absent
         // here.
-        noCalculs.Add((coord, route), lNearest);
+        nearestCache.Add((coord, route), lNearest);
 
         return lNearest;
     }
