@@ -59,7 +59,7 @@ public class SimulationModule : MonoBehaviour, IModule
     Vector3 savePos;
     Quaternion saveRot;
 
-    Vector3 lSavePosition;
+    Vector3 mSavePosition;
 
     //maths value for camera lerping
     float viewDistance;
@@ -468,11 +468,11 @@ public class SimulationModule : MonoBehaviour, IModule
 
             walker_camera.position = mTrackUse.GetPosOnTrack(lNewFrac, out lDirection);
 
-            // lSavePosition is the zero vector until the first moving frame, and then it is seeded
+            // mSavePosition is the zero vector until the first moving frame, and then it is seeded
             // with the walker position.
-            if (lSavePosition == Vector3.zero)
+            if (mSavePosition == Vector3.zero)
             {
-                lSavePosition = walker.position;
+                mSavePosition = walker.position;
             }
 
             Vector3 walkerDir = (walker_camera.position - walker.position);
@@ -486,7 +486,7 @@ public class SimulationModule : MonoBehaviour, IModule
             cam.follow_Position = camPos;
 
             animationFrac += (speedInMeterPerSecond * (1f / (mTrackUse.TotalLength))) * Time.smoothDeltaTime;
-            lSavePosition = walker_camera.position;
+            mSavePosition = walker_camera.position;
         }
         else
         {
@@ -520,9 +520,9 @@ public class SimulationModule : MonoBehaviour, IModule
 
             walker_camera.position = mTrackUse.GetPosOnTrack(lNewFrac, out lDirection);
 
-            if (lSavePosition == Vector3.zero)
+            if (mSavePosition == Vector3.zero)
             {
-                lSavePosition = walker.position;
+                mSavePosition = walker.position;
             }
 
             Vector3 walkerDir = (walker_camera.position - walker.position);
@@ -534,7 +534,7 @@ public class SimulationModule : MonoBehaviour, IModule
             // While dragging, the camera holds the saved pose and only re-aims at the walker.
             cam.follow_Position = savePos;
 
-            lSavePosition = walker_camera.position;
+            mSavePosition = walker_camera.position;
 
             cam.smoothFactor = 1f;
         }
