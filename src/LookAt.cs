@@ -15,21 +15,21 @@ public class LookAt : MonoBehaviour
     void Update()
     {
         // Read before LookAt so the frozen axes keep last frame's angle.
-        Vector3 r = transform.eulerAngles;
+        Vector3 previousAngles = transform.eulerAngles;
         transform.LookAt(cam.transform);
 
         Vector3 eulerAngles = transform.eulerAngles;
         if (freezeXRotation)
         {
-            eulerAngles.x = r.x;
+            eulerAngles.x = previousAngles.x;
         }
         if (freezeYRotation)
         {
-            eulerAngles.y = r.y;
+            eulerAngles.y = previousAngles.y;
         }
         if (freezeZRotation)
         {
-            eulerAngles.z = r.z;
+            eulerAngles.z = previousAngles.z;
         }
         transform.eulerAngles = eulerAngles;
     }
