@@ -36,7 +36,7 @@ public sealed class IsochroneInfos
     /// <summary>
     /// Cache of nearest-key lookups, keyed by the queried coordinate and the store searched.
     /// </summary>
-    private static Dictionary<(GPSCoords, bool), GPSCoords> noCalculs = new Dictionary<(GPSCoords, bool), GPSCoords>();
+    private static Dictionary<(GPSCoords, bool), GPSCoords> nearestCache = new Dictionary<(GPSCoords, bool), GPSCoords>();
     /// <summary>
     /// Filled by SaveTrackStatus. Stays null until the first save, which makes LoadTrackStatus do
     /// nothing.
@@ -83,7 +83,7 @@ public sealed class IsochroneInfos
         /// lowers them.
         /// </summary>
         public void Loadisochrones(SimpleJSON.JSONNode lRoot, IsochroneInfos.TypeTransport type, bool TimeOverDistance) {
-            List<List<Vector3>> pList = new List<List<Vector3>>();
+            List<List<Vector3>> lRings = new List<List<Vector3>>();
 
             var lCoords = lRoot["geometry"]["coordinates"];
 
@@ -98,66 +98,66 @@ public sealed class IsochroneInfos
                 }
                 List<Vector3> li = BaseApplication.GetInstance().WorldMng.VerticalProjectPositionsOnTerrain(list).ToList();
 
-                pList.Add(li);
+                lRings.Add(li);
             }
             // Value is in metres for distance zones and seconds for time zones, as the Km and
             // Minutes getters imply. Example: 1800 becomes 30 min.
-            var tmp = lRoot[cproperties]["value"].AsInt;
+            var lZoneValue = lRoot[cproperties]["value"].AsInt;
             if (type == TypeTransport.Car) {
                 if (TimeOverDistance) {
-                    if (!mIsoTimeZone_Car.ContainsKey(tmp))
-                        mIsoTimeZone_Car.Add(tmp, pList);
+                    if (!mIsoTimeZone_Car.ContainsKey(lZoneValue))
+                        mIsoTimeZone_Car.Add(lZoneValue, lRings);
                     else
-                        mIsoTimeZone_Car[tmp] = pList;
-                    if (tmp > maxTime_Car) {
-                        maxTime_Car = tmp;
+                        mIsoTimeZone_Car[lZoneValue] = lRings;
+                    if (lZoneValue > maxTime_Car) {
+                        maxTime_Car = lZoneValue;
                     }
                 }
                 else {
-                    if (!mIsoDistZone_Car.ContainsKey(tmp))
-                        mIsoDistZone_Car.Add(tmp, pList);
+                    if (!mIsoDistZone_Car.ContainsKey(lZoneValue))
+                        mIsoDistZone_Car.Add(lZoneValue, lRings);
                     else
-                        mIsoDistZone_Car[tmp] = pList;
-                    if (tmp > maxDist_Car) {
-                        maxDist_Car = tmp;
+                        mIsoDistZone_Car[lZoneValue] = lRings;
+                    if (lZoneValue > maxDist_Car) {
+                        maxDist_Car = lZoneValue;
                     }
                 }
             } else if (type == TypeTransport.Cycle) {
                 if (TimeOverDistance) {
-                    if (!mIsoTimeZone_Cycle.ContainsKey(tmp))
-                        mIsoTimeZone_Cycle.Add(tmp, pList);
+                    if (!mIsoTimeZone_Cycle.ContainsKey(lZoneValue))
+                        mIsoTimeZone_Cycle.Add(lZoneValue, lRings);
                     else
-                        mIsoTimeZone_Cycle[tmp] = pList;
-                    if (tmp > maxTime_Cycle) {
-                        maxTime_Cycle = tmp;
+                        mIsoTimeZone_Cycle[lZoneValue] = lRings;
+                    if (lZoneValue > maxTime_Cycle) {
+                        maxTime_Cycle = lZoneValue;
                     }
                 }
                 else {
-                    if (!mIsoDistZone_Cycle.ContainsKey(tmp))
-                        mIsoDistZone_Cycle.Add(tmp, pList);
+                    if (!mIsoDistZone_Cycle.ContainsKey(lZoneValue))
+                        mIsoDistZone_Cycle.Add(lZoneValue, lRings);
                     else
-                        mIsoDistZone_Cycle[tmp] = pList;
-                    if (tmp > maxDist_Cycle) {
-                        maxDist_Cycle = tmp;
+                        mIsoDistZone_Cycle[lZoneValue] = lRings;
+                    if (lZoneValue > maxDist_Cycle) {
+                        maxDist_Cycle = lZoneValue;
                     }
                 }
             } else if (type == TypeTransport.Walk) {
                 if (TimeOverDistance) {
-                    if (!mIsoTimeZone_Walk.ContainsKey(tmp))
-                        mIsoTimeZone_Walk.Add(tmp, pList);
+                    if (!mIsoTimeZone_Walk.ContainsKey(lZoneValue))
+                        mIsoTimeZone_Walk.Add(lZoneValue, lRings);
                     else
-                        mIsoTimeZone_Walk[tmp] = pList;
-                    if (tmp > maxTime_Walk) {
-                        maxTime_Walk = tmp;
+                        mIsoTimeZone_Walk[lZoneValue] = lRings;
+                    if (lZoneValue > maxTime_Walk) {
+                        maxTime_Walk = lZoneValue;
                     }
                 }
                 else {
-                    if (!mIsoDistZone_Walk.ContainsKey(tmp))
-                        mIsoDistZone_Walk.Add(tmp, pList);
+                    if (!mIsoDistZone_Walk.ContainsKey(lZoneValue))
+                        mIsoDistZone_Walk.Add(lZoneValue, lRings);
                     else
-                        mIsoDistZone_Walk[tmp] = pList;
-                    if (tmp > maxDist_Walk) {
-                        maxDist_Walk = tmp;
+                        mIsoDistZone_Walk[lZoneValue] = lRings;
+                    if (lZoneValue > maxDist_Walk) {
+                        maxDist_Walk = lZoneValue;
                     }
                 }
             }
@@ -168,23 +168,23 @@ public sealed class IsochroneInfos
         /// of the central point on the horizontal x/z plane. The central node must hold a Point.
         /// Nodes with no map object or of another type are dropped.
         /// </summary>
-        public static List<DataNode> OrderListByIsoVolDwazo(DataNode CentralPoint, List<DataNode> pNodes, float distance) {
+        public static List<DataNode> OrderListByIsoVolDOiseau(DataNode CentralPoint, List<DataNode> pNodes, float distance) {
             List<DataNode> filteredList = new List<DataNode>();
             Vector3 central = ((Point)CentralPoint.MapObject).WorldCoordinates;
 
             for (int i = 0; i < pNodes.Count; i++) {
                 var data = pNodes[i];
                 if (data.MapObject != null) {
-                    Vector3 tmpV;
+                    Vector3 lPosition;
                     if (data.MapObject is Point)
-                        tmpV = ((Point)data.MapObject).WorldCoordinates;
+                        lPosition = ((Point)data.MapObject).WorldCoordinates;
                     else if (data.MapObject is Track) 
-                        tmpV = ((Track)data.MapObject).Points[0];
+                        lPosition = ((Track)data.MapObject).Points[0];
                     else
                         continue;
 
                     // Compares squared distances, which avoids a square root.
-                    if ((Math.Pow(central.x - tmpV.x, 2) + (Math.Pow(central.z - tmpV.z, 2)) < Math.Pow(distance, 2))) {
+                    if ((Math.Pow(central.x - lPosition.x, 2) + (Math.Pow(central.z - lPosition.z, 2)) < Math.Pow(distance, 2))) {
                         filteredList.Add(data);
                     }
 
@@ -320,16 +320,16 @@ public sealed class IsochroneInfos
         /// point inside 900 and 600 but not 300 gives 600.
         /// </summary>
         int CalculateLimitZone(Vector3 pPoint, Dictionary<int, List<List<Vector3>>> pZones) {
-            int tmp = -1;
+            int lSmallestZone = -1;
 
             foreach (int i in pZones.Keys.OrderByDescending(i => i)) {
                 if (InsideShape(pPoint, pZones[i])) {
-                    tmp = i;
+                    lSmallestZone = i;
                 } else {
-                    return tmp;
+                    return lSmallestZone;
                 }
             }
-            return tmp;
+            return lSmallestZone;
         }
         /// <summary>
         /// Even-odd ray test: casts a ray from p toward +x at constant z and counts edge crossings
@@ -337,8 +337,7 @@ public sealed class IsochroneInfos
         /// not matter. Each ring is treated as an ordered polyline from point i to i+1, so a ring
         /// counts as closed only if its last point repeats its first.
         /// </summary>
-        public static bool InsideShape(Vector3 p, List<List<Vector3>> zone, bool debug = false) {
-            List<List<Vector3>> pZone = zone;
+        public static bool InsideShape(Vector3 p, List<List<Vector3>> pZone, bool debug = false) {
             var V = new Vector3(float.MaxValue, 0, p.z);
             int count = 0;
             for (int j = 0; j < pZone.Count; j++) {
@@ -353,8 +352,8 @@ public sealed class IsochroneInfos
                             var inter = Geometry.GetIntersectionVector3(p, V, pZone[j][i], pZone[j][i + 1]);
                             // In debug mode, spawns a sphere 60 units above each crossing so hits
                             // can be seen in the scene.
-                            var tmp = GameObject.CreatePrimitive(PrimitiveType.Sphere);
-                            tmp.transform.position = inter + Vector3.up * 60;
+                            var lSphere = GameObject.CreatePrimitive(PrimitiveType.Sphere);
+                            lSphere.transform.position = inter + Vector3.up * 60;
                         }
                         count++;
                     } else if (debug && test) {
@@ -363,8 +362,7 @@ public sealed class IsochroneInfos
                     }
                 }
             }
-            var test2 = count % 2 != 0;
-            return test2;
+            return count % 2 != 0;
         }
 
         /// <summary>
@@ -397,24 +395,24 @@ public sealed class IsochroneInfos
             TrackModule trackMod;
             BaseApplication.GetModule(out trackMod);
             trackMod.HideAll();
-            List<Track> routes = new List<Track>();
+            List<Track> lTracks = new List<Track>();
             if (TimeOverDist) {
                 switch (type) {
                     case IsochroneInfos.TypeTransport.Car:
                         foreach (var iso in mIsoTimeZone_Car) {
                             // Only the first ring of each zone is drawn, so extra rings and holes
                             // are not shown.
-                            routes.Add(GetIsoTrack(iso.Value[0], pData));
+                            lTracks.Add(GetIsoTrack(iso.Value[0], pData));
                         }
                         break;
                     case IsochroneInfos.TypeTransport.Cycle:
                         foreach (var iso in mIsoTimeZone_Cycle) {
-                            routes.Add(GetIsoTrack(iso.Value[0], pData));
+                            lTracks.Add(GetIsoTrack(iso.Value[0], pData));
                         }
                         break;
                     case IsochroneInfos.TypeTransport.Walk:
                         foreach (var iso in mIsoTimeZone_Walk) {
-                            routes.Add(GetIsoTrack(iso.Value[0], pData));
+                            lTracks.Add(GetIsoTrack(iso.Value[0], pData));
                         }
                         break;
                 }
@@ -423,23 +421,23 @@ public sealed class IsochroneInfos
                 switch (type) {
                     case IsochroneInfos.TypeTransport.Car:
                         foreach (var iso in mIsoDistZone_Car) {
-                            routes.Add(GetIsoTrack(iso.Value[0], pData));
+                            lTracks.Add(GetIsoTrack(iso.Value[0], pData));
                         }
                         break;
                     case IsochroneInfos.TypeTransport.Cycle:
                         foreach (var iso in mIsoDistZone_Cycle) {
-                            routes.Add(GetIsoTrack(iso.Value[0], pData));
+                            lTracks.Add(GetIsoTrack(iso.Value[0], pData));
                         }
                         break;
                     case IsochroneInfos.TypeTransport.Walk:
                         foreach (var iso in mIsoDistZone_Walk) {
-                            routes.Add(GetIsoTrack(iso.Value[0], pData));
+                            lTracks.Add(GetIsoTrack(iso.Value[0], pData));
                         }
                         break;
                 }
             }
 
-            return routes;
+            return lTracks;
         }
         string LocomotionTypeToString(IsochroneInfos.TypeTransport locomotionType) {
             string txt = "";
@@ -566,31 +564,31 @@ public sealed class IsochroneInfos
 
 
         /// <summary>
-        /// proxima is a zone value, in metres or seconds. -1 means outside all zones and turns into
+        /// zoneValue is in metres or seconds. -1 means outside all zones and turns into
         /// "more than" the largest zone, of time when TimeOverDistance is set, else of distance.
         /// </summary>
-        public string ToString(IsochroneInfos.TypeTransport locomotionType, int proxima, bool MoreOverLess = false, bool TimeOverDistance = false) {
+        public string ToString(IsochroneInfos.TypeTransport locomotionType, int zoneValue, bool MoreOverLess = false, bool TimeOverDistance = false) {
             var txt = "";
-            if (proxima == -1) {
+            if (zoneValue == -1) {
                 MoreOverLess = true;
                 switch (locomotionType) {
                     case IsochroneInfos.TypeTransport.Car:
-                        proxima = TimeOverDistance ? maxTime_Car : maxDist_Car;
+                        zoneValue = TimeOverDistance ? maxTime_Car : maxDist_Car;
                         break;
                     case IsochroneInfos.TypeTransport.Cycle:
-                        proxima = TimeOverDistance ? maxTime_Cycle : maxDist_Cycle;
+                        zoneValue = TimeOverDistance ? maxTime_Cycle : maxDist_Cycle;
                         break;
                     case IsochroneInfos.TypeTransport.Walk:
-                        proxima = TimeOverDistance ? maxTime_Walk : maxDist_Walk;
+                        zoneValue = TimeOverDistance ? maxTime_Walk : maxDist_Walk;
                         break;
                 }
 
             }
             txt += MoreOverLessToString(MoreOverLess);
             if (!TimeOverDistance)
-                txt += proxima / 1000f + "km";
+                txt += zoneValue / 1000f + "km";
             else
-                txt += proxima / 60f + " min";
+                txt += zoneValue / 60f + " min";
             txt += LocomotionTypeToString(locomotionType);
             return txt;
         }
@@ -647,7 +645,7 @@ public sealed class IsochroneInfos
             public string getDistance()
             {
                 string format = "{0:0.00}km";
-                float km = (float)this.distance / 1000f;
+                float km = this.distance / 1000f;
                 return string.Format(format, km);
             }
         }
@@ -1018,21 +1016,21 @@ public sealed class IsochroneInfos
     public static void UpdateIso(GPSCoords coord, SimpleJSON.JSONNode IsoList, IsochroneInfos.TypeTransport type, bool TimeOverRoute) {
 
         if (IsoList[cfeatures] != null) {
-            Isochrone tmp;
+            Isochrone lIso;
 
             if (isochrones.ContainsKey(coord)) {
-                tmp = isochrones[coord];
+                lIso = isochrones[coord];
             } else {
-                tmp = new Isochrone();
+                lIso = new Isochrone();
             }
 
             for (int i = 0; i < IsoList[cfeatures].Count; i++) {
-                tmp.Loadisochrones(IsoList[cfeatures][i], type, TimeOverRoute);
+                lIso.Loadisochrones(IsoList[cfeatures][i], type, TimeOverRoute);
             }
             if (isochrones.ContainsKey(coord))
-                isochrones[coord] = tmp;
+                isochrones[coord] = lIso;
             else
-                isochrones.Add(coord, tmp);
+                isochrones.Add(coord, lIso);
         }
     }
 
@@ -1048,8 +1046,8 @@ public sealed class IsochroneInfos
         Isochrone tmpIso = null;
 
         for (int i = 0; i < IsoList[cfeatures].Count; i++) {
-            var tmp = IsoList[cfeatures][i];
-            if (group_index != tmp[cproperties][cgroup_index].AsInt) {
+            var lFeature = IsoList[cfeatures][i];
+            if (group_index != lFeature[cproperties][cgroup_index].AsInt) {
                 if (tmpIso != null) {
                     if (isochrones.ContainsKey(tmpCoord))
                         isochrones[tmpCoord] = tmpIso;
@@ -1057,7 +1055,7 @@ public sealed class IsochroneInfos
                         isochrones.Add(tmpCoord, tmpIso);
 
                 }
-                var latlnt = Conversion.WGS84ToLambert93(tmp[cproperties][ccenter][0].AsDouble, tmp[cproperties][ccenter][1].AsDouble);
+                var latlnt = Conversion.WGS84ToLambert93(lFeature[cproperties][ccenter][0].AsDouble, lFeature[cproperties][ccenter][1].AsDouble);
                 tmpCoord = new GPSCoords((float)latlnt.lat, 0, (float)latlnt.lon); ;
                 if (isochrones.ContainsKey(tmpCoord)) {
                     tmpIso = isochrones[tmpCoord];
@@ -1065,7 +1063,7 @@ public sealed class IsochroneInfos
                     tmpIso = new Isochrone();
                 }
             }
-            tmpIso.Loadisochrones(tmp, type, TimeOverRoute);
+            tmpIso.Loadisochrones(lFeature, type, TimeOverRoute);
         }
         // Flushes the last group, which the loop leaves unsaved.
         if (tmpIso != null) {
@@ -1082,25 +1080,25 @@ public sealed class IsochroneInfos
     /// </summary>
     public static void UpdateRoute(GPSCoords A, GPSCoords B, SimpleJSON.JSONNode routeList, IsochroneInfos.TypeTransport type) {
         // New route ends: earlier nearest lookups must be made again.
-        noCalculs.Clear();
+        nearestCache.Clear();
         var latlnt = Conversion.WGS84ToLambert93(A.longitude, A.latitude);
         A = new GPSCoords((float)latlnt.lat, 0, (float)latlnt.lon); ;
         latlnt = Conversion.WGS84ToLambert93(B.longitude, B.latitude);
         B = new GPSCoords((float)latlnt.lat, 0, (float)latlnt.lon);
         if (routeList[cfeatures] != null) {
-            Route tmp;
+            Route lRoute;
             if (routes.ContainsKey((A, B))) {
-                tmp = routes[(A, B)];
+                lRoute = routes[(A, B)];
             } else {
-                tmp = new Route();
+                lRoute = new Route();
             }
-            tmp.LoadRoute(routeList[cfeatures][0], type);
+            lRoute.LoadRoute(routeList[cfeatures][0], type);
 
-            tmp.LoadSteps(routeList[cfeatures][0], type);
+            lRoute.LoadSteps(routeList[cfeatures][0], type);
             if (routes.ContainsKey((A, B)))
-                routes[(A, B)] = tmp;
+                routes[(A, B)] = lRoute;
             else
-                routes.Add((A, B), tmp);
+                routes.Add((A, B), lRoute);
         }
     }
 
@@ -1111,7 +1109,7 @@ public sealed class IsochroneInfos
     /// </summary>
     public static void UpdateRoute(SimpleJSON.JSONNode RouteList, IsochroneInfos.TypeTransport type) {
         // New route ends: earlier nearest lookups must be made again.
-        noCalculs.Clear();
+        nearestCache.Clear();
         GPSCoords gPSCoords = GetWGSYAH();
         var feature = RouteList[cfeatures][0];
         SimpleJSON.JSONNode coordinates = feature["geometry"]["coordinates"];
@@ -1121,7 +1119,7 @@ public sealed class IsochroneInfos
             var begin = new GPSCoords(coordinates[from_index][0].AsFloat, coordinates[from_index][1].AsFloat);
             int to_index = waypoints[i + 1].AsInt;
             var end = new GPSCoords(coordinates[to_index][0].AsFloat, coordinates[to_index][1].AsFloat);
-            Route tmp;
+            Route lRoute;
             // A waypoint exactly equal to the configured coordinate in WGS84 maps straight to
             // TabCoord, so it keys the same as GetRoute(B). This depends on an exact float match.
             if (begin.longitude == gPSCoords.longitude && begin.latitude == gPSCoords.latitude) {
@@ -1138,24 +1136,23 @@ public sealed class IsochroneInfos
             }
 
             if (routes.ContainsKey((begin, end))) {
-                tmp = routes[(begin, end)];
+                lRoute = routes[(begin, end)];
             } else {
-                tmp = new Route();
+                lRoute = new Route();
 
             }
-            tmp.LoadPartRoute(feature, type, from_index, to_index, i);
-            tmp.LoadPartSteps(feature, type, i);
+            lRoute.LoadPartRoute(feature, type, from_index, to_index, i);
+            lRoute.LoadPartSteps(feature, type, i);
             if (routes.ContainsKey((begin, end)))
-                routes[(begin, end)] = tmp;
+                routes[(begin, end)] = lRoute;
             else
-                routes.Add((begin, end), tmp);
+                routes.Add((begin, end), lRoute);
         }
     }
     public static Isochrone GetIso(GPSCoords coord) {
         coord = GetNearest(coord, false);
         if (isochrones.ContainsKey(coord)) {
-            var iso = isochrones[coord];
-            return iso;
+            return isochrones[coord];
         }
         return null;
     }
@@ -1181,7 +1178,7 @@ public sealed class IsochroneInfos
     }
 
     /// <summary>
-    /// Replaces the whole store by reference. The noCalculs cache is kept, so earlier nearest
+    /// Replaces the whole store by reference. The nearestCache is kept, so earlier nearest
     /// lookups may now point at keys that no longer exist.
     /// </summary>
     public static void LoadFromBin(Dictionary<GPSCoords, Isochrone> isos) {
@@ -1202,8 +1199,7 @@ public sealed class IsochroneInfos
         B = GetNearest(B, true);
 
         if (routes.ContainsKey((A, B))) {
-            var route = routes[(A, B)];
-            return route;
+            return routes[(A, B)];
         }
         return null;
     }
@@ -1215,15 +1211,15 @@ public sealed class IsochroneInfos
     /// </summary>
     public static IEnumerator Voyage(List<GPSCoords> coords, IsochroneInfos.TypeTransport type) {
         //blak list for distances
-        string dB = Path.Combine(Application.streamingAssetsPath, "Distances", "BlackList.txt");
+        string lBlackListPath = Path.Combine(Application.streamingAssetsPath, "Distances", "BlackList.txt");
         var toRemove = new List<(double, double)>();
-        if (File.Exists(dB)) {
-            foreach (string line in File.ReadLines(dB)) {
+        if (File.Exists(lBlackListPath)) {
+            foreach (string line in File.ReadLines(lBlackListPath)) {
                 // Brackets become spaces and the two fields are split on the comma. The numbers
                 // are read with a decimal point, whatever the current culture.
-                var tmp = line.Replace('[', ' ').Replace(']', ' ').Split(',');
-                var x = double.Parse(tmp[0], System.Globalization.CultureInfo.InvariantCulture);
-                var z = double.Parse(tmp[1], System.Globalization.CultureInfo.InvariantCulture);
+                var lFields = line.Replace('[', ' ').Replace(']', ' ').Split(',');
+                var x = double.Parse(lFields[0], System.Globalization.CultureInfo.InvariantCulture);
+                var z = double.Parse(lFields[1], System.Globalization.CultureInfo.InvariantCulture);
                 toRemove.Add((x, z));
             }
         }
@@ -1268,12 +1264,12 @@ public sealed class IsochroneInfos
     /// resolved again when asked against isochrone centers, and the reverse.
     /// </summary>
     public static GPSCoords GetNearest(GPSCoords coord, bool route) {
-        if (noCalculs.ContainsKey((coord, route))) {
-            return noCalculs[(coord, route)];
+        if (nearestCache.ContainsKey((coord, route))) {
+            return nearestCache[(coord, route)];
         }
         // With an empty store no candidate beats double.MaxValue, so a default GPSCoords is
         // returned and cached.
-        GPSCoords tmp = new GPSCoords();
+        GPSCoords lNearest = new GPSCoords();
         double dist = double.MaxValue;
         if (route) {
             // Both ends of each stored pair are compared, so GetRoute maps A and B onto route
@@ -1287,7 +1283,7 @@ public sealed class IsochroneInfos
                 var tmpDist = System.Math.Pow((coord.longitude - lon), 2) + System.Math.Pow((coord.latitude - lat), 2);
                 if (tmpDist < dist) {
                     dist = tmpDist;
-                    tmp = p;
+                    lNearest = p;
                 }
             }
         } else {
@@ -1298,15 +1294,15 @@ public sealed class IsochroneInfos
                 var tmpDist = System.Math.Pow((coord.longitude - lon), 2) + System.Math.Pow((coord.latitude - lat), 2);
                 if (tmpDist < dist) {
                     dist = tmpDist;
-                    tmp = c;
+                    lNearest = c;
                 }
             }
         }
         // Add throws on a duplicate key, but the early return above guarantees the key is absent
         // here.
-        noCalculs.Add((coord, route), tmp);
+        nearestCache.Add((coord, route), lNearest);
 
-        return tmp;
+        return lNearest;
     }
     #endregion Utils
     #region Saving & Loading
@@ -1345,8 +1341,8 @@ public sealed class IsochroneInfos
     /// </summary>
     public static GPSCoords GetWGSYAH() {
         if (WGSYAH.longitude == 0) {
-            var tmp = Conversion.Lambert93ToWGS84(ConfigurationManager.TabCoord);
-            WGSYAH = new GPSCoords((float)tmp.lat, 0, (float)tmp.lon);
+            var lWGS84 = Conversion.Lambert93ToWGS84(ConfigurationManager.TabCoord);
+            WGSYAH = new GPSCoords((float)lWGS84.lat, 0, (float)lWGS84.lon);
         }
         return WGSYAH;
     }

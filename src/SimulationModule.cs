@@ -59,7 +59,7 @@ public class SimulationModule : MonoBehaviour, IModule
     Vector3 savePos;
     Quaternion saveRot;
 
-    Vector3 lSavePosition;
+    Vector3 mSavePosition;
 
     //maths value for camera lerping
     float viewDistance;
@@ -451,13 +451,13 @@ public class SimulationModule : MonoBehaviour, IModule
     {
         if (walker == null) return;
 
-        Vector3 lDeltaColor = Vector3.zero;
+        Vector3 lDirection = Vector3.zero;
         if (!paused || force)
         {
             //update walker
-            walker.position = mTrackUse.GetPosOnTrack(animationFrac, out lDeltaColor);
+            walker.position = mTrackUse.GetPosOnTrack(animationFrac, out lDirection);
             Quaternion walkerRot = walker.rotation;
-            walker.LookAt(walker.position + lDeltaColor);
+            walker.LookAt(walker.position + lDirection);
             walker.rotation = Quaternion.Lerp(walkerRot, walker.rotation, 0.3f);
 
             // A point 240 frames ahead of the walker sets the travel direction used to place the
@@ -466,13 +466,13 @@ public class SimulationModule : MonoBehaviour, IModule
 
             //update camera
 
-            walker_camera.position = mTrackUse.GetPosOnTrack(lNewFrac, out lDeltaColor);
+            walker_camera.position = mTrackUse.GetPosOnTrack(lNewFrac, out lDirection);
 
-            // lSavePosition is the zero vector until the first moving frame, and then it is seeded
+            // mSavePosition is the zero vector until the first moving frame, and then it is seeded
             // with the walker position.
-            if (lSavePosition == Vector3.zero)
+            if (mSavePosition == Vector3.zero)
             {
-                lSavePosition = walker.position;
+                mSavePosition = walker.position;
             }
 
             Vector3 walkerDir = (walker_camera.position - walker.position);
@@ -486,11 +486,11 @@ public class SimulationModule : MonoBehaviour, IModule
             cam.follow_Position = camPos;
 
             animationFrac += (speedInMeterPerSecond * (1f / (mTrackUse.TotalLength))) * Time.smoothDeltaTime;
-            lSavePosition = walker_camera.position;
+            mSavePosition = walker_camera.position;
         }
         else
         {
-            walker.position = mTrackUse.GetPosOnTrack(animationFrac, out lDeltaColor);
+            walker.position = mTrackUse.GetPosOnTrack(animationFrac, out lDirection);
             walker_camera.position = walker.position;
             cam.follow_LookPosition = walker.position;
         }
@@ -505,24 +505,24 @@ public class SimulationModule : MonoBehaviour, IModule
 
     private void MoveWalker_Selection()
     {
-        Vector3 lDeltaColor = Vector3.zero;
+        Vector3 lDirection = Vector3.zero;
         if (!paused)
         {
             //update walker
-            walker.position = mTrackUse.GetPosOnTrack(animationFrac, out lDeltaColor);
+            walker.position = mTrackUse.GetPosOnTrack(animationFrac, out lDirection);
             Quaternion walkerRot = walker.rotation;
-            walker.LookAt(walker.position + lDeltaColor);
+            walker.LookAt(walker.position + lDirection);
             walker.rotation = Quaternion.Lerp(walkerRot, walker.rotation, 0.1f);
 
             float lNewFrac = animationFrac +  (speedInMeterPerSecond * 240 * (1f / (mTrackUse.TotalLength))) * Time.smoothDeltaTime;
 
             //update camera
 
-            walker_camera.position = mTrackUse.GetPosOnTrack(lNewFrac, out lDeltaColor);
+            walker_camera.position = mTrackUse.GetPosOnTrack(lNewFrac, out lDirection);
 
-            if (lSavePosition == Vector3.zero)
+            if (mSavePosition == Vector3.zero)
             {
-                lSavePosition = walker.position;
+                mSavePosition = walker.position;
             }
 
             Vector3 walkerDir = (walker_camera.position - walker.position);
@@ -534,13 +534,13 @@ public class SimulationModule : MonoBehaviour, IModule
             // While dragging, the camera holds the saved pose and only re-aims at the walker.
             cam.follow_Position = savePos;
 
-            lSavePosition = walker_camera.position;
+            mSavePosition = walker_camera.position;
 
             cam.smoothFactor = 1f;
         }
         else if (isPlaying)
         {
-            walker.position = mTrackUse.GetPosOnTrack(animationFrac, out lDeltaColor);
+            walker.position = mTrackUse.GetPosOnTrack(animationFrac, out lDirection);
             walker_camera.position = walker.position;
             cam.follow_LookPosition = walker.position;
         }
